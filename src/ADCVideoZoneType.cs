@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of ad video zone; None is the zero, default value.
+/// </summary>
+public enum ADCVideoZoneType
+{
+	None,
+	Interstitial,
+	V4VC // Reward Video
+}

@@ -1,0 +1,28 @@
+using System.Collections.Concurrent;
+#if NETFX_CORE
+#endif
+
+using BestHTTP.Extensions;
+using BestHTTP.Futures;
+using BestHTTP.SignalR;
+using BestHTTP.SignalRCore.Messages;
+using BestHTTP.Timings;
+#if !BESTHTTP_DISABLE_WEBSOCKET
+using BestHTTP.WebSocket;
+#endif
+
+namespace BestHTTP.SignalRCore
+{
+    #region Enums
+
+    public enum ConnectionStates
+    {
+        Initial,
+        Authenticating,
+        Negotiating,
+        Connected,
+        CloseInitiated,
+        Closed
+    }
+    #endregion
+}

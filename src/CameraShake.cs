@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Shakes while Constants.isShake is above zero, treating it as a timer shared with whoever starts
+/// the shake.
+/// </summary>
+public class CameraShake : MonoBehaviour {
+
+	public Transform camTransform;
+
+	public float shakeAmount;
+	public float decreaseFactor;
+
+	Vector3 originalPos;
+	void Awake()
+	{
+		if(camTransform == null) {
+			camTransform = GetComponent (typeof(Transform)) as Transform;
+		}
+	}
+
+	void OnEnable () {
+		// Rest position is captured on enable, so moving the camera while this is enabled is
+		// undone by the reset.
+		originalPos = camTransform.localPosition;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Constants.isShake > 0) {
+			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
+			// Larger decreaseFactor ends the shake sooner: isShake 0.5 with factor 1 lasts about
+			// half a second.
+			Constants.isShake -= Time.deltaTime * decreaseFactor;
+		}
+		else {
+			Constants.isShake = 0;
+			camTransform.localPosition = originalPos;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PanelFirstIAP : MonoBehaviour {
+    /// <summary>
+    /// Hides rather than destroys, so the panel can be shown again.
+    /// </summary>
+    public void ClickClose()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

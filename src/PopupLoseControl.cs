@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupLoseControl : MonoBehaviour {
+	void Start () {
+		// Disabling the player collider stops further hits once the loss popup appears.
+		MyPlaneController.instance.colliderPlayer.enabled = false;
+		SoundController.instance.StopAllSound();
+	}	
+}

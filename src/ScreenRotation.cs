@@ -1,0 +1,7 @@
+/// <summary>
+/// Vertical is zero, so it is the default for unset fields.
+/// </summary>
+public enum ScreenRotation {
+	Vertical,
+	Horizontal
+}
