@@ -31,7 +31,7 @@ namespace com.miralio.sdkminigame
         {
             // The decryptor is built from the inspector values, so both must be set before this
             // component wakes.
-            DataEncryption de = new DataEncryption(password, saltKey);
+            AesEncryption de = new AesEncryption(password, saltKey);
             // Loads the Resources asset named Config. A missing asset makes Load return null, and
             // reading text then throws.
             string text = Resources.Load<TextAsset>("Config").text;

@@ -2,6 +2,8 @@ using ALLATRO.Sdk.Ads.Scripts.AdMob;
 using ALLATRO.Sdk.Ads.Scripts.Popup;
 using ALLATRO.Sdk.Ads.Scripts.UnityAds;
 using ALLATRO.Sdk.ServiceAuthentication;
+using BestHTTP;
+using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -107,15 +109,53 @@ namespace ALLATRO.Sdk.Ads.Scripts
                 urlBuilder.Append(hostAddress);
                 urlBuilder.Append("/popup/get");
 
-                urlBuilder.Append("?orientation=" + AdHelper.GetOrientation());
-                urlBuilder.Append("&os=" + AdHelper.GetOS());
+                urlBuilder.Append("?orientation=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOrientation());
+                urlBuilder.Append("&os=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOS());
                 urlBuilder.Append("&id=" + id);
                 urlBuilder.Append("&ratio=" + AdHelper.GetScreenRatio());
 
+                var request = new HTTPRequest(new Uri(urlBuilder.ToString()), HTTPMethods.Get, (req, resp) => LoadAdCallback(id, resp));
+                request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
+                request.AddHeader("X-Auth-Device-Id", AdHelper.GetDeviceId());
+                request.AddHeader("X-Auth-Token", serviceToken);
+                request.Send();
             }
             catch (Exception ex)
             {
                 // Failures are only logged and never reach the caller.
+                Debug.Log("Exception " + ex);
+            }
+        }
+
+        /// <summary>
+        /// Records the placement's ad type and reward from its AdResponse&lt;PopupResponse&gt;; the
+        /// popups also keep the cards.
+        /// </summary>
+        private void LoadAdCallback(int id, HTTPResponse resp)
+        {
+            try
+            {
+                if (resp == null || !resp.IsSuccess || string.IsNullOrEmpty(resp.DataAsText))
+                {
+                    if (resp != null && resp.StatusCode == 401) ServiceAuthenController.Instance.GetAccessToken(true);
+                    onAdInterstitialFailedToLoad?.Invoke(resp == null ? "Reponse NULL or Cannot connect to server" : resp.StatusCode + " " + resp.Message);
+                    return;
+                }
+                AdResponse<PopupResponse> responseData = JsonConvert.DeserializeObject<AdResponse<PopupResponse>>(resp.DataAsText);
+                if (responseData.error > 0 || responseData.content == null)
+                {
+                    onAdInterstitialFailedToLoad?.Invoke("error = " + responseData.error);
+                    return;
+                }
+                PopupResponse content = responseData.content;
+                dictAdLoaded[id] = content.AdType;
+                AddToDictRewardValue(id, content.Reward);
+                if (content.AdType == 1) fullAd.SetData(id, content, hostAddress);
+                else if (content.AdType == 2) notFullAd.SetData(id, content, hostAddress);
+                onAdInterstitialLoaded?.Invoke();
+            }
+            catch (Exception ex)
+            {
                 Debug.Log("Exception " + ex);
             }
         }
@@ -138,6 +178,10 @@ namespace ALLATRO.Sdk.Ads.Scripts
                                 onAdInterstitialClosed?.Invoke();
                                 return true;
                             }
+                        //TYPE_FULL_POPUP, TYPE_NOT_FULL_POPUP: their cards came with the reply
+                        case 1:
+                        case 2:
+                            return true;
                         //TYPE_ADMOB_INTERSTITIAL
                         case 3:
                             {
@@ -322,6 +366,14 @@ namespace ALLATRO.Sdk.Ads.Scripts
 
         private void GetHostAddress()
         {
+            if (ServiceAuthenController.Instance.isSandbox)
+            {
+                hostAddress = "http://sandbox-authen.ads.example";
+            }
+            else
+            {
+                hostAddress = "http://api.ads.example";
+            }
         }
         
         private void AddToDictRewardValue(int id, int value)

@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, quit).
+public static class Program
+{
+	public static void Main()
+	{
+		Scenes.Register();
+		Scenes.Start();
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] p = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (p.Length == 0) continue;
+			string arg = p.Length > 1 ? p[1].Trim() : "";
+			try
+			{
+				if (p[0] == "quit") break;
+				else if (p[0] == "click") Click(arg);
+				else if (p[0] == "wait") Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				else if (p[0] == "key") { Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); }
+				else if (p[0] == "text") Text(arg);
+				else Console.WriteLine("unknown command: " + p[0]);
+			}
+			catch (Exception e) { Console.WriteLine("error: " + e); }
+		}
+	}
+
+	static void Click(string name)
+	{
+		Button b = Build.All.Where(g => g != null && g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).LastOrDefault(x => x != null);
+		if (b == null && GameObject.Find(name) != null) b = GameObject.Find(name).GetComponent<Button>();
+		if (b == null || !Engine.Click(b)) { Console.WriteLine("no active button named " + name); return; }
+		Engine.Step();
+	}
+
+	static void Text(string name)
+	{
+		GameObject go = Build.Find(name);
+		object text = go == null ? null : go.GetComponents<Component>()
+			.Select(c => c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c)).FirstOrDefault(v => v != null);
+		Console.WriteLine(text != null ? name + ": " + text : "no text object named " + name);
+	}
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using ALLATRO.Sdk.Ads.Scripts;
+using ALLATRO.Sdk.Ads.Scripts.AdMob;
+using ALLATRO.Sdk.Ads.Scripts.MoreGame;
+using ALLATRO.Sdk.Ads.Scripts.Popup;
+using ALLATRO.Sdk.Ads.Scripts.UnityAds;
+using ALLATRO.Sdk.ServiceAuthentication;
+using com.miralio.sdkminigame;
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+// The scenes Unity would load, built in code. Tests: Scenes.Register(); Scenes.Start(); (boot → SplashScreen → Lobby).
+public static partial class Scenes
+{
+	public const string Boot = "Boot";
+
+	public static void Register()
+	{
+		Scene(Boot, BuildBoot);
+		Scene("SplashScreen", Splash);
+		Scene("Lobby", Lobby);
+		Scene("SelectLevel", SelectLevel);
+		Scene("Loading", Loading);
+	}
+
+	public static void Start(float seconds = 3f)
+	{
+		Engine.LoadScene(Boot);
+		Engine.Run(seconds);
+	}
+
+	static GameObject Root(string name, params Type[] types)
+	{
+		GameObject go = Go(name);
+		foreach (Type t in types) go.AddComponent(t);
+		return go;
+	}
+
+	public static void BuildBoot()
+	{
+		Add<MiralioStudioSplashScript>("MiralioStudioSplash");
+		GameObject sound = Go("SoundController");
+		Add<SoundController>(sound).listSound = Enumerable.Range(0, 10).Select(i => Add<AudioSource>("sound" + i, sound, false).gameObject).ToArray();
+		SceneFading fade = Add<SceneFading>("SceneFading");
+		fade.blackScene = Add<Image>("blackScene", fade.gameObject, false);
+		fade.blackScene.color = new Color(0, 0, 0, 0);
+		foreach (Type t in new[] { typeof(InAppPurchaseController), typeof(VipController), typeof(DataSocial), typeof(AdmobController),
+			typeof(PlayGameServiceManager), typeof(PlayerPrefController), typeof(LoadJsonAchievement), typeof(LoadJsonQuest),
+			typeof(LoadJsonUpgradeItem), typeof(LoadJsonUpgrade), typeof(ServiceAuthenController) })
+			Root(t.Name, t);
+		Root("LoadJsonLanguage", typeof(StringLanguage), typeof(LoadJsonLanguage));
+		DialogSocial d = Add<DialogSocial>("DialogSocial");
+		d.panelDialog = Go("panelDialog", d.gameObject, false);
+		d.btnOk = Btn("btnOk", d.panelDialog);
+		d.txtContent = Add<Text>("txtContent", d.panelDialog);
+		Add<GoogleMobileAdsDemoScript>("GoogleMobileAdsDemoScript").adsInfoList = Enum.GetValues(typeof(RewardedAdsType)).Cast<RewardedAdsType>()
+			.Select(t => new AdsInfo { type = t, androidId = "rewarded-" + t, iOSId = "rewarded-" + t }).ToList();
+		GameObject sdk = Root("SDKManager", typeof(SDKManager), typeof(FacebookManager), typeof(AdsManager), typeof(CareManager),
+			typeof(ConnectionManager), typeof(ConfigLoader), typeof(TwitterManager), typeof(SupportManager));
+		Btn("CloseAds", sdk.GetComponent<AdsManager>().panel = Go("panel", sdk, false), sdk.GetComponent<AdsManager>().CloseAds);
+		GameObject ads = Root("AdManager", typeof(AdManager), typeof(AdMobController), typeof(UnityAdsController), typeof(ImageLoader));
+		FullPopupController full = Add<FullPopupController>("fullAd", ads);
+		full.panelAd = Go("panelAd", full.gameObject, false);
+		full.listSlideItem = Enumerable.Range(1, 3).Select(i => Add<SlideItem>("slide" + i, full.panelAd)).ToList();
+		Btn("CloseFullAd", full.panelAd, full.CloseAds);
+		NotFullPopupController notFull = Add<NotFullPopupController>("notFullAd", ads);
+		notFull.panelAd = Go("panelAd", notFull.gameObject, false);
+		notFull.popupItem = Add<NotFullPopupItem>("popupItem", notFull.panelAd);
+		Btn("OpenNotFullAd", notFull.panelAd, notFull.popupItem.OpenGame);
+		Btn("CloseNotFullAd", notFull.panelAd, notFull.popupItem.Close);
+		MoreGameController more = Add<MoreGameController>("MoreGameController", ads);
+		more.panelAd = Go("panelAd", more.gameObject, false);
+		more.listAdItem = Enumerable.Range(1, 4).Select(i => Add<MoreGameItem>("moreGame" + i, more.panelAd)).ToList();
+		foreach (MoreGameItem item in more.listAdItem) item.btPlay = Btn("btPlay", item.gameObject, item.OpenGame);
+		Btn("CloseMoreGames", more.panelAd, more.CloseAd);
+		Social();
+	}
+
+	public static void Splash()
+	{
+		SplashScreen s = Add<SplashScreen>("SplashScreen");
+		s.spineLoading = Go("spineLoading", s.gameObject);
+		Add<Animator>(s.spineLoading);
+		Add<FadeImage>("FadeImage").duration = 1f;
+	}
+
+	public static void SelectLevel()
+	{
+		GameObject root = Go("SelectLevel");
+		Add<SelectLevelControl>(root);
+		LevelManager lm = Add<LevelManager>(root);
+		lm.level = Enumerable.Range(1, 60).Select(i => Btn("level" + i, root).gameObject).ToArray();
+		lm.lockLevel = Enumerable.Range(1, 60).Select(i => Go("lock" + i, lm.level[i - 1])).ToArray();
+	}
+
+	public static void Loading()
+	{
+		Add<LoadingScreen>("LoadingScreen");
+	}
+}

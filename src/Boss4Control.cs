@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Boss 4 body: descends, opens fire (Constants.isFire) so its wings take damage, and dies once
+/// both wings are down.
+/// </summary>
+public class Boss4Control : MonoBehaviour
+{
+	public static Boss4Control instance;
+	public int def;
+	private int score;
+	private bool isEntered;
+
+	void Awake()
+	{
+		instance = this;
+		Constants.countBoss++;
+	}
+
+	void Start()
+	{
+		score = LoadJson.instance.scoreList[14];
+		def = LoadJson.instance.defendList[14];
+	}
+
+	void Update()
+	{
+		if (Constants.isGamePaused)
+		{
+			return;
+		}
+		if (!isEntered)
+		{
+			transform.position += new Vector3(0f, -0.014f, 0f);
+			if (transform.position.y <= 2.2f)
+			{
+				isEntered = true;
+				Constants.isFire = true;
+			}
+		}
+		else if (Constants.boss4State >= 2)
+		{
+			Constants.totalHit.Value++;
+			Constants.AddScore(score);
+			GameManager.Instance.explosionBossPool.New().SetInfo(transform.position);
+			Constants.countBoss--;
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Loading scene: loads the scene named in SCENE.
+/// </summary>
+public class LoadingScreen : MonoBehaviour
+{
+	public static string SCENE = "Lobby";
+
+	void Start()
+	{
+		StartCoroutine(Loading());
+	}
+
+	IEnumerator Loading()
+	{
+		yield return SceneManager.LoadSceneAsync(SCENE);
+	}
+}

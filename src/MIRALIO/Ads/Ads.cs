@@ -1,0 +1,4 @@
+// Imported by MenuEventListener; the namespace only has to exist.
+namespace MIRALIO.Ads
+{
+}

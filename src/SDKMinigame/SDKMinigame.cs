@@ -1,0 +1,4 @@
+// Imported by FacebookManager; the namespace only has to exist.
+namespace SDKMinigame
+{
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+	static T instance;
+
+	// Found in the scene, or created on a new persistent GameObject.
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = FindObjectOfType<T>();
+				if (instance == null)
+				{
+					GameObject obj = new GameObject(typeof(T).Name);
+					instance = obj.AddComponent<T>();
+					DontDestroyOnLoad(obj);
+				}
+			}
+			return instance;
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays the loaded level: each wave's enemies along their path, then the sub-boss and boss
+/// (prefabs "SubBoss"+n, "Boss"+n), then sets Constants.won.
+/// </summary>
+public class WaveControl : MonoBehaviour
+{
+	public static WaveControl instance;
+	public int pathType;
+	public EnemyControl[] enemies;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	IEnumerator Start()
+	{
+		// MapControll loads the level data in its Start.
+		yield return null;
+		LevelData data = LoadJson.instance.level;
+		if (data == null)
+		{
+			yield break;
+		}
+		foreach (WaveData wave in data.waves)
+		{
+			pathType = wave.pathType;
+			List<EnemyControl> spawned = new List<EnemyControl>();
+			for (int i = 0; i < wave.count; i++)
+			{
+				EnemyControl enemy = Instantiate(enemies[wave.enemy]);
+				enemy.SetInfo(wave.enemy, wave, i * wave.delay);
+				spawned.Add(enemy);
+			}
+			while (spawned.Exists(e => e != null))
+			{
+				yield return null;
+			}
+		}
+		if (data.subBoss > 0)
+		{
+			GameObject subBoss = (GameObject)Instantiate(Resources.Load("SubBoss" + data.subBoss));
+			subBoss.SetActive(false);
+			subBoss.GetComponent<NPCMain1Controll>().SetInfo((SubBossType)(data.subBoss - 1), transform.position);
+			while (Constants.countMiniBoss > 0)
+			{
+				yield return null;
+			}
+		}
+		if (data.boss > 0)
+		{
+			Instantiate(Resources.Load("Boss" + data.boss), transform.position, Quaternion.identity);
+		}
+		yield return null;
+		while (Constants.countBoss > 0)
+		{
+			yield return null;
+		}
+		if (!Constants.lose)
+		{
+			Constants.won = true;
+		}
+	}
+}

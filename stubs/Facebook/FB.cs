@@ -1,0 +1,215 @@
+// Stand-in for the Facebook SDK (Facebook.Unity): signed out by default; a test's FB.TestLogin signs a user in, and the Graph answers from this small state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+	public delegate void InitDelegate();
+	public delegate void HideUnityDelegate(bool isUnityShown);
+	public delegate void FacebookDelegate<T>(T result) where T : IResult;
+	public enum HttpMethod { GET, POST, DELETE }
+
+	public interface IResult
+	{
+		string Error { get; }
+		IDictionary<string, object> ResultDictionary { get; }
+		string RawResult { get; }
+		bool Cancelled { get; }
+	}
+	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+	public interface IGraphResult : IResult { Texture2D Texture { get; } }
+	public interface IAppRequestResult : IResult { string RequestID { get; } IEnumerable<string> To { get; } }
+	public interface IShareResult : IResult { string PostId { get; } }
+
+	public class AccessToken
+	{
+		public static AccessToken CurrentAccessToken { get; internal set; }
+		public string UserId { get; private set; }
+		public string TokenString { get; private set; }
+		public IEnumerable<string> Permissions { get; private set; }
+		public AccessToken(string userId, IEnumerable<string> permissions) { UserId = userId; TokenString = "token-" + userId; Permissions = permissions; }
+	}
+
+	class FBResult : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
+	{
+		public string Error { get; set; }
+		public string RawResult { get; set; }
+		public bool Cancelled { get; set; }
+		public Texture2D Texture { get; set; }
+		public AccessToken AccessToken { get { return AccessToken.CurrentAccessToken; } }
+		public string RequestID { get; set; }
+		public IEnumerable<string> To { get; set; }
+		public string PostId { get; set; }
+		public IDictionary<string, object> ResultDictionary { get { return string.IsNullOrEmpty(RawResult) ? null : FB.Parse(JsonDocument.Parse(RawResult).RootElement) as IDictionary<string, object>; } }
+		public FBResult(object raw) { RawResult = raw == null ? null : JsonSerializer.Serialize(raw); }
+	}
+
+	public static class FB
+	{
+		public class Friend { public string Id, Name; public int Score; }
+		static StandIn initRunner;
+		public static bool IsInitialized { get { return initRunner != null; } }
+		public static bool IsLoggedIn { get; private set; }
+		public static string TestUserId, TestUserName;
+		public static int TestScore = -1;
+		public static readonly List<Friend> TestFriends = new List<Friend>();
+		public static readonly HashSet<string> TestLikes = new HashSet<string>();
+		public static readonly List<string> TestPosts = new List<string>();
+
+		public static void TestLogin(string userId, string name)
+		{
+			TestUserId = userId;
+			TestUserName = name;
+			SignIn(new[] { "public_profile" });
+		}
+
+		public static void TestAddFriend(string id, string name, int score = -1) { TestFriends.Add(new Friend { Id = id, Name = name, Score = score }); }
+
+		internal static void Reset()
+		{
+			initRunner = null;
+			IsLoggedIn = false;
+			AccessToken.CurrentAccessToken = null;
+			TestUserId = TestUserName = null;
+			TestScore = -1;
+			TestFriends.Clear();
+			TestLikes.Clear();
+			TestPosts.Clear();
+		}
+
+		static void SignIn(IEnumerable<string> permissions)
+		{
+			IsLoggedIn = true;
+			AccessToken.CurrentAccessToken = new AccessToken(TestUserId, permissions);
+		}
+
+		static void Answer<T>(FacebookDelegate<T> callback, T result) where T : IResult
+		{
+			StandIn.Later(() => { if (callback != null) callback(result); });
+		}
+
+		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+		{
+			StandIn.Later(() => { initRunner = StandIn.Runner; if (onInitComplete != null) onInitComplete(); });
+		}
+
+		public static void LogOut()
+		{
+			IsLoggedIn = false;
+			AccessToken.CurrentAccessToken = null;
+		}
+
+		public static void ActivateApp() { }
+
+		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) { LogIn(permissions, callback); }
+		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) { LogIn(permissions, callback); }
+
+		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		{
+			StandIn.Later(() =>
+			{
+				if (TestUserId == null) { if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "cancelled", true } }) { Cancelled = true }); return; }
+				SignIn(permissions);
+				if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "user_id", TestUserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }));
+			});
+		}
+
+		public static void AppRequest(string message, IEnumerable<string> to = null, string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+		{
+			if (!IsLoggedIn) { Answer(callback, (IAppRequestResult)new FBResult(null) { Cancelled = true }); return; }
+			List<string> ids = to == null ? new List<string>() : to.ToList();
+			TestPosts.Add("request:" + string.Join(",", ids));
+			Answer(callback, (IAppRequestResult)new FBResult(new Dictionary<string, object> { { "request", TestPosts.Count.ToString() }, { "to", ids } }) { RequestID = TestPosts.Count.ToString(), To = ids });
+		}
+
+		public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
+		{
+			if (!IsLoggedIn) { Answer(callback, (IShareResult)new FBResult(null) { Cancelled = true }); return; }
+			TestPosts.Add("feed:" + link);
+			string id = TestUserId + "_" + TestPosts.Count;
+			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }) { PostId = id });
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, object formData = null)
+		{
+			StandIn.Later(() =>
+			{
+				FBResult r = Graph(query, method, formData);
+				if (callback != null) callback(r);
+			});
+		}
+
+		static Dictionary<string, object> User(string id, string name) { return new Dictionary<string, object> { { "id", id }, { "name", name } }; }
+
+		static FBResult Graph(string query, HttpMethod method, object formData)
+		{
+			if (!IsLoggedIn) return new FBResult(null) { Error = "An active access token must be used to query information about the current user." };
+			string[] parts = query.Split('?');
+			string[] path = parts[0].Trim('/').Split('/');
+			Dictionary<string, string> args = parts.Length < 2 ? new Dictionary<string, string>() : parts[1].Split('&').Select(a => a.Split('=')).ToDictionary(a => a[0], a => a.Length > 1 ? a[1] : "");
+			int limit = args.ContainsKey("limit") ? int.Parse(args["limit"]) : int.MaxValue;
+			int pic = Array.IndexOf(path, "picture");
+			if (pic > 0)
+			{
+				string id = path[pic - 1] == "me" ? TestUserId : path[pic - 1];
+				if (id != TestUserId && !TestFriends.Any(f => f.Id == id)) return new FBResult(null) { Error = "Unknown user " + id };
+				int w = args.ContainsKey("width") ? int.Parse(args["width"]) : 200, h = args.ContainsKey("height") ? int.Parse(args["height"]) : w;
+				return new FBResult(null) { Texture = new Texture2D(w, h) };
+			}
+			string p = string.Join("/", path);
+			if (p == "me" && method == HttpMethod.GET)
+			{
+				Dictionary<string, object> me = User(TestUserId, TestUserName);
+				string[] fields = args.ContainsKey("fields") ? args["fields"].Split(',').Select(f => f.Split('.')[0]).ToArray() : new string[0];
+				if (fields.Contains("first_name")) me["first_name"] = TestUserName.Split(' ')[0];
+				if (fields.Contains("age_range")) me["age_range"] = new Dictionary<string, object>();
+				if (fields.Contains("friends")) me["friends"] = new Dictionary<string, object> { { "data", new List<object>() }, { "summary", new Dictionary<string, object> { { "total_count", TestFriends.Count } } } };
+				return new FBResult(me);
+			}
+			if (p == "me/scores" && method == HttpMethod.POST)
+			{
+				IDictionary<string, string> form = formData as IDictionary<string, string>;
+				if (form == null || !form.ContainsKey("score")) return new FBResult(null) { Error = "(#100) Param score is required" };
+				TestScore = int.Parse(form["score"]);
+				return new FBResult(new Dictionary<string, object> { { "success", true } });
+			}
+			if ((p == "me/scores" || p == "app/scores") && method == HttpMethod.GET)
+			{
+				List<Friend> all = new List<Friend>();
+				if (TestScore >= 0) all.Add(new Friend { Id = TestUserId, Name = TestUserName, Score = TestScore });
+				if (p == "app/scores") all.AddRange(TestFriends.Where(f => f.Score >= 0));
+				return Data(all.OrderByDescending(f => f.Score).Select(f => (object)new Dictionary<string, object> { { "score", f.Score }, { "user", User(f.Id, f.Name) } }));
+			}
+			if (p == "me/invitable_friends")
+				return Data(TestFriends.Where(f => f.Score < 0).Take(limit).Select(f => (object)new Dictionary<string, object> { { "id", f.Id }, { "name", f.Name },
+					{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + f.Id + "/picture?width=128&height=128" } } } } } }));
+			if (path.Length == 3 && p.StartsWith("me/likes/"))
+				return Data(TestLikes.Where(l => l == path[2]).Select(l => (object)new Dictionary<string, object> { { "id", l } }));
+			if (p == "me/photos" && method == HttpMethod.POST)
+			{
+				TestPosts.Add("photo");
+				return new FBResult(new Dictionary<string, object> { { "id", TestPosts.Count.ToString() }, { "post_id", TestUserId + "_" + TestPosts.Count } });
+			}
+			return new FBResult(null) { Error = "Unsupported request: " + method + " " + query };
+		}
+
+		static FBResult Data(IEnumerable<object> items) { return new FBResult(new Dictionary<string, object> { { "data", items.ToList() } }); }
+
+		internal static object Parse(JsonElement e)
+		{
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Parse(p.Value));
+				case JsonValueKind.Array: return e.EnumerateArray().Select(Parse).ToList();
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number: return e.TryGetInt64(out long l) ? (object)l : e.GetDouble();
+				case JsonValueKind.True: return true;
+				case JsonValueKind.False: return false;
+				default: return null;
+			}
+		}
+	}
+}

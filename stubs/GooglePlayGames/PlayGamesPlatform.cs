@@ -1,0 +1,173 @@
+// Stand-in for Google Play Games (GooglePlayGames, .BasicApi, .BasicApi.SavedGame): the Social user's saved games kept in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
+using UnityEngine;
+
+namespace GooglePlayGames.BasicApi
+{
+	public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+	public enum LeaderboardStart { TopScores, PlayerCentered }
+	public enum LeaderboardCollection { Public, Social }
+	public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+
+	public class LeaderboardScoreData
+	{
+		public string Id { get; internal set; }
+		public bool Valid { get; internal set; }
+	}
+
+	public class PlayGamesClientConfiguration
+	{
+		public bool SavedGamesEnabled { get; private set; }
+
+		public class Builder
+		{
+			bool savedGames;
+			public Builder EnableSavedGames() { savedGames = true; return this; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { SavedGamesEnabled = savedGames }; }
+		}
+	}
+}
+
+namespace GooglePlayGames.BasicApi.SavedGame
+{
+	public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged, UseManual, UseLastKnownGood, UseMostRecentlySaved }
+	public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
+
+	public interface ISavedGameMetadata
+	{
+		bool IsOpen { get; }
+		string Filename { get; }
+		string Description { get; }
+		TimeSpan TotalTimePlayed { get; }
+		DateTime LastModifiedTimestamp { get; }
+	}
+
+	public struct SavedGameMetadataUpdate
+	{
+		public TimeSpan? UpdatedPlayedTime { get; private set; }
+		public string UpdatedDescription { get; private set; }
+
+		public struct Builder
+		{
+			TimeSpan? playedTime;
+			string description;
+			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { playedTime = newPlayedTime; return this; }
+			public Builder WithUpdatedDescription(string newDescription) { description = newDescription; return this; }
+			public SavedGameMetadataUpdate Build() { return new SavedGameMetadataUpdate { UpdatedPlayedTime = playedTime, UpdatedDescription = description }; }
+		}
+	}
+
+	public interface ISavedGameClient
+	{
+		void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback);
+		void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback);
+		void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback);
+		void FetchAllSavedGames(DataSource source, Action<SavedGameRequestStatus, List<ISavedGameMetadata>> callback);
+	}
+}
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform
+	{
+		class Metadata : ISavedGameMetadata
+		{
+			public bool IsOpen { get; set; }
+			public string Filename { get; set; }
+			public string Description { get; set; }
+			public TimeSpan TotalTimePlayed { get; set; }
+			public DateTime LastModifiedTimestamp { get; set; }
+			public byte[] Data = new byte[0];
+			public Metadata Copy(bool open) { Metadata m = (Metadata)MemberwiseClone(); m.IsOpen = open; return m; }
+		}
+
+		class SavedGameClient : ISavedGameClient
+		{
+			// Saved games of each signed-in user: user id -> file name -> last committed save.
+			internal static readonly Dictionary<string, Dictionary<string, Metadata>> saves = new Dictionary<string, Dictionary<string, Metadata>>();
+
+			static Dictionary<string, Metadata> Mine()
+			{
+				if (!Social.localUser.authenticated) return null;
+				if (!saves.ContainsKey(Social.localUser.id)) saves[Social.localUser.id] = new Dictionary<string, Metadata>();
+				return saves[Social.localUser.id];
+			}
+
+			public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
+			{
+				StandIn.Later(() =>
+				{
+					Dictionary<string, Metadata> mine = Mine();
+					if (mine == null) { callback(SavedGameRequestStatus.AuthenticationError, null); return; }
+					if (!mine.ContainsKey(filename)) mine[filename] = new Metadata { Filename = filename, Description = "", LastModifiedTimestamp = DateTime.Now };
+					callback(SavedGameRequestStatus.Success, mine[filename].Copy(true));
+				});
+			}
+
+			public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
+			{
+				StandIn.Later(() =>
+				{
+					Dictionary<string, Metadata> mine = Mine();
+					Metadata m = metadata as Metadata;
+					if (mine == null) { callback(SavedGameRequestStatus.AuthenticationError, null); return; }
+					if (m == null || !m.IsOpen || updatedBinaryData == null) { callback(SavedGameRequestStatus.BadInputError, null); return; }
+					m.IsOpen = false;
+					Metadata saved = m.Copy(false);
+					saved.Data = (byte[])updatedBinaryData.Clone();
+					saved.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? m.TotalTimePlayed;
+					saved.Description = updateForMetadata.UpdatedDescription ?? m.Description;
+					saved.LastModifiedTimestamp = DateTime.Now;
+					mine[m.Filename] = saved;
+					callback(SavedGameRequestStatus.Success, saved.Copy(false));
+				});
+			}
+
+			public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
+			{
+				StandIn.Later(() =>
+				{
+					Metadata m = metadata as Metadata;
+					if (Mine() == null) completedCallback(SavedGameRequestStatus.AuthenticationError, null);
+					else if (m == null || !m.IsOpen) completedCallback(SavedGameRequestStatus.BadInputError, null);
+					else completedCallback(SavedGameRequestStatus.Success, (byte[])m.Data.Clone());
+				});
+			}
+
+			public void FetchAllSavedGames(DataSource source, Action<SavedGameRequestStatus, List<ISavedGameMetadata>> callback)
+			{
+				StandIn.Later(() =>
+				{
+					Dictionary<string, Metadata> mine = Mine();
+					if (mine == null) callback(SavedGameRequestStatus.AuthenticationError, new List<ISavedGameMetadata>());
+					else callback(SavedGameRequestStatus.Success, mine.Values.Select(m => (ISavedGameMetadata)m.Copy(false)).ToList());
+				});
+			}
+		}
+
+		public static PlayGamesPlatform Instance { get; private set; } = new PlayGamesPlatform();
+		public static bool DebugLogEnabled { get; set; }
+		readonly SavedGameClient savedGame = new SavedGameClient();
+		PlayGamesClientConfiguration configuration;
+		public ISavedGameClient SavedGame { get { return configuration != null && configuration.SavedGamesEnabled ? savedGame : null; } }
+
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { Instance.configuration = configuration; }
+
+		public static PlayGamesPlatform Activate() { return Instance; }
+
+		public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
+		{
+			StandIn.Later(() => callback(new LeaderboardScoreData { Id = leaderboardId, Valid = Social.localUser.authenticated }));
+		}
+
+		internal static void Reset()
+		{
+			Instance = new PlayGamesPlatform();
+			SavedGameClient.saves.Clear();
+		}
+	}
+}
