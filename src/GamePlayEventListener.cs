@@ -23,6 +23,7 @@ public class GamePlayEventListener : MonoBehaviour
 		Constants.countMiniBoss = 0;
 		Constants.boss3State = 0;
 		Constants.boss4State = 0;
+		Constants.currentScore.Value = 0;
 		Constants.currentCoin.Value = 0;
 		Constants.currentCrystal.Value = 0;
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Win popup: on opening, records the level as completed and pays the run's coins and crystals.
+/// Win popup: on opening, records the level as completed, its best score, and pays the run's coins and crystals.
 /// </summary>
 public class WinControl : MonoBehaviour
 {
@@ -19,6 +19,13 @@ public class WinControl : MonoBehaviour
 		if (level > Constants.GetLevelCompleted())
 		{
 			Constants.SetLevelCompleted(level);
+		}
+		// The total high score is the sum of the levels' best scores.
+		int gain = Constants.currentScore - Constants.GetHighScore(level - 1);
+		if (gain > 0)
+		{
+			Constants.SetHighScore(level - 1, Constants.currentScore);
+			Constants.SetTotalHighScore(Constants.GetTotalHighScore() + gain);
 		}
 		Constants.levelCompleteToday++;
 		Constants.AddCoin((int)Constants.currentCoin);
