@@ -40,7 +40,7 @@ public static class Build
 	public static GameObject Find(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		return go != null ? go : All.LastOrDefault(g => g != null && g.name == name);
+		return go != null ? go : All.FirstOrDefault(g => g != null && g.name == name);
 	}
 
 	static MemberInfo Member(Type t, string name)

@@ -28,6 +28,7 @@ public static class Program
 			}
 			catch (Exception e) { Console.WriteLine("error: " + e); }
 		}
+		Engine.Quit();
 	}
 
 	static void Click(string name)

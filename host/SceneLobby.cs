@@ -44,6 +44,7 @@ public static partial class Scenes
 		GameObject root = Go("Menu");
 		MenuEventListener m = Add<MenuEventListener>(root);
 		Add<AudioSource>(root);
+		Social();
 		GameObject top = G(m, "canvasTop", root), show = G(m, "showCanvas", root, false), last = G(m, "LastCanvas", root),
 			upg = G(m, "LastUpgradeCanvas", root, false), item = G(m, "itemCanvas", root);
 		Add<ShowCanvas>(show);
@@ -195,6 +196,7 @@ public static partial class Scenes
 		ac.txtReward = rows.Select(r => Add<Text>("txtReward", r)).ToArray();
 		ac.claim = Enumerable.Range(1, 15).Select(i => Btn("claim" + i, rows[i - 1], () => ac.ClickClaim(i), false).gameObject).ToArray();
 		ac.btnClose = Btn("btnCloseArchiement", ach);
+		ac.txtCrystal = m.txtCrystal;
 		Buttons(last, ("btnArchiement", () => Show(ach)));
 		ConfirmDialog confirm = Add<ConfirmDialog>("ConfirmDialog", root, false);
 		confirm.itemList = Enumerable.Range(1, 7).Select(i => Add<RewardItem>("reward" + i, confirm.gameObject)).ToArray();

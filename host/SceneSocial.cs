@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using static Build;
 
-// SocialController (persistent, boot scene) with its share/leaderboard/invite/offer panels and their buttons.
+// SocialController (comes with the first Lobby, then persists; later copies destroy themselves) with its share/leaderboard/invite/offer panels and their buttons.
 public static partial class Scenes
 {
 	static GameObject Panel(object owner, GameObject parent, string field, params (string name, UnityAction click)[] buttons)

@@ -46,7 +46,7 @@ public static partial class Scenes
 		SceneFading fade = Add<SceneFading>("SceneFading");
 		fade.blackScene = Add<Image>("blackScene", fade.gameObject, false);
 		fade.blackScene.color = new Color(0, 0, 0, 0);
-		foreach (Type t in new[] { typeof(InAppPurchaseController), typeof(VipController), typeof(DataSocial), typeof(AdmobController),
+		foreach (Type t in new[] { typeof(InAppPurchaseController), typeof(VipController), typeof(DataSocial),
 			typeof(PlayGameServiceManager), typeof(PlayerPrefController), typeof(LoadJsonAchievement), typeof(LoadJsonQuest),
 			typeof(LoadJsonUpgradeItem), typeof(LoadJsonUpgrade), typeof(ServiceAuthenController) })
 			Root(t.Name, t);
@@ -55,7 +55,7 @@ public static partial class Scenes
 		d.panelDialog = Go("panelDialog", d.gameObject, false);
 		d.btnOk = Btn("btnOk", d.panelDialog);
 		d.txtContent = Add<Text>("txtContent", d.panelDialog);
-		Add<GoogleMobileAdsDemoScript>("GoogleMobileAdsDemoScript").adsInfoList = Enum.GetValues(typeof(RewardedAdsType)).Cast<RewardedAdsType>()
+		Add<GoogleMobileAdsDemoScript>(Root("AdmobController", typeof(AdmobController))).adsInfoList = Enum.GetValues(typeof(RewardedAdsType)).Cast<RewardedAdsType>()
 			.Select(t => new AdsInfo { type = t, androidId = "rewarded-" + t, iOSId = "rewarded-" + t }).ToList();
 		GameObject sdk = Root("SDKManager", typeof(SDKManager), typeof(FacebookManager), typeof(AdsManager), typeof(CareManager),
 			typeof(ConnectionManager), typeof(ConfigLoader), typeof(TwitterManager), typeof(SupportManager));
@@ -75,7 +75,6 @@ public static partial class Scenes
 		more.listAdItem = Enumerable.Range(1, 4).Select(i => Add<MoreGameItem>("moreGame" + i, more.panelAd)).ToList();
 		foreach (MoreGameItem item in more.listAdItem) item.btPlay = Btn("btPlay", item.gameObject, item.OpenGame);
 		Btn("CloseMoreGames", more.panelAd, more.CloseAd);
-		Social();
 	}
 
 	public static void Splash()
@@ -89,9 +88,10 @@ public static partial class Scenes
 	public static void SelectLevel()
 	{
 		GameObject root = Go("SelectLevel");
-		Add<SelectLevelControl>(root);
+		SelectLevelControl sl = Add<SelectLevelControl>(root);
+		sl.btnBack = Btn("btnBack", root);
 		LevelManager lm = Add<LevelManager>(root);
-		lm.level = Enumerable.Range(1, 60).Select(i => Btn("level" + i, root).gameObject).ToArray();
+		lm.level = Enumerable.Range(1, 60).Select(i => Btn("level" + i, root, () => sl.PlayLevel(i)).gameObject).ToArray();
 		lm.lockLevel = Enumerable.Range(1, 60).Select(i => Go("lock" + i, lm.level[i - 1])).ToArray();
 	}
 

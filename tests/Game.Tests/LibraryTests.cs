@@ -1,0 +1,48 @@
+using System;
+using com.dev.util.SecurityHelper;
+using RenleRa.Json.Examples;
+using UnityEngine;
+using UnityToolbag;
+using Xunit;
+
+public class LibraryTests
+{
+	[Fact]
+	public void J43_AesRoundTripAndDigests()
+	{
+		AesEncryption aes = new AesEncryption("pass", "salt-key");
+		string secret = aes.Encrypt("coins=100");
+		Assert.NotEqual("coins=100", secret);
+		Assert.Equal(secret, new AesEncryption("pass", "salt-key").Encrypt("coins=100"));
+		Assert.Equal("coins=100", aes.Decrypt(secret));
+		Assert.Null(new AesEncryption("other", "salt-key").Decrypt(secret));
+		Assert.Null(aes.Decrypt("not base64!"));
+		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", HashHelper.md5("abc"));
+		Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", HashHelper.sha256("abc"));
+		Assert.Null(HashHelper.md5(null));
+	}
+
+	[Fact]
+	public void J44_NetworkTimeFallsBackToLocalClockOffline()
+	{
+		DateTime now = DateTimeUtil.GetCurrentTime();
+		Assert.True(Math.Abs((now - DateTime.Now).TotalHours) < 8);
+		Assert.Equal(DateTime.Now.Date, DateTimeUtil.NistTimeToDatetime(0).Date);
+	}
+
+	[Fact]
+	public void J45_VendoredPieces()
+	{
+		World.Reset();
+		new JNSimpleObjectSample().Sample();
+		Assert.Contains("4", Engine.Logs);
+		Assert.Equal(Screen.width, UniWebViewHelper.screenWidth);
+		Assert.Equal("file:///android_asset/a.html", UniWebViewHelper.streamingAssetURLForPath("a.html"));
+		GameObject go = new GameObject("cached");
+		Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+		CacheBehaviour cache = go.AddComponent<CacheBehaviour>();
+		Assert.Same(body, cache.rigidbody2D);
+		Assert.Same(go.transform, cache.transformH);
+		Assert.Null(cache.renderer);
+	}
+}
