@@ -12,6 +12,7 @@ public static class Build
 {
 	public static readonly List<GameObject> All = new List<GameObject>();
 	static int start;
+	static bool asset;
 	const BindingFlags F = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 	static readonly Assembly game = typeof(MenuEventListener).Assembly;
 
@@ -20,12 +21,18 @@ public static class Build
 		Engine.RegisterScene(name, () => { All.RemoveAll(g => g == null); start = All.Count; build(); FillAll(); });
 	}
 
+	// Prefab builders: their objects are assets, kept out of the scene registry.
+	public static void Prefab(string name, Func<GameObject> build)
+	{
+		Engine.RegisterPrefab(name, () => { asset = true; try { return build(); } finally { asset = false; } });
+	}
+
 	public static GameObject Go(string name, GameObject parent = null, bool active = true)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent.transform);
 		go.SetActive(active);
-		All.Add(go);
+		if (!asset) All.Add(go);
 		return go;
 	}
 
@@ -101,7 +108,7 @@ public static class Build
 	}
 
 	static bool Serialized(FieldInfo f) =>
-		!f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+		!f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
 		&& (f.IsPublic || f.GetCustomAttributes().Any(a => a.GetType().Name == "SerializeField"));
 
 	static void FillAll()
@@ -151,7 +158,7 @@ public static class Build
 			try { UnityEngine.Object o = (UnityEngine.Object)Activator.CreateInstance(t, true); o.name = name; return o; }
 			catch (Exception) { return null; }
 		}
-		if (t.IsClass && t.Assembly == game && t.IsSerializable)
+		if (t.IsClass && t.Assembly == game && t.IsDefined(typeof(SerializableAttribute), false))
 		{
 			object o = Activator.CreateInstance(t, true);
 			Fill(o, null);

@@ -110,7 +110,8 @@ public static partial class Scenes
 		GameObject setting = G(m, "panelSetting", root, false);
 		Add<TestLike>(setting);
 		ShowWebview faq = Add<ShowWebview>(setting);
-		Buttons(setting, ("btnFAQ", faq.Show), ("btnCloseSetting", () => setting.SetActive(false)));
+		Buttons(setting, ("btnFAQ", faq.Show), ("SaveGame", () => Singleton<PlayGameServiceManager>.Instance.SaveGame()),
+			("TwitterLogout", () => SocialController.instance.TwitterLogout()), ("btnCloseSetting", () => setting.SetActive(false)));
 		PanelInfo info = Add<PanelInfo>("PanelInfo", root);
 		GameObject pInfo = G(m, "panelInfo", info.gameObject, false);
 		info.vipCard = Go("vipCard", pInfo);

@@ -28,8 +28,12 @@ public static partial class Scenes
 		Add<ResetText>(shot).inputText = s.textInputShareImg = Add<InputField>("textInputShareImg", shot);
 		GameObject tweet = Panel(s, r, "panelShareTwitter", ("TweetByAPI", s.TweetByAPI), ("ClosePanelTwitterShareFedd", s.ClosePanelTwitterShareFedd));
 		Add<ResetText>(tweet).inputText = s.textInputShareTwitter = Add<InputField>("textInputShareTwitter", tweet);
-		Add<HandlePanelLeaderBoard>(Panel(s, r, "panelLeaderBoard", ("GetleaderBoardSpecial", s.GetleaderBoardSpecial),
+		HandlePanelLeaderBoard lb = Add<HandlePanelLeaderBoard>(Panel(s, r, "panelLeaderBoard", ("GetleaderBoardSpecial", s.GetleaderBoardSpecial),
 			("ClosePanelLeadboard", s.ClosePanelLeadboard)));
+		lb.rows = Many("rank", 10, lb.gameObject, false);
+		lb.txtName = lb.rows.Select(g => Add<Text>("txtName", g)).ToArray();
+		lb.txtScore = lb.rows.Select(g => Add<Text>("txtScore", g)).ToArray();
+		lb.imgAvatar = lb.rows.Select(g => Add<Image>("imgAvatar", g)).ToArray();
 		GameObject invite = Panel(s, r, "panelInviteFriendsRandom", ("InviteRandom", s.InviteRandom), ("AddAllInviteRandom", s.AddAllInviteRandom),
 			("InviteRandomClose", s.InviteRandomClose));
 		s.ScoreScrollListInviteRandom = Go("ScoreScrollListInviteRandom", invite);

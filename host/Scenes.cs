@@ -23,6 +23,18 @@ public static partial class Scenes
 		Scene("Lobby", Lobby);
 		Scene("SelectLevel", SelectLevel);
 		Scene("Loading", Loading);
+		foreach (SubBossType t in new[] { SubBossType.SubBoss1, SubBossType.SubBoss2 }) Prefab(t.ToString(), () => SubBoss(t));
+	}
+
+	public static GameObject SubBoss(SubBossType type)
+	{
+		GameObject g = Go(type.ToString());
+		Add<SpriteRenderer>(g);
+		Add<CircleCollider2D>(g);
+		NPCMain1Controll n = Add<NPCMain1Controll>(g);
+		n.type = type;
+		Fill(n, g);
+		return g;
 	}
 
 	public static void Start(float seconds = 3f)
