@@ -18,7 +18,14 @@ public static class Build
 
 	public static void Scene(string name, Action build)
 	{
-		Engine.RegisterScene(name, () => { All.RemoveAll(g => g == null); start = All.Count; build(); FillAll(); });
+		Engine.RegisterScene(name, () =>
+		{
+			Console.WriteLine("[scene] " + name);
+			All.RemoveAll(g => g == null);
+			start = All.Count;
+			build();
+			FillAll();
+		});
 	}
 
 	// Prefab builders: their objects are assets, kept out of the scene registry.
@@ -99,12 +106,6 @@ public static class Build
 		Button b = Add<Button>(go);
 		if (onClick != null) b.onClick.AddListener(onClick);
 		return b;
-	}
-
-	public static void On(string name, UnityAction onClick)
-	{
-		Button b = Find(name).GetComponent<Button>();
-		b.onClick.AddListener(onClick);
 	}
 
 	static bool Serialized(FieldInfo f) =>
