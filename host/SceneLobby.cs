@@ -72,6 +72,9 @@ public static partial class Scenes
 			return a;
 		}).ToArray();
 		m.mainUpdate = Many("mainUpdate", 12, upg);
+		// The plane slide: its page selects a plane (src has no selector script; this does what its callers expect).
+		G(m, "slideCanvas", root);
+		for (int i = 1; i <= 12; i++) { int id = i; Btn("plane" + id, m.slideCanvas, () => { Constants.currentPlane.Value = id; m.CheckActive(); }); }
 
 		foreach (string f in new[] { "itemShop", "archiement", "quest", "onlineGift", "RankingButton", "ShareButton", "btnInfo", "btnMoreGame" }) B(m, f, last);
 		B(m, "restorePurchase", last, m.RestorePurchase);
@@ -117,7 +120,8 @@ public static partial class Scenes
 		info.vipCard = Go("vipCard", pInfo);
 		info.namePlayer = Add<Text>("namePlayer", pInfo);
 		info.imgAvatar = Add<Image>("imgAvatar", pInfo);
-		Buttons(pInfo, ("btnCloseInfo", () => pInfo.SetActive(false)));
+		info.imgAvatar.sprite = Sprite.Create(new Texture2D(70, 70), new Rect(0, 0, 70, 70), Vector2.zero);
+		Buttons(pInfo, ("btnCloseInfo", () => pInfo.SetActive(false)), ("btnFacebook", () => SocialController.instance.LoadTextureInLocalSocial()));
 		GameObject firstIap = G(m, "panelFirstIAP", root, false);
 		Buttons(firstIap, ("BuyThunder", () => InAppPurchaseController.instance.BuyPlane()), ("ClickCloseFirstIAP", Add<PanelFirstIAP>(firstIap).ClickClose));
 		GameObject vip = G(m, "panelBuyVip", root, false);

@@ -18,19 +18,21 @@ public static partial class Scenes
 
 	public static void Register()
 	{
+		GameServerRequests.Install();
 		Scene(Boot, BuildBoot);
 		Scene("SplashScreen", Splash);
 		Scene("Lobby", Lobby);
 		Scene("SelectLevel", SelectLevel);
 		Scene("Loading", Loading);
 		foreach (SubBossType t in new[] { SubBossType.SubBoss1, SubBossType.SubBoss2 }) Prefab(t.ToString(), () => SubBoss(t));
+		RegisterGame();
 	}
 
 	public static GameObject SubBoss(SubBossType type)
 	{
 		GameObject g = Go(type.ToString());
 		Add<SpriteRenderer>(g);
-		Add<CircleCollider2D>(g);
+		Add<CircleCollider2D>(g).enabled = false;
 		NPCMain1Controll n = Add<NPCMain1Controll>(g);
 		n.type = type;
 		Fill(n, g);
@@ -72,6 +74,9 @@ public static partial class Scenes
 		GameObject sdk = Root("SDKManager", typeof(SDKManager), typeof(FacebookManager), typeof(AdsManager), typeof(CareManager),
 			typeof(ConnectionManager), typeof(ConfigLoader), typeof(TwitterManager), typeof(SupportManager));
 		Btn("CloseAds", sdk.GetComponent<AdsManager>().panel = Go("panel", sdk, false), sdk.GetComponent<AdsManager>().CloseAds);
+		Set(Set(sdk.GetComponent<ConfigLoader>(), "password", "GalaxyShooterSDK"), "saltKey", "miralio.sdkminigame");
+		Set(Set(sdk.GetComponent<TwitterManager>(), "CONSUMER_KEY", "twitter-consumer-key"), "CONSUMER_SECRET", "twitter-consumer-secret");
+		sdk.GetComponent<SDKManager>().nameGame = "Galaxy Shooter";
 		GameObject ads = Root("AdManager", typeof(AdManager), typeof(AdMobController), typeof(UnityAdsController), typeof(ImageLoader));
 		FullPopupController full = Add<FullPopupController>("fullAd", ads);
 		full.panelAd = Go("panelAd", full.gameObject, false);
@@ -94,6 +99,7 @@ public static partial class Scenes
 		SplashScreen s = Add<SplashScreen>("SplashScreen");
 		s.spineLoading = Go("spineLoading", s.gameObject);
 		Add<Animator>(s.spineLoading);
+		UnityEngine.Object.DontDestroyOnLoad(s.gameObject); // kept over the async load of Lobby: it then hides its own canvas
 		Add<FadeImage>("FadeImage").duration = 1f;
 	}
 

@@ -46,6 +46,8 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
 	RewardedAdsType curAdsType;
+	// Set while this script's video plays: AdManager's AdMob videos play on the same shared object.
+	bool isShowingVideo;
     private static string outputMessage = string.Empty;
 	/// <summary>
 	/// Write-only; the stored message is never read back in this class.
@@ -180,6 +182,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 		if (rewardedAds.IsLoaded())
 		{
 			rewardedAds.Show();
+			isShowingVideo = true;
 			// Hides the video button so it cannot be pressed again while this ad is playing.
 			RecommendControl.instance.ShowVideoButton(false);
 		}
@@ -302,6 +305,8 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 	/// </summary>
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
+		if (!isShowingVideo) return;
+		isShowingVideo = false;
 		if (GamePlayEventListener.instance != null)
 			RequestRewardBasedVideo(rewardedAds,RewardedAdsType.SAVEME);
 		Constants.isReduce10Percent = true;
@@ -321,6 +326,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 	/// </summary>
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
+        if (!isShowingVideo) return;
         // The popup waits one second, so the reward below is granted and saved before the
         // confirmation appears.
         StartCoroutine(ShowRewardedPopUp());

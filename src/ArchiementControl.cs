@@ -103,8 +103,7 @@ public class ArchiementControl : MonoBehaviour
 		{
 			txtCrystal.text = Constants.lastCrystal.Value.ToString();
 		}
-		// The notification count is lowered once per call, so each row should be claimed only
-		// once.
 		Constants.countNotifiAchievement--;
+		MenuEventListener.instance.CheckNotifiAchievement();
 	}
 }

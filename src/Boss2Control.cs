@@ -88,6 +88,7 @@ public class Boss2Control : MonoBehaviour
         MyPlaneController.instance.isFire = false;
 
         hpBarProcess = heathBar.GetComponent<ProgressBarBehaviour>();
+        skeletonAnimation = spineBoss.GetComponent<SkeletonAnimation>();
         UpdateHP();
 
         // Moves 0.014 units per frame, so the descent speed depends on frame rate.
@@ -143,8 +144,7 @@ public class Boss2Control : MonoBehaviour
             }
 
             // counter2 makes the mid-fight burst of 20 coins, the wing explosions and the form
-            // change run once. If HideSprite has not yet set skeletonAnimation, WaitChangeAnim
-            // would use a null reference.
+            // change run once.
             if (indexHealth <= 30 && counter2 == 0)
             {
                 for (int i = 0; i < 20; i++)

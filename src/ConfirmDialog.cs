@@ -51,7 +51,7 @@ public class ConfirmDialog : MonoBehaviour
             pos++;
         }
 
-        // Hides the unused trailing slots; slots that were filled are never reactivated here.
+        // Hides the unused trailing slots; a filled slot shows itself again in SetInfo.
         if (pos < itemList.Length)
         {
             for (int i = pos; i < itemList.Length; i++)

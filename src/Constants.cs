@@ -224,6 +224,10 @@ public static class Constants
 		{
 			PlayerPrefs.SetInt("claim" + id, 1);
 			countNotifiAchievement++;
+			if (MenuEventListener.instance != null)
+			{
+				MenuEventListener.instance.CheckNotifiAchievement();
+			}
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				PlayGameServiceManager.Instance.UpdateAchievement(id);

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Gameplay-scene UI controller: resets the run's state and opens the win or lose popup. instance
-/// is null outside the gameplay scene.
+/// Gameplay-scene UI controller: resets the run's state, opens the win or lose popup (pausing on a
+/// loss) and revives the player when the lose popup is resumed. instance is null outside the
+/// gameplay scene.
 /// </summary>
 public class GamePlayEventListener : MonoBehaviour
 {
@@ -30,6 +31,16 @@ public class GamePlayEventListener : MonoBehaviour
 
 	void Update()
 	{
+		Constants.isRestartFire = false;
+		if (isEnd && Constants.lose && !losePopup.activeSelf)
+		{
+			// SaveMeDone.ClickResume closed the popup: play on with full energy, sub-bosses fire again.
+			Constants.lose = false;
+			Constants.isRestartFire = true;
+			MyPlaneController.instance.energy = Constants.energyPlane.Value;
+			MyPlaneController.instance.colliderPlayer.enabled = true;
+			isEnd = false;
+		}
 		if (isEnd)
 		{
 			return;
@@ -41,6 +52,9 @@ public class GamePlayEventListener : MonoBehaviour
 		}
 		else if (Constants.lose)
 		{
+			// Paused until SaveMeDone.ClickResume.
+			Constants.isGamePaused = true;
+			Time.timeScale = 0;
 			losePopup.SetActive(true);
 			isEnd = true;
 		}

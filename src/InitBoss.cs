@@ -26,11 +26,11 @@ public class InitBoss : MonoBehaviour
             int subBoss = Random.Range(0, 2);
             if(subBoss == 0)
             {
-                Instantiate(Resources.Load("SubBoss1"), transform.position, Quaternion.identity);
+                ((GameObject)Instantiate(Resources.Load("SubBoss1"), transform.position, Quaternion.identity)).GetComponent<NPCMain1Controll>().SetInfo(SubBossType.SubBoss1, transform.position);
             }
             else
             {
-                Instantiate(Resources.Load("SubBoss2"), transform.position, Quaternion.identity);
+                ((GameObject)Instantiate(Resources.Load("SubBoss2"), transform.position, Quaternion.identity)).GetComponent<NPCMain1Controll>().SetInfo(SubBossType.SubBoss2, transform.position);
             }
             
             // Resetting here gives one boss per request until other code clears the flag again.

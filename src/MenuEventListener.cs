@@ -213,6 +213,8 @@ public class MenuEventListener : MonoBehaviour
     void OnAdRewarded(int rewards)
     {
         Constants.AddCoin(rewards);
+        Constants.SaveCoin();
+        UpdateText();
     }
 
     void OnAdClosed()
@@ -369,7 +371,9 @@ public class MenuEventListener : MonoBehaviour
 
     void Start()
     {
-        
+        AdManager.Instance.onAdInterstitialOpening += OnAdOpening;
+        AdManager.Instance.onAdInterstitialClosed += OnAdClosed;
+        AdManager.Instance.onAdInterstitialReward += OnAdRewarded;
         // The offers roll only when no interstitial was shown this visit. Random.Range with int
         // bounds excludes the upper bound, so it returns 0, 1 or 2, and each offer has a
         // one-in-three chance.
@@ -437,6 +441,7 @@ public class MenuEventListener : MonoBehaviour
             isUpgradeOpen = true;
             Constants.isShowUpgrade = false;
         }
+        CheckNotifiAchievement();
     }
     /// <summary>
     /// Counts every entry into the menu scene. The first entry never shows an interstitial. After
@@ -1096,6 +1101,7 @@ public class MenuEventListener : MonoBehaviour
         {
             // A shop opened from the upgrade view returns to that view. Otherwise it returns to
             // the main view, and the info canvas comes back if PopupManager had hidden it.
+            canvasTop.SetActive(true);
             if (!isUpgradeOpen)
             {
                 showCanvas.SetActive(true);

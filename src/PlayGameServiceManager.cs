@@ -336,9 +336,11 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
             // Must stay equal to the slot name in LoadGame, or saving and loading use different
             // slots.
             const string filename = "MySaveGame";
-            ReadSaveGame(filename, readCallback);
-            WriteSaveGame(currentGame,
-                SaveData.ToBytes(saveData), writeCallback);
+            ReadSaveGame(filename, (status, game) =>
+            {
+                readCallback(status, game);
+                if (status == SavedGameRequestStatus.Success) WriteSaveGame(game, SaveData.ToBytes(saveData), writeCallback);
+            });
         }
     }
 
@@ -476,6 +478,6 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
     private void CheckYoutubeSubscriptionCallback(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
     {
         Debug.Log("CheckYoutubeSubscriptionCallback : " + response.IsSuccess + " : Message : " +
-                  response.Message + "StatusCode: " + response.StatusCode + "Data: " + response.Data);
+                  response.Message + "StatusCode: " + response.StatusCode + "Data: " + response.DataAsText);
     }
 }

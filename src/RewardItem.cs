@@ -13,6 +13,7 @@ public class RewardItem : MonoBehaviour {
 	public Sprite missleIcon;
 	public Sprite shieldIcon;
 	public Sprite supportIcon;
+	public Sprite energyIcon;
 	public Sprite aircraftIcon;
 
 	public void SetInfo(BonusItemType type, int count)
@@ -33,6 +34,9 @@ public class RewardItem : MonoBehaviour {
 		case BonusItemType.support:
 			icon.sprite = supportIcon;
 			break;
+		case BonusItemType.energy:
+			icon.sprite = energyIcon;
+			break;
 		case BonusItemType.aircraft:
 			icon.sprite = aircraftIcon;
 			break;
@@ -44,5 +48,6 @@ public class RewardItem : MonoBehaviour {
 		else {
 			num.text = count.ToString();
 		}
+		gameObject.SetActive(true);
 	}
 }

@@ -365,10 +365,6 @@ public class SocialController : MonoBehaviour
 
         SDKManager.instance.InviteFriendsRandom("play with me", listInviteFriendsRandom);
         panelInviteFriendsRandom.SetActive(false);
-        // Turning the toggles off after the request triggers their listeners, which empties the
-        // selection. The reward below uses the selection count, so by the time the callback runs
-        // it can be zero.
-        RemoveAllInviteRandom();
     }
 
     public void InviteRandomClose()
@@ -442,6 +438,7 @@ public class SocialController : MonoBehaviour
         panelInviteFriendsRandom.SetActive(true);
         // The selection is cleared before the toggles are rebuilt, so ids from a previous list are
         // not invited.
+        RemoveAllInviteRandom();
         listInviteFriendsRandom.Clear();
         listToggleInviteFriendsRandom.Clear();
 
@@ -459,8 +456,7 @@ public class SocialController : MonoBehaviour
             }
 
             string id = listUser[i].id;
-            // Listeners are added each time a list arrives and never removed, so reused toggles
-            // pile up handlers from earlier lists.
+            itemInviteRandom.btToggle.onValueChanged.RemoveAllListeners();
             itemInviteRandom.btToggle.onValueChanged.AddListener(delegate(bool on)
             {
                 AddToListInviteRandom(id, on);

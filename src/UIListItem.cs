@@ -358,6 +358,7 @@ public class UIListItem : MonoBehaviour
 				Constants.lastCrystal.Value -= costGold1;
 				Constants.AddCoin(5000);
 				Constants.SaveCoin();
+				Constants.SaveCrystal();
 				MenuEventListener.instance.UpdateText();
 				CheckEnableButton();
 				Constants.isReduce10Percent = false;
@@ -375,6 +376,7 @@ public class UIListItem : MonoBehaviour
 				Constants.lastCrystal.Value -= costGold2;
 				Constants.AddCoin(10000);
 				Constants.SaveCoin();
+				Constants.SaveCrystal();
 				MenuEventListener.instance.UpdateText();
 				CheckEnableButton();
 				Constants.isReduce10Percent = false;
@@ -392,6 +394,7 @@ public class UIListItem : MonoBehaviour
 				Constants.lastCrystal.Value -= costGold3;
 				Constants.AddCoin(15000);
 				Constants.SaveCoin();
+				Constants.SaveCrystal();
 				MenuEventListener.instance.UpdateText();
 				CheckEnableButton();
 				Constants.isReduce10Percent = false;

@@ -60,9 +60,12 @@ public class WaveControl : MonoBehaviour
 		{
 			yield return null;
 		}
-		if (!Constants.lose)
+		// Lets the last coins reach the player before the win popup pays them; a lost run wins only once revived.
+		yield return new WaitForSeconds(2f);
+		while (Constants.lose)
 		{
-			Constants.won = true;
+			yield return null;
 		}
+		Constants.won = true;
 	}
 }

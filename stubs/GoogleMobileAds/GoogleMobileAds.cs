@@ -41,6 +41,7 @@ namespace GoogleMobileAds.Api
 		{
 			if (!loaded) return;
 			loaded = false;
+			Debug.Log("Interstitial shown");
 			StandIn.Later(() => OnAdOpening?.Invoke(this, EventArgs.Empty), 1);
 			StandIn.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty), 2);
 		}

@@ -90,10 +90,10 @@ namespace UnityEngine
 	{
 		readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-		// A plain device: objects chain, "android_id" answers the device id, everything else the default.
+		// A plain device: objects chain (no other app installed: no launch intent), "android_id" answers the device id, everything else the default.
 		static T Answer<T>(string cls, string name, object[] args)
 		{
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(cls + "." + name);
+			if (typeof(T) == typeof(AndroidJavaObject)) return name == "getLaunchIntentForPackage" ? default : (T)(object)new AndroidJavaObject(cls + "." + name);
 			if (typeof(T) == typeof(string) && Array.IndexOf(args, "android_id") >= 0) return (T)(object)SystemInfo.deviceUniqueIdentifier;
 			return default;
 		}

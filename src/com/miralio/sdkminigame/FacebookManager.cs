@@ -119,7 +119,7 @@ namespace com.miralio.sdkminigame
             }
 
             LoadLeaderBoard();
-            LoadUserIDAccessToken();
+            idUserAccessToken = LoadUserIDAccessToken();
         }
 
         private void SetInit()
@@ -213,6 +213,10 @@ namespace com.miralio.sdkminigame
                 {
                     login_error("Login Failed!");
                 }
+            }
+            else
+            {
+                StartCoroutine(DelayLogin());
             }
         }
 
@@ -891,7 +895,7 @@ namespace com.miralio.sdkminigame
 
             JsonReader reader = new JsonReader(result.RawResult);
 
-            var parsedSearchResults = JsonMapper.ToObject<Dictionary<string, object>>(reader);
+            var parsedSearchResults = result.ResultDictionary;
             listUserInviteRandom.Clear();
             List<object> listAllFriends = (List<object>)result.ResultDictionary["data"];
             // Random starting offset into the response. For example, with 20 friends and a limit
@@ -1141,7 +1145,7 @@ namespace com.miralio.sdkminigame
                 return;
             }
             JsonReader reader = new JsonReader(result.RawResult);
-            var parsedSearchResults = JsonMapper.ToObject<Dictionary<string, object>>(reader);
+            var parsedSearchResults = result.ResultDictionary;
 
             MemberInfor memberInfor = new MemberInfor();
 

@@ -297,7 +297,7 @@ namespace com.miralio.sdkminigame {
         {
             if (this.CheckLogin())
             {
-                StartCoroutine(TwitterAPI.CheckFollow(GetUsername(), "Example_Studio", CONSUMER_KEY, CONSUMER_SECRET, m_AccessTokenResponse, new PostTweetCallback(OnCheckFollow)));
+                StartCoroutine(TwitterAPI.CheckFollow(GetUsername(), "Example_Dev", CONSUMER_KEY, CONSUMER_SECRET, m_AccessTokenResponse, new PostTweetCallback(OnCheckFollow)));
             }
         }
 
@@ -306,13 +306,13 @@ namespace com.miralio.sdkminigame {
             if (success)
             {
                 // Expects JSON shaped as { relationship: { source: { following: bool } } }.
-                Dictionary<string, object> form = Newtonsoft.Json.JsonConvert.DeserializeObject(msg) as Dictionary<string, object>;
+                var form = Newtonsoft.Json.Linq.JObject.Parse(msg);
                 if (form != null)
                 {
-                    Dictionary<string, object> relationship = form ["relationship"] as Dictionary<string, object>;
+                    var relationship = form ["relationship"] as Newtonsoft.Json.Linq.JObject;
                     if (relationship != null)
                     {
-                        Dictionary<string, object> source = relationship ["source"] as Dictionary<string, object>;
+                        var source = relationship ["source"] as Newtonsoft.Json.Linq.JObject;
                         if ((bool)source ["following"])
                         {
                             // The reward is paid only once. After SetFollowedTwitter, later checks

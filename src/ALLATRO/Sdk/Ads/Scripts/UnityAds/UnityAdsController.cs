@@ -191,6 +191,11 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
                         adsManager.onAdInterstitialReward(lastRewardValue);
                     }
 
+                    if (adsManager.onAdInterstitialClosed != null)
+                    {
+                        adsManager.onAdInterstitialClosed();
+                    }
+
                     break;
                 // A skipped ad only reports closing and pays nothing.
                 case ShowResult.Skipped:

@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public class MissionTests
+{
+	static readonly string Today = DateTime.Now.ToString("yyyyMMdd");
+
+	// A fresh install (or the saved prefs set by `prefs`), started as the host does.
+	static void Start(int level = 0, Action prefs = null)
+	{
+		World.Reset();
+		Constants.isLoadAchievement = false;
+		Constants.SetLevelCompleted(level);
+		prefs?.Invoke();
+		PlayerPrefController.LoadToday();
+		Scenes.Start(4f);
+	}
+
+	// Sets every day's counter (1000 is past any mission's number), as their writers do.
+	static void Counters(int v = 1000)
+	{
+		foreach (var f in typeof(Constants).GetFields().Where(f => f.Name.EndsWith("Today") && f.FieldType == typeof(int))) f.SetValue(null, v);
+		Constants.onlineGiftOpenedToday.Value = v;
+		DailyMissionController.instance.UpdateMissionProgress();
+	}
+
+	static void Lobby()
+	{
+		Engine.LoadScene("Lobby");
+		Engine.Step(2);
+	}
+
+	static DailyMissionItem Row(int i) => World.Find("mission" + i).GetComponent<DailyMissionItem>();
+
+	[Fact]
+	public void J18_SavedMissionsRestoreAndProgressFromTheDaysCounters()
+	{
+		Start(prefs: () =>
+		{
+			PlayerPrefs.SetString("missionDay", Today);
+			PlayerPrefs.SetInt("hasTodayMission", 1);
+			PlayerPrefs.SetInt("dailymissionNo", 2);
+			PlayerPrefs.SetInt("dailymissionList0TemplateIndex", 8);
+			PlayerPrefs.SetInt("dailymissionList1TemplateIndex", 1);
+			PlayerPrefs.SetInt("onlineGiftOpenedToday", 1);
+		});
+		Assert.Equal(new[] { 8, 1 }, Constants.todayMissions.Select(m => m.templateIndex));
+		Assert.False(World.Find("notificationBG").activeSelf);
+		UnityEngine.Object.FindObjectOfType<ReceiveEvent>().btRcveiveGift(0);
+		Assert.Equal("1", World.Text("notiText"));
+		World.Click("quest");
+		Assert.True(Row(1).Complete.gameObject.activeSelf);
+		Assert.Equal("Share the game 1 time", Row(2).name.text);
+		Assert.Equal("0/1", Row(2).progress.text);
+		Assert.False(World.Find("mission3").activeSelf);
+	}
+
+	[Fact]
+	public void J19_ClaimTheDaysRewardThenClose()
+	{
+		Start(level: 20);
+		Counters();
+		World.Click("quest");
+		Assert.Equal(3, Enumerable.Range(1, 5).Count(i => World.Find("mission" + i).activeSelf));
+		World.Click("claimButton");
+		Assert.Equal(1000, Constants.GetGold());
+		Assert.Equal(4, Constants.GetCrystal());
+		Assert.Equal("1000", World.Text("txtCoin"));
+		Assert.Equal("1000", World.Text("goldText"));
+		World.Click("btnOkMission");
+		Assert.False(World.Find("panelQuestDaily").activeSelf);
+		Assert.False(World.Find("quest").activeSelf);
+		Engine.LoadScene("Lobby");
+		Engine.Step(2);
+		Assert.False(World.Find("quest").activeSelf);
+	}
+
+	[Fact]
+	public void J20_AchievementBecomesClaimableIsReportedAndPaysCrystals()
+	{
+		Start();
+		Social.TestSignIn("p1", "Pilot");
+		Constants.SaveAchievement1(8);
+		Engine.Step();
+		Assert.Equal(1, PlayerPrefs.GetInt("claim8"));
+		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_8"]);
+		Assert.Equal("1", World.Text("indexNotification"));
+		World.Click("btnArchiement");
+		Assert.Equal("New reinforcement", World.Find("achievement8").GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Assert.Equal("0/1", World.Find("achievement1").GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
+		World.Click("claim8");
+		Assert.Equal(10, Constants.GetCrystal());
+		Assert.Equal("10", World.Text("txtCrystal"));
+		Assert.True(World.Find("achievement8").transform.Find("complete").gameObject.activeSelf);
+		Assert.False(World.Find("notification").activeSelf);
+		World.Click("btnCloseArchiement");
+		Assert.False(World.Find("archiementPanel").activeSelf);
+	}
+
+	[Fact]
+	public void J21_DataTablesThaiTextsAndDailyBonusDialog()
+	{
+		Constants.language = "ThaiLan";
+		try { Start(); } finally { Constants.language = "English"; }
+		Assert.Equal("ต่อสู้", StringLanguage.instance.STR_FIGHT);
+		Assert.Equal("หยุดชั่วคราว", StringLanguage.instance.STR_PAUSE);
+		LoadJsonQuest.instance.LoadJsonDataQuest("Quest1");
+		Assert.Equal("Destroy 20 enemies", LoadJsonQuest.instance.quest.listQuest[0].detail);
+		LoadJsonUpgradeItem items = LoadJsonUpgradeItem.instance;
+		Assert.Equal(60, items.upgradeMissile.upgrade[4].attack);
+		Assert.Equal(0.3f, items.upgradeSupport.upgrade[4].speed);
+		Assert.Equal(60, items.upgradeShield.upgrade[4].defend);
+		ConfirmDialog dialog = World.Find("ConfirmDialog").GetComponent<ConfirmDialog>();
+		dialog.SetInfo(new BonusOption { gold = 500, energy = 20, aircraft = 1 });
+		RewardItem[] slots = dialog.itemList;
+		Assert.Equal(new[] { "500", "20", "Evil Wings" }, slots.Take(3).Select(r => r.num.text));
+		Assert.Same(slots[1].energyIcon, slots[1].icon.sprite);
+		Assert.Equal(3, slots.Count(r => r.gameObject.activeSelf));
+		dialog.gameObject.SetActive(false);
+		dialog.SetInfo(new BonusOption { gold = 1, crystal = 2, missle = 3, support = 4, shield = 5 });
+		Assert.Equal(5, slots.Count(r => r.gameObject.activeSelf));
+	}
+
+	[Theory]
+	[InlineData(8, 2, 500)]
+	[InlineData(9, 3, 1000)]
+	[InlineData(38, 3, 1000)]
+	[InlineData(39, 4, 1500)]
+	[InlineData(53, 4, 1500)]
+	[InlineData(54, 5, 2000)]
+	public void LevelBandSetsMissionCountAndRewardTier(int level, int count, int gold)
+	{
+		Start(level);
+		Assert.Equal(count, Constants.todayMissions.Select(m => m.missionTemplate.type).Distinct().Count());
+		Counters();
+		World.Click("quest");
+		Assert.Equal(count, Enumerable.Range(1, 5).Count(i => World.Find("mission" + i).activeSelf));
+		World.Click("claimButton");
+		Assert.Equal(gold, Constants.GetGold());
+		Assert.Equal(gold.ToString(), World.Text("goldText"));
+	}
+
+	[Fact]
+	public void RestartSameDayKeepsProgressNewDayStartsOver()
+	{
+		Start(level: 20);
+		int[] picked = Constants.todayMissions.Select(m => m.templateIndex).ToArray();
+		Counters();
+		World.Click("quest");
+		World.Click("claimButton");
+		World.Click("btnOkMission");
+		Engine.Pause(true);
+		// A new process on the same day: the statics start over, the saved prefs stay.
+		Counters(0);
+		Constants.getTodayMissionReward = 0;
+		PlayerPrefController.LoadToday();
+		Lobby();
+		Assert.Equal(picked, Constants.todayMissions.Select(m => m.templateIndex));
+		Assert.Equal("3", World.Text("notiText"));
+		Assert.False(World.Find("quest").activeSelf);
+
+		PlayerPrefs.SetString("missionDay", "20000101");
+		PlayerPrefController.LoadToday();
+		Lobby();
+		Assert.Equal(3, Constants.todayMissions.Length);
+		Assert.DoesNotContain(Constants.todayMissions, m => m.isCompleted());
+		Assert.False(World.Find("notificationBG").activeSelf);
+		Assert.True(World.Find("quest").activeSelf);
+		Assert.Equal(Today, PlayerPrefs.GetString("missionDay"));
+	}
+
+	[Fact]
+	public void SignedOutAchievementStaysLocalAndAClaimedRowStaysDone()
+	{
+		Start();
+		Constants.SaveAchievement1(9);
+		Constants.SaveAchievement1(9);
+		Engine.Step();
+		Assert.Empty(Social.TestAchievements);
+		Assert.Equal(1, Constants.GetAchievementProcess(8));
+		Lobby();
+		Assert.Equal("1", World.Text("indexNotification"));
+		World.Click("btnArchiement");
+		World.Click("claim9");
+		World.Click("btnCloseArchiement");
+		World.Click("btnArchiement");
+		Assert.True(World.Find("achievement9").transform.Find("complete").gameObject.activeSelf);
+		Assert.False(World.Find("claim9").activeSelf);
+		Assert.Equal(1, Constants.achievementRewardGetToday);
+	}
+}

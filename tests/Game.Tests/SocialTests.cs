@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using com.miralio.sdkminigame;
+using Facebook.Unity;
+using GooglePlayGames.BasicApi.SavedGame;
+using UnityEngine;
+using Xunit;
+
+// Facebook, Twitter, SDK services, Google Play Games and Game Center (J27-J34), through the host's scenes and the server stand-in.
+public class SocialTests
+{
+	static readonly GameServer server = GameServer.StartLocal();
+	static SocialController S => SocialController.instance;
+	static SDKManager Sdk => SDKManager.instance;
+	static string Dialog => DialogSocial.instance.txtContent.text;
+
+	// A fresh start; `device` sets up accounts before the game starts (its Facebook session still starts logged out).
+	static void Boot(Action device = null)
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+		World.Reset();
+		Constants.isReduce10Percent = Constants.isX2Reward = Constants.isCheckFollow = Constants.isShareFromCaptureScreenShot = false;
+		ParaSocial.highScore = 0;
+		ParaSocial.id_fb = ParaSocial.name_player = "";
+		ParaSocial.rankCurrPlayer = 99;
+		ParaSocial.checkLeaderBoardSpecial = false;
+		ParaSocial.timeCountNow = 0;
+		PlayerPrefController.LoadToday();
+		device?.Invoke();
+		Scenes.Start(4f);
+	}
+
+	static void Ann() => FB.TestLogin("10", "Ann Lee");
+
+	// Frames until the condition holds (real HTTP answers arrive between frames).
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++)
+		{
+			Engine.Step();
+			Thread.Sleep(5);
+		}
+		Assert.True(done());
+	}
+
+	static void EnterTwitterPin()
+	{
+		Engine.Step(2);
+		UniWebView web = Sdk.twitterManager._webView;
+		web.TestLoadComplete(true);
+		web.TestEvalJavaScriptFinished(TwitterService.TestPin);
+		Engine.Step(3);
+	}
+
+	static string[] Board(int n) => HandlePanelLeaderBoard.instance.txtName.Take(n).Select(t => t.text).ToArray();
+
+	[Fact]
+	public void J27_FacebookLinkShareGivesCrystalsMissionCountAndDiscount()
+	{
+		Boot();
+		Ann();
+		int crystals = Constants.GetCrystal();
+		World.Click("ShareButton");
+		Assert.Equal("FACEBOOK RECEIVE 2", S.panelChoseShareFeed.GetComponent<PanelChoseShare>().txtFb.text);
+		World.Click("btShare");
+		Engine.Step(3);
+		Assert.Equal("Successful ! you've just received 2 crystals", Dialog);
+		Assert.Equal((crystals + 2).ToString(), World.Text("txtCrystal"));
+		Assert.Equal(1, Constants.socialShareToday);
+		Assert.True(Constants.isReduce10Percent);
+		Assert.Contains("feed:https://play.google.com/store/apps/details?id=" + Application.identifier, FB.TestPosts);
+	}
+
+	[Fact]
+	public void ShareCrystalsComeOncePerDayAndAgainTheNextDay()
+	{
+		Boot();
+		Ann();
+		int crystals = Constants.GetCrystal();
+		S.btShare();
+		Engine.Step(3);
+		S.btShare();
+		Engine.Step(3);
+		Assert.Equal("Successful ! you only get crystal one time per day", Dialog);
+		Assert.Equal(crystals + 2, Constants.GetCrystal());
+		PlayerPrefs.SetString("missionDay", "yesterday");
+		PlayerPrefController.LoadToday();
+		S.btShare();
+		Engine.Step(3);
+		Assert.Equal(crystals + 4, Constants.GetCrystal());
+	}
+
+	[Fact]
+	public void J28_ScreenshotSharedOnFacebookFromTheMenuGivesDailyCrystals()
+	{
+		Boot();
+		Ann();
+		int crystals = Constants.GetCrystal();
+		World.Click("ShareButton");
+		World.Click("btnCapture");
+		Engine.Step(2);
+		Assert.Equal(Screen.width, S.imageShareFb.sprite.texture.width);
+		World.Click("shareScreenShootFB");
+		Engine.Step(3);
+		Assert.Equal("Successful ! you've just received 2 crystals", Dialog);
+		Assert.Equal(crystals + 2, Constants.GetCrystal());
+		Assert.Equal(1, Constants.screenshotTakenToday);
+		Assert.Contains("photo", FB.TestPosts);
+	}
+
+	[Fact]
+	public void J29_InviteDialogThenRandomFriendInvitePaysEnergyPerFriend()
+	{
+		Boot(() => { Ann(); FB.TestAddFriend("f1", "Bo"); FB.TestAddFriend("f2", "Cy"); FB.TestAddFriend("f3", "Di", 500); });
+		World.Click("btnInviteFB");
+		Engine.Run(1.5f);
+		Assert.Equal("Invite Successful!", Dialog);
+		int energy = Constants.GetEnergy();
+		World.Click("energyBtn");
+		World.Click("btnInvite");
+		Until(() => S.panelInviteFriendsRandom.activeSelf);
+		Assert.Equal(new[] { "Bo", "Cy" }, S._listObjItemInvite.Where(g => g.activeSelf).Select(g => g.GetComponent<ItemInviteRandom>().name.text).OrderBy(n => n));
+		World.Click("AddAllInviteRandom");
+		World.Click("InviteRandom");
+		Engine.Step(2);
+		Assert.Equal("10 energies received !", Dialog);
+		Assert.Equal(energy + 10, Constants.GetEnergy());
+		Assert.Equal(1, Constants.socialFriendInviteToday);
+	}
+
+	[Fact]
+	public void RandomInviteRewardIsOncePerTabAndCountsOnlyTheChosenFriends()
+	{
+		Boot(() => { Ann(); FB.TestAddFriend("f1", "Bo"); FB.TestAddFriend("f2", "Cy"); });
+		S.GetIDSocial();
+		Engine.Run(1.5f);
+		int energy = Constants.GetEnergy(), gold = Constants.GetGold();
+		foreach (RewardedAdsType tab in new[] { RewardedAdsType.ENERGY, RewardedAdsType.ENERGY, RewardedAdsType.GOLD })
+		{
+			Constants.TypeTabTop = tab;
+			S.GetListInviteRandom();
+			Until(() => S.panelInviteFriendsRandom.activeSelf);
+			S._listObjItemInvite[0].GetComponent<ItemInviteRandom>().btToggle.isOn = true;
+			World.Click("InviteRandom");
+			Engine.Step(2);
+		}
+		Assert.Equal(energy + 5, Constants.GetEnergy());
+		Assert.Equal(gold + 500, Constants.GetGold());
+		Assert.Equal(3, FB.TestPosts.Count(p => p.StartsWith("request:f") && !p.Contains(",")));
+	}
+
+	[Fact]
+	public void J30_FriendsLeaderboardRanksThePlayerAndShowsTheClimb()
+	{
+		Boot(() => { Ann(); FB.TestScore = 10000101; FB.TestAddFriend("f1", "Bo", 50000101); FB.TestAddFriend("f2", "Cy", 30000101); });
+		World.Click("btnLeaderBoard");
+		Engine.Run(1.5f);
+		Assert.True(S.panelLeaderBoard.activeSelf);
+		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
+		Assert.Equal("1000", HandlePanelLeaderBoard.instance.txtScore[2].text);
+		World.Click("ClosePanelLeadboard");
+		S.SetScore(4000, 1, 1);
+		Engine.Step(2);
+		Assert.Equal(40000101, FB.TestScore);
+		S.GetleaderBoardSpecial();
+		Engine.Step(3);
+		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
+		Engine.Run(1.2f);
+		Assert.Equal(new[] { "Bo", "Ann Lee", "Cy" }, Board(3));
+		Assert.Equal(1, ParaSocial.rankCurrPlayer);
+	}
+
+	[Fact]
+	public void J30_ProfileNameAvatarBestScoreAndOfflineAvatarCache()
+	{
+		Boot(() => { Ann(); FB.TestScore = 12340307; });
+		World.Click("btnInfo");
+		World.Click("btnFacebook");
+		Until(() => PanelInfo.instance.imgAvatar.sprite.texture.width == 128);
+		Assert.Equal("Ann Lee", World.Text("namePlayer"));
+		Assert.Equal(1234, S.GetBestScoreReal());
+		Assert.True(File.Exists(Application.persistentDataPath + ParaSocial.URL_SAVE_IMG + ".dat"));
+		PanelInfo.instance.imgAvatar.sprite = null;
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		World.Click("btnFacebook");
+		Assert.Equal(128, PanelInfo.instance.imgAvatar.sprite.texture.width);
+	}
+
+	[Fact]
+	public void J30_LikedFanPagePaysTenCrystalsOnce()
+	{
+		Boot(Ann);
+		World.Click("btnSetting");
+		int crystals = Constants.GetCrystal();
+		Sdk.facebookManager.LikeFanPage();
+		Engine.Run(1.5f);
+		Assert.Equal("Like not done ! try again", Dialog);
+		FB.TestLikes.Add("1724989384407159");
+		for (int i = 0; i < 2; i++)
+		{
+			Sdk.facebookManager.LikeFanPage();
+			Engine.Step(2);
+		}
+		Assert.Equal(crystals + 10, Constants.GetCrystal());
+		Assert.False(World.Find("crystal10_1").activeSelf);
+	}
+
+	[Fact]
+	public void J31_TwitterPinSignInThenTweetLinkAndScreenshot()
+	{
+		Boot(() => TwitterService.TestLogin("77", "ann_tw"));
+		int crystals = Constants.GetCrystal();
+		World.Click("ShareButton");
+		World.Click("btnTwitterShare");
+		EnterTwitterPin();
+		Assert.True(S.panelShareTwitter.activeSelf);
+		S.textInputShareTwitter.text = "Beat my score";
+		World.Click("TweetByAPI");
+		Engine.Step(3);
+		Assert.Equal("Beat my score" + ParaSocial.LINK_ANDROID, TwitterService.TestTweets.Single());
+		World.Click("ShareButton");
+		World.Click("btnCapture");
+		Engine.Step(2);
+		World.Click("TweetWithImageByAPI");
+		Engine.Step(4);
+		Assert.EndsWith("[media1]", TwitterService.TestTweets.Last());
+		Assert.Equal(crystals + 4, Constants.GetCrystal());
+	}
+
+	[Fact]
+	public void TwitterFollowCheckPaysOnlyAFollowerAndOnlyOnce()
+	{
+		Boot(() => TwitterService.TestLogin("77", "ann_tw"));
+		int crystals = Constants.GetCrystal();
+		World.Click("btnSetting");
+		World.Click("btnLikeTw");
+		Engine.Run(1.5f);
+		Assert.Contains("https://twitter.com/Example_Dev", Engine.OpenedUrls);
+		Engine.Focus(true);
+		EnterTwitterPin();
+		Assert.Equal("Unfollowed ! Try again", Dialog);
+		TwitterService.TestFollows.Add("Example_Dev");
+		for (int i = 0; i < 2; i++)
+		{
+			World.Click("btnLikeTw");
+			Engine.Focus(true);
+			Engine.Step(3);
+		}
+		Assert.Equal(crystals + 10, Constants.GetCrystal());
+		Assert.True(TestLike.instance.crystal10_2 == World.Find("crystal10_2"), "same");
+		Assert.False(TestLike.instance.crystal10_2.activeSelf, string.Join("\n", Engine.Logs.Where(l => l.Contains("xception") || l.Contains("   at ")).Take(30)));
+		Assert.False(World.Find("crystal10_2").activeSelf);
+	}
+
+	[Fact]
+	public void J32_SdkServicesConfigPostsNetworkAnalyticsCareAdsAndLoading()
+	{
+		Boot(Ann);
+		Assert.Equal("https://api.gamestudio.example/iap/log", Sdk.configLoader.urlIAPDoneLog);
+		Assert.True(Sdk.CheckNetwork());
+		Assert.True(World.Logged("GoogleAnalytics LogScreen: Go Main Menu"));
+		S.GetIDSocial();
+		Sdk.SendLogToServerWhenIAPDone("tx1", "GooglePlay", "com.zenvirio.galaxy.crystal1", "20 Crystals", 0.99, "2024-01-01", 20, Application.identifier, 1);
+		Until(() => server.SdkPosts.Any(p => p.StartsWith("/member/info") && p.Contains("\"Name\":\"Ann Lee\"")) && World.Logged("IsSuccess"));
+		Assert.Contains(server.SdkPosts, p => p.StartsWith("/iap/log") && p.Contains("\"StoreTransactionId\":\"tx1\""));
+		Sdk.MailToSupport();
+		World.Click("btnSetting");
+		World.Click("btnFAQ");
+		Assert.Equal(new[] { "mailto:support@studio.example", "https://studio.example/faq" }, Engine.OpenedUrls.TakeLast(2));
+		Sdk.adsManager.panel.SetActive(true);
+		World.Click("CloseAds");
+		Assert.False(Sdk.CheckIsShowAds());
+		S.OpenPanelLoading();
+		Engine.Run(21f);
+		Assert.False(S.panelLoading.activeSelf);
+	}
+
+	[Fact]
+	public void J33_PlayGamesSignInAchievementsLeaderboardCloudSaveAndYoutube()
+	{
+		Boot(() => Social.TestSignIn("g1", "Ann"));
+		Assert.True(World.Logged("Login Google Play : True"));
+		PlayGameServiceManager pg = Singleton<PlayGameServiceManager>.Instance;
+		pg.UpdateAchievement(14);
+		pg.SaveHighScore(1234);
+		Constants.SetGold(700);
+		World.Click("btnSetting");
+		World.Click("SaveGame");
+		Engine.Step(3);
+		Constants.SetGold(5);
+		SavedGameRequestStatus loaded = 0;
+		List<ISavedGameMetadata> saves = null;
+		pg.LoadGame(s => loaded = s);
+		pg.GetAllSavedGames((s, list) => saves = list);
+		Engine.Step(3);
+		Assert.Equal(SavedGameRequestStatus.Success, loaded);
+		Assert.Equal(700, Constants.GetGold());
+		Assert.Equal("MySaveGame", saves.Single().Filename);
+		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_14"]);
+		Assert.Equal(1234, Social.TestScores["YOUR_LEADERBOARD_ID"]);
+		server.Subscriptions.Add("UC-studio");
+		pg.CheckYoutubeSubscription("UC-studio");
+		Until(() => World.Logged("sub-UC-studio"));
+	}
+
+	[Fact]
+	public void J34_GameCenterSignInAchievementAndHighScoreThroughSocial()
+	{
+		Boot(() => Social.TestSignIn("gc1", "Ann"));
+		GameCenterManager gc = Singleton<GameCenterManager>.Instance;
+		bool signedIn = false;
+		gc.Authenticate(ok => signedIn = ok);
+		gc.UpdateAchievement(15);
+		gc.SaveHighScore(4321);
+		Engine.Step(2);
+		Assert.True(signedIn);
+		Assert.Equal(100, Social.TestAchievements["twitterfollow"]);
+		Assert.Equal(4321, Social.TestScores["highscore01"]);
+	}
+
+	[Fact]
+	public void SignedOutServicesGiveNothing()
+	{
+		Boot();
+		int crystals = Constants.GetCrystal();
+		World.Click("ShareButton");
+		World.Click("btShare");
+		Engine.Step(3);
+		Assert.Equal("Connection error!", Dialog);
+		World.Click("btnLeaderBoard");
+		Engine.Step(3);
+		Assert.False(S.panelLeaderBoard.activeSelf);
+		Assert.False(S.panelLoading.activeSelf);
+		DialogSocial.instance.txtContent.text = "";
+		S.TwitterLogin(1);
+		Engine.Step(3);
+		Assert.Equal("Connection error!", Dialog);
+		Singleton<PlayGameServiceManager>.Instance.SaveGame();
+		Singleton<PlayGameServiceManager>.Instance.GetAllSavedGames(null);
+		Engine.Step(3);
+		Assert.Equal(0, PlayerPrefs.GetInt("LoadSaveGame", -1));
+		Assert.Equal(crystals, Constants.GetCrystal());
+		Assert.Empty(FB.TestPosts);
+		Assert.Empty(TwitterService.TestTweets);
+	}
+}
