@@ -21,7 +21,7 @@ public static class Program
 			{
 				if (p[0] == "quit") break;
 				else if (p[0] == "click") Click(arg);
-				else if (p[0] == "wait") Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				else if (p[0] == "wait") Wait(float.Parse(arg, CultureInfo.InvariantCulture));
 				else if (p[0] == "key") { Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); }
 				else if (p[0] == "text") Text(arg);
 				else Console.WriteLine("unknown command: " + p[0]);
@@ -29,6 +29,16 @@ public static class Program
 			catch (Exception e) { Console.WriteLine("error: " + e); }
 		}
 		Engine.Quit();
+	}
+
+	// Game time runs ahead of the clock, but 10 ms of real time pass per 0.1 s, so HTTP replies (real requests) arrive meanwhile.
+	static void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds && !Engine.QuitRequested; t += 0.1f)
+		{
+			Engine.Run(Math.Min(0.1f, seconds - t));
+			System.Threading.Thread.Sleep(10);
+		}
 	}
 
 	static void Click(string name)

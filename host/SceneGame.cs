@@ -51,6 +51,7 @@ public static partial class Scenes
 		cam.tag = "MainCamera";
 		Add<Camera>(cam);
 		CameraShake shake = Add<CameraShake>(cam);
+		shake.camTransform = cam.transform;
 		shake.shakeAmount = 0.2f;
 		shake.decreaseFactor = 1;
 		Add<CamiAni>(rig)._ani = Add<Animation>(rig);
@@ -77,7 +78,7 @@ public static partial class Scenes
 		Add<Dan1Controller>(p.bullet);
 		p.rocket = Body("rocket", tpl, ListTag.TAG_DAN5, 0.3f, 0.6f);
 		Add<Dan4Controller>(p.rocket);
-		Add<DestroyRocket>(p.rocket).timeDes = 1.5f;
+		Add<DestroyRocket>(p.rocket).timeDes = 1;
 		GameObject skin = Go("planeSkin", player);
 		Add<SkeletonAnimation>(skin);
 		FourLevelAnimCharacter look = Add<FourLevelAnimCharacter>(skin);

@@ -182,7 +182,14 @@ public static partial class Scenes
 		GameObject quest = G(m, "panelQuestDaily", root, false);
 		DailyMission dm = Add<DailyMission>(quest);
 		m.dailyMissionPanel = dm;
-		dm.missionItemList = Enumerable.Range(1, 5).Select(i => Add<DailyMissionItem>("mission" + i, quest)).ToArray();
+		dm.missionItemList = Enumerable.Range(1, 5).Select(i =>
+		{
+			DailyMissionItem d = Add<DailyMissionItem>("mission" + i, quest);
+			d.name = Add<Text>("missionName" + i, d.gameObject);
+			d.progress = Add<Text>("missionProgress" + i, d.gameObject);
+			d.Complete = Add<Image>("missionComplete" + i, d.gameObject, false);
+			return d;
+		}).ToArray();
 		dm.claimButton = Btn("claimButton", quest, dm.ClaimReward, false).gameObject;
 		dm.missionReward = G(m, "rewardPanelDaily", quest, false, "missionReward");
 		Add<DailyMissionReward>(dm.missionReward);
@@ -195,10 +202,10 @@ public static partial class Scenes
 		GameObject ach = G(m, "archiementPanel", root, false);
 		ArchiementControl ac = Add<ArchiementControl>(ach);
 		GameObject[] rows = Many("achievement", 15, ach);
-		ac.complete = rows.Select(r => Go("complete", r, false)).ToArray();
-		ac.txtContent = rows.Select(r => Add<Text>("txtContent", r)).ToArray();
-		ac.txtProgress = rows.Select(r => Add<Text>("txtProgress", r)).ToArray();
-		ac.txtReward = rows.Select(r => Add<Text>("txtReward", r)).ToArray();
+		ac.complete = rows.Select((r, i) => Go("complete" + (i + 1), r, false)).ToArray();
+		ac.txtContent = rows.Select((r, i) => Add<Text>("txtContent" + (i + 1), r)).ToArray();
+		ac.txtProgress = rows.Select((r, i) => Add<Text>("txtProgress" + (i + 1), r)).ToArray();
+		ac.txtReward = rows.Select((r, i) => Add<Text>("txtReward" + (i + 1), r)).ToArray();
 		ac.claim = Enumerable.Range(1, 15).Select(i => Btn("claim" + i, rows[i - 1], () => ac.ClickClaim(i), false).gameObject).ToArray();
 		ac.btnClose = Btn("btnCloseArchiement", ach);
 		ac.txtCrystal = m.txtCrystal;

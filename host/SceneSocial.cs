@@ -49,6 +49,7 @@ public static partial class Scenes
 }
 
 // The game's own System.Net requests (network check, NIST time) follow GAME_SERVER as BestHTTP and WWW do.
+#pragma warning disable SYSLIB0014
 sealed class GameServerRequests : System.Net.IWebRequestCreate
 {
 	static bool installed;

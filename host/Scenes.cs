@@ -92,6 +92,9 @@ public static partial class Scenes
 		more.listAdItem = Enumerable.Range(1, 4).Select(i => Add<MoreGameItem>("moreGame" + i, more.panelAd)).ToList();
 		foreach (MoreGameItem item in more.listAdItem) item.btPlay = Btn("btPlay", item.gameObject, item.OpenGame);
 		Btn("CloseMoreGames", more.panelAd, more.CloseAd);
+		// The game wires no caller to these SDK entry points; they stand for the buttons a screen would give them.
+		Btn("ShowMoreGames", ads, () => more.ShowAd());
+		Btn("ShowPopupAd", ads, () => AdManager.Instance.ShowInterstitialAd(2));
 	}
 
 	public static void Splash()

@@ -42,8 +42,7 @@ public class DateTimeUtil
                 // catch fallback runs.
                 string right = Regex.Match(response, pattern).Value;
 
-                // Example: time="1500000000000" gives 1500000000.
-                unixTime = Convert.ToInt64(right) / 1000d;
+                unixTime = Convert.ToInt64(right);
             }
         }
         catch (Exception ex)

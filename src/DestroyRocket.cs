@@ -7,9 +7,11 @@ public class DestroyRocket : MonoBehaviour
 
 	private WaitForSeconds timeWait;
 
-	private void Awake()
+	private void Start()
 	{
 		timeWait = new WaitForSeconds(timeDes);
+		// timeWait is created in Start, which runs after the first OnEnable. That first OnEnable
+		// yields on null and resumes after a single frame.
 		StartCoroutine(WaitHide());
 	}
 

@@ -378,6 +378,8 @@ public class InAppPurchaseController : MonoBehaviour, IStoreListener
 
         builder.AddProduct(SKU_CRYSTAL_CHEAP3, ProductType.Consumable);
 
+        builder.AddProduct(SKU_ENERGY_CHEAP, ProductType.Consumable);
+
         builder.AddProduct(SKU_COMBO1, ProductType.Consumable);
 
         builder.AddProduct(SKU_COMBO2, ProductType.Consumable);

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows one reward as an icon plus a label. A type with no matching case keeps the previous
-/// sprite.
+/// Shows one reward as an icon plus a label.
 /// </summary>
 public class RewardItem : MonoBehaviour {
 	public Image icon;

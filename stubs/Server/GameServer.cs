@@ -54,9 +54,8 @@ public class GameServer : IDisposable
 				["4"] = MoreGames.Take(type == 1 ? 3 : type == 2 ? 1 : 0).Select(g => new Dictionary<string, object>
 					{ ["1"] = g["5"], ["2"] = g["1"], ["3"] = g["3"], ["4"] = g["4"], ["5"] = g["7"], ["6"] = 50 }).ToList() };
 
-		// A page like the one the network check reads (google.com), and the NIST time the share callbacks read.
+		// A page like the one the game's network check reads (google.com).
 		Routes["/"] = c => new Reply { Type = "text/html", Body = Encoding.UTF8.GetBytes("<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\"></html>") };
-		Routes["/actualtime.cgi"] = c => new Reply { Type = "text/xml", Body = Encoding.UTF8.GetBytes("<timestamp time=\"" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + "\"/>") };
 		foreach (string path in new[] { "/member/info", "/iap/log" })
 			Routes[path] = c =>
 			{

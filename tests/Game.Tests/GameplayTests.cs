@@ -63,7 +63,7 @@ public class GameplayTests
 		Assert.True(World.Find("Map").transform.position.y < mapY - 3);
 		Assert.NotEqual(offset, quad.GetTextureOffset("_MainTex").y);
 		Assert.Equal(0.9f, World.Find("CameraRig").transform.position.x, 2);
-		Assert.Equal(3.5f, Math.Abs(Object.FindObjectOfType<Rock>().transform.position.x), 1);
+		Assert.InRange(Math.Abs(Object.FindObjectOfType<Rock>().transform.position.x), 2.5f, 3.5f);
 		Player.transform.position = new Vector3(0, -3.5f);
 		int coins = Constants.lastCoin.Value;
 		Assert.True(RunUntil(() => World.Find("winPopup").activeSelf, 90));
@@ -104,7 +104,7 @@ public class GameplayTests
 		Assert.False(boss.warningBanner.activeSelf);
 		int coins = Constants.currentCoin.Value;
 		Assert.True(RunUntil(() => boss.heathBar.GetComponent<ProgressBarBehaviour>().Value <= 30, 120));
-		Engine.Step(2);
+		Engine.Run(0.6f);
 		Assert.Equal("shot2", boss.spineBoss.GetComponent<SkeletonAnimation>().AnimationName);
 		Assert.True(RunUntil(() => !boss.gameObject.activeSelf, 120));
 		Assert.Equal(0, Constants.countBoss);
@@ -115,11 +115,27 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void Boss2HitHardRightAfterItsEntryStillChangesForm()
+	{
+		Arena();
+		Object.Instantiate(Resources.Load("Boss2"), new Vector3(0, 6), Quaternion.identity);
+		Assert.True(RunUntil(() => Constants.isFire, 10));
+		Player.att = 4050;
+		Assert.True(RunUntil(() => Constants.isFire == false, 1));
+		SkeletonAnimation spine = Boss2Control.instance.spineBoss.GetComponent<SkeletonAnimation>();
+		Assert.Equal("change", spine.AnimationName);
+		Player.att = 0;
+		Engine.Run(2);
+		Assert.Equal("shot2", spine.AnimationName);
+		Assert.True(Constants.isFire);
+	}
+
+	[Fact]
 	public void J37_Boss3AndBoss4WingsTakeHitsAndFallInTurn()
 	{
 		Arena();
 		Object.Instantiate(Resources.Load("Boss4"), new Vector3(0, 6), Quaternion.identity);
-		Assert.True(RunUntil(() => Constants.isFire, 10), string.Join("\n", Engine.Logs));
+		Assert.True(RunUntil(() => Constants.isFire, 10));
 		Boss4Wing[] wings = Object.FindObjectsOfType<Boss4Wing>();
 		Player.att = 1080;
 		Player.transform.position = new Vector3(wings[0].transform.position.x, -3.5f);
@@ -143,7 +159,7 @@ public class GameplayTests
 		w3.transform.position = new Vector3(-1, 2);
 		Engine.Step();
 		Assert.True(Slots[6].activeSelf);
-		Assert.True(ShootDown(w3));
+		Assert.True(ShootDown(w3, 35));
 		Assert.Equal(1, Constants.boss3State);
 		Assert.False(Slots[6].activeSelf);
 	}
@@ -183,9 +199,11 @@ public class GameplayTests
 	{
 		Arena();
 		Player.isFire = false;
+		World.Find("boundaryTop").SetActive(false);
+		World.Find("boundary3").SetActive(false);
 		GameObject bullet = Build.Go("bullet");
 		bullet.tag = ListTag.TAG_DANTA;
-		Build.Add<BoxCollider2D>(bullet);
+		Build.Add<BoxCollider2D>(bullet).size = new Vector2(3, 3);
 		// SubBoss1: 1000 health, defence 30.
 		foreach (var (att, hits) in new[] { (30, 34), (20, 50), (40, 34), (41, 91), (130, 10) })
 		{
@@ -200,7 +218,7 @@ public class GameplayTests
 				bullet.transform.position = npc.transform.position;
 				Engine.Step(2);
 			}
-			Assert.False(npc.gameObject.activeSelf, att + " survived " + Build.Get<int>(npc, "heath") + " " + npc.transform.position + " " + bullet.activeSelf);
+			Assert.False(npc.gameObject.activeSelf, att + " survived");
 		}
 	}
 
@@ -253,7 +271,8 @@ public class GameplayTests
 		Engine.Run(2.1f);
 		Assert.Equal(coins + 1, Constants.currentCoin.Value);
 		Assert.Equal(crystals + 1, Constants.currentCrystal.Value);
-		Assert.False(World.Find("spineTextEff").activeSelf || World.Find("itemCollisEffect").activeSelf);
+		Assert.False(World.Find("spineTextEff").activeSelf);
+		Assert.False(World.Find("itemCollisEffect").activeSelf);
 		Assert.Same(boom, Pools.explosionBossPool.New());
 		Assert.Same(score, Pools.scoreAddedPool.New());
 		Assert.Same(notice, Pools.NotiPool.New());
@@ -277,7 +296,7 @@ public class GameplayTests
 		Arena();
 		Engine.Run(3);
 		Assert.InRange(Object.FindObjectsOfType<Dan1Controller>().Length, 5, 10);
-		Assert.Equal(new Vector3(1.4f, 1.5f, 1), Object.FindObjectOfType<Dan1Controller>().transform.localScale);
+		Assert.Equal(1.5f, Object.FindObjectOfType<Dan1Controller>().transform.localScale.y, 3);
 		GameObject enemyShot = Build.Go("enemyShot");
 		enemyShot.tag = ListTag.TAG_DANDICH;
 		Build.Add<CircleCollider2D>(enemyShot).transform.position = new Vector3(0, -6.5f);

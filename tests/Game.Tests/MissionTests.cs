@@ -33,8 +33,6 @@ public class MissionTests
 		Engine.Step(2);
 	}
 
-	static DailyMissionItem Row(int i) => World.Find("mission" + i).GetComponent<DailyMissionItem>();
-
 	[Fact]
 	public void J18_SavedMissionsRestoreAndProgressFromTheDaysCounters()
 	{
@@ -52,9 +50,9 @@ public class MissionTests
 		UnityEngine.Object.FindObjectOfType<ReceiveEvent>().btRcveiveGift(0);
 		Assert.Equal("1", World.Text("notiText"));
 		World.Click("quest");
-		Assert.True(Row(1).Complete.gameObject.activeSelf);
-		Assert.Equal("Share the game 1 time", Row(2).name.text);
-		Assert.Equal("0/1", Row(2).progress.text);
+		Assert.True(World.Find("missionComplete1").activeSelf);
+		Assert.Equal("Share the game 1 time", World.Text("missionName2"));
+		Assert.Equal("0/1", World.Text("missionProgress2"));
 		Assert.False(World.Find("mission3").activeSelf);
 	}
 
@@ -73,8 +71,7 @@ public class MissionTests
 		World.Click("btnOkMission");
 		Assert.False(World.Find("panelQuestDaily").activeSelf);
 		Assert.False(World.Find("quest").activeSelf);
-		Engine.LoadScene("Lobby");
-		Engine.Step(2);
+		Lobby();
 		Assert.False(World.Find("quest").activeSelf);
 	}
 
@@ -89,12 +86,13 @@ public class MissionTests
 		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_8"]);
 		Assert.Equal("1", World.Text("indexNotification"));
 		World.Click("btnArchiement");
-		Assert.Equal("New reinforcement", World.Find("achievement8").GetComponentInChildren<UnityEngine.UI.Text>().text);
-		Assert.Equal("0/1", World.Find("achievement1").GetComponentsInChildren<UnityEngine.UI.Text>()[1].text);
+		Assert.Equal("New reinforcement", World.Text("txtContent8"));
+		Assert.Equal("1/1", World.Text("txtProgress8"));
+		Assert.Equal("0/1", World.Text("txtProgress1"));
 		World.Click("claim8");
 		Assert.Equal(10, Constants.GetCrystal());
 		Assert.Equal("10", World.Text("txtCrystal"));
-		Assert.True(World.Find("achievement8").transform.Find("complete").gameObject.activeSelf);
+		Assert.True(World.Find("complete8").activeSelf);
 		Assert.False(World.Find("notification").activeSelf);
 		World.Click("btnCloseArchiement");
 		Assert.False(World.Find("archiementPanel").activeSelf);
@@ -187,7 +185,7 @@ public class MissionTests
 		World.Click("claim9");
 		World.Click("btnCloseArchiement");
 		World.Click("btnArchiement");
-		Assert.True(World.Find("achievement9").transform.Find("complete").gameObject.activeSelf);
+		Assert.True(World.Find("complete9").activeSelf);
 		Assert.False(World.Find("claim9").activeSelf);
 		Assert.Equal(1, Constants.achievementRewardGetToday);
 	}

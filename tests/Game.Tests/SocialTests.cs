@@ -10,12 +10,14 @@ using UnityEngine;
 using Xunit;
 
 // Facebook, Twitter, SDK services, Google Play Games and Game Center (J27-J34), through the host's scenes and the server stand-in.
-public class SocialTests
+public class SocialTests : IDisposable
 {
 	static readonly GameServer server = GameServer.StartLocal();
 	static SocialController S => SocialController.instance;
 	static SDKManager Sdk => SDKManager.instance;
 	static string Dialog => DialogSocial.instance.txtContent.text;
+
+	public void Dispose() => Environment.SetEnvironmentVariable("GAME_SERVER", null);
 
 	// A fresh start; `device` sets up accounts before the game starts (its Facebook session still starts logged out).
 	static void Boot(Action device = null)
@@ -28,6 +30,7 @@ public class SocialTests
 		ParaSocial.rankCurrPlayer = 99;
 		ParaSocial.checkLeaderBoardSpecial = false;
 		ParaSocial.timeCountNow = 0;
+		Constants.isLoadAchievement = false;
 		PlayerPrefController.LoadToday();
 		device?.Invoke();
 		Scenes.Start(4f);
@@ -109,6 +112,32 @@ public class SocialTests
 		Assert.Equal(crystals + 2, Constants.GetCrystal());
 		Assert.Equal(1, Constants.screenshotTakenToday);
 		Assert.Contains("photo", FB.TestPosts);
+	}
+
+	[Fact]
+	public void J28_ScreenshotSharedFromAWonGameDoublesTheRunRewardOnce()
+	{
+		Boot();
+		Ann();
+		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
+		Engine.Step(3);
+		Constants.currentCoin.Value = 100;
+		Constants.currentCrystal.Value = 3;
+		int gold = Constants.GetGold(), crystals = Constants.GetCrystal();
+		GamePlayEventListener.instance.winPopup.SetActive(true);
+		World.Click("Add2Crystal");
+		World.Click("btnCapture");
+		Engine.Step(2);
+		Assert.Equal("FACEBOOK RECEIVE x2", S.panelShareShootScreen.GetComponent<PanelShareImage>().txtFb.text);
+		World.Click("shareScreenShootFB");
+		Engine.Step(3);
+		Assert.Equal("Successful ! x2 reward", Dialog);
+		Assert.False(World.Find("Add2Crystal").activeSelf);
+		S.shareScreenShootFB();
+		Engine.Step(3);
+		Assert.Equal("Successful !", Dialog);
+		Assert.Equal(gold + 200, Constants.GetGold());
+		Assert.Equal(crystals + 6, Constants.GetCrystal());
 	}
 
 	[Fact]
@@ -250,8 +279,6 @@ public class SocialTests
 			Engine.Step(3);
 		}
 		Assert.Equal(crystals + 10, Constants.GetCrystal());
-		Assert.True(TestLike.instance.crystal10_2 == World.Find("crystal10_2"), "same");
-		Assert.False(TestLike.instance.crystal10_2.activeSelf, string.Join("\n", Engine.Logs.Where(l => l.Contains("xception") || l.Contains("   at ")).Take(30)));
 		Assert.False(World.Find("crystal10_2").activeSelf);
 	}
 

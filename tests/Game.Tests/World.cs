@@ -13,6 +13,8 @@ public static class World
 		Engine.Reset();
 		StandIn.TestReset();
 		Scenes.Register();
+		Constants.isLoadAchievement = false;
+		PlayerPrefController.LoadToday();
 	}
 
 	public static void Boot(float seconds = 4f)

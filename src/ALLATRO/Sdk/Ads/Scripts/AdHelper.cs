@@ -15,6 +15,19 @@ namespace ALLATRO.Sdk.Ads.Scripts
         private const string RECEIVED_REWARD = "sdk_ads_received_reward";
 
         /// <summary>
+        /// 1 for portrait, as UtilSDK tells the orientation.
+        /// </summary>
+        public static int GetOrientation()
+        {
+            return (int)com.miralio.sdkminigame.UtilSDK.CheckOrientation();
+        }
+
+        public static int GetOS()
+        {
+            return (int)com.miralio.sdkminigame.UtilSDK.CheckOS();
+        }
+
+        /// <summary>
         /// 2 for a 4:3-like screen (960-high landscape layout), 1 for wider ones (720-high).
         /// </summary>
         public static int GetScreenRatio()

@@ -109,8 +109,8 @@ namespace ALLATRO.Sdk.Ads.Scripts
                 urlBuilder.Append(hostAddress);
                 urlBuilder.Append("/popup/get");
 
-                urlBuilder.Append("?orientation=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOrientation());
-                urlBuilder.Append("&os=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOS());
+                urlBuilder.Append("?orientation=" + AdHelper.GetOrientation());
+                urlBuilder.Append("&os=" + AdHelper.GetOS());
                 urlBuilder.Append("&id=" + id);
                 urlBuilder.Append("&ratio=" + AdHelper.GetScreenRatio());
 

@@ -238,7 +238,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
                 AdHelper.SendLogShowAd(apiKey, hostAddress, null, cacheMoreGame.GroupId);
 
                 float height = 0;
-                if ((int)com.miralio.sdkminigame.UtilSDK.CheckOrientation() == 1)
+                if (AdHelper.GetOrientation() == 1)
                 {
                     height = Screen.height / 1280f;
                     if (cacheMoreGame.ListAdData.Count == 1)
@@ -444,8 +444,8 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
                 StringBuilder sb = new StringBuilder();
                 sb.Append(this.hostAddress);
                 sb.Append(pathGetMoreGame);
-                sb.Append("?orientation=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOrientation());
-                sb.Append("&os=" + (int)com.miralio.sdkminigame.UtilSDK.CheckOS());
+                sb.Append("?orientation=" + AdHelper.GetOrientation());
+                sb.Append("&os=" + AdHelper.GetOS());
                 if (offset != 0)
                 {
                     sb.Append("&offset=" + offset);
