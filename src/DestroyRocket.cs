@@ -7,11 +7,9 @@ public class DestroyRocket : MonoBehaviour
 
 	private WaitForSeconds timeWait;
 
-	private void Start()
+	private void Awake()
 	{
 		timeWait = new WaitForSeconds(timeDes);
-		// timeWait is created in Start, which runs after the first OnEnable. That first OnEnable
-		// yields on null and resumes after a single frame.
 		StartCoroutine(WaitHide());
 	}
 

@@ -61,6 +61,7 @@ public class WaveControl : MonoBehaviour
 			yield return null;
 		}
 		// Lets the last coins reach the player before the win popup pays them; a lost run wins only once revived.
+		yield return new WaitForSeconds(2f);
 		while (Constants.lose)
 		{
 			yield return null;

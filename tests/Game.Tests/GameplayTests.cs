@@ -67,6 +67,7 @@ public class GameplayTests
 		Player.transform.position = new Vector3(0, -3.5f);
 		int coins = Constants.lastCoin.Value;
 		Assert.True(RunUntil(() => World.Find("winPopup").activeSelf, 90));
+		Engine.Run(1.5f);
 		Assert.True(Constants.currentScore.Value > 500);
 		Assert.Equal(coins + Constants.currentCoin.Value, Constants.lastCoin.Value);
 		Assert.True(Constants.GetLevelCompleted() >= 1);

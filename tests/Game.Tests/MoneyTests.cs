@@ -108,6 +108,7 @@ public class MoneyTests
 	public void J24_RewardedVideoForEnergy_PopupAndDiscount()
 	{
 		World.Boot();
+		Assert.False(World.Find("reduce10Percent").activeSelf);
 		World.Click("energyBtn");
 		World.Click("btnVideo");
 		Engine.Run(1.5f);
