@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ProgressBar;
@@ -136,7 +137,7 @@ public static partial class Scenes
 			Path("path2", paths, new Vector3(3.5f, 6), new Vector3(1, 1), new Vector3(-1, 1), new Vector3(-3.5f, 6)),
 			Path("path3", paths, new Vector3(0, 7), new Vector3(0, 3), new Vector3(-2, 2), new Vector3(-3.5f, 6)),
 		};
-		if (tutorial) pathList.AddRange(Tutorial(canvas, player, support, shield, paths));
+		if (tutorial) pathList.AddRange(Tutorial(canvas, support, shield, paths));
 		else
 		{
 			WaveControl w = Add<WaveControl>(At(Go("WaveControl"), 0, 6));
@@ -153,7 +154,7 @@ public static partial class Scenes
 	}
 
 	// Six waves of EnemyTutorial (as many as each step's kills), each flying straight down its own path to a row; popups with OK.
-	static IEnumerable<GameObject> Tutorial(GameObject canvas, GameObject player, GameObject support, GameObject shield, GameObject paths)
+	static IEnumerable<GameObject> Tutorial(GameObject canvas, GameObject support, GameObject shield, GameObject paths)
 	{
 		TutorialManager t = Add<TutorialManager>("TutorialManager");
 		t.support = support;
@@ -166,7 +167,7 @@ public static partial class Scenes
 		t.bgBlack = Enumerable.Range(0, 7).Select(i =>
 		{
 			PopupTutorial pt = Add<PopupTutorial>("bgBlack" + (i + 1), i < 6 ? t.groupPopup : canvas, false);
-			if (i < 5) pt.hand = t.hand[i];
+			pt.hand = t.hand[Math.Min(i, 5)];
 			Btn("btnOK", pt.gameObject, pt.ClickOK);
 			return pt.gameObject;
 		}).ToArray();

@@ -54,7 +54,6 @@ public class GamePlayEventListener : MonoBehaviour
 		{
 			// Paused until SaveMeDone.ClickResume.
 			Constants.isGamePaused = true;
-			Time.timeScale = 0;
 			losePopup.SetActive(true);
 			isEnd = true;
 		}

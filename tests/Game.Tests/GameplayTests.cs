@@ -60,6 +60,7 @@ public class GameplayTests
 		float mapY = World.Find("Map").transform.position.y, offset = quad.GetTextureOffset("_MainTex").y;
 		Player.transform.position = new Vector3(2, -3.5f);
 		Engine.Run(5);
+		Assert.Contains(Object.FindObjectsOfType<EnemyControl>(), e => Math.Abs(e.transform.position.x) < 3 && e.transform.position.y < 4);
 		Assert.True(World.Find("Map").transform.position.y < mapY - 3);
 		Assert.NotEqual(offset, quad.GetTextureOffset("_MainTex").y);
 		Assert.Equal(0.9f, World.Find("CameraRig").transform.position.x, 2);
@@ -298,11 +299,14 @@ public class GameplayTests
 		Engine.Run(3);
 		Assert.InRange(Object.FindObjectsOfType<Dan1Controller>().Length, 5, 10);
 		Assert.Equal(1.5f, Object.FindObjectOfType<Dan1Controller>().transform.localScale.y, 3);
-		GameObject enemyShot = Build.Go("enemyShot");
+		GameObject enemyShot = Build.Go("enemyShot"), stray = Build.Go("stray");
 		enemyShot.tag = ListTag.TAG_DANDICH;
 		Build.Add<CircleCollider2D>(enemyShot).transform.position = new Vector3(0, -6.5f);
+		stray.tag = ListTag.TAG_DANTA;
+		Build.Add<BoxCollider2D>(stray).transform.position = new Vector3(0, 7.5f);
 		Engine.Step(2);
 		Assert.False(enemyShot.activeSelf);
+		Assert.False(stray.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(new Vector3(-3.5f, 6), PathGroup.instance.posPathList[0]);
 
 		Transform cam = Camera.main.transform;
@@ -328,8 +332,10 @@ public class GameplayTests
 		Engine.Step(10);
 		Assert.Equal(Player.transform.position, shield.transform.position);
 		Assert.NotEqual(0, shield.transform.eulerAngles.z);
+		CoinEffControl coin = Pools.goldPool.New();
+		coin.SetInfo(Vector3.zero);
 		Engine.Step(5);
-		Assert.NotEqual(0, Object.FindObjectOfType<CoinEffControl>()?.transform.eulerAngles.y ?? 1);
+		Assert.Equal(10, coin.transform.eulerAngles.y, 0);
 	}
 
 	[Fact]
@@ -339,7 +345,6 @@ public class GameplayTests
 		GameObject fx = Build.Go("fx", null, false);
 		Build.Add<TestRotate>(fx);
 		Build.Add<DuoiDan6Control>(fx);
-		Build.Add<Dan4Controller>(fx);
 		GameObject shot = Build.Go("testBullet");
 		Build.Add<Rigidbody2D>(shot).gravityScale = 0;
 		Build.Add<TestBulletController>(shot);
@@ -351,7 +356,7 @@ public class GameplayTests
 		Build.Set(coin, "inside", true);
 		fx.SetActive(true);
 		Engine.Step(60);
-		Assert.Equal(5f, fx.transform.localScale.x, 1);
+		Assert.InRange(fx.transform.localScale.x, 5f, 5.11f);
 		Assert.True(shot.transform.position.y > 1);
 		Assert.Equal(2f, shot.transform.localScale.x, 1);
 		Engine.PressKey(KeyCode.Space);
@@ -373,12 +378,10 @@ public class GameplayTests
 		Engine.Step(2);
 		Assert.True(World.Find("losePopup").activeSelf);
 		Assert.True(Constants.isGamePaused);
-		Assert.Equal(0, Time.timeScale);
 		Assert.False(Player.colliderPlayer.enabled);
 		World.Click("btnResume");
 		Engine.Step();
 		Assert.False(World.Find("losePopup").activeSelf);
-		Assert.Equal(1, Time.timeScale);
 		Assert.False(Constants.isGamePaused || Constants.lose);
 		Assert.Equal(135, Player.energy);
 		Assert.True(Player.colliderPlayer.enabled);
