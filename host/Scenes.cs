@@ -74,9 +74,9 @@ public static partial class Scenes
 		GameObject sdk = Root("SDKManager", typeof(SDKManager), typeof(FacebookManager), typeof(AdsManager), typeof(CareManager),
 			typeof(ConnectionManager), typeof(ConfigLoader), typeof(TwitterManager), typeof(SupportManager));
 		Btn("CloseAds", sdk.GetComponent<AdsManager>().panel = Go("panel", sdk, false), sdk.GetComponent<AdsManager>().CloseAds);
-		Set(Set(sdk.GetComponent<ConfigLoader>(), "password", "GalaxyShooterSDK"), "saltKey", "miralio.sdkminigame");
+		Set(Set(sdk.GetComponent<ConfigLoader>(), "password", "SpaceShooterSDK"), "saltKey", "miralio.sdkminigame");
 		Set(Set(sdk.GetComponent<TwitterManager>(), "CONSUMER_KEY", "twitter-consumer-key"), "CONSUMER_SECRET", "twitter-consumer-secret");
-		sdk.GetComponent<SDKManager>().nameGame = "Galaxy Shooter";
+		sdk.GetComponent<SDKManager>().nameGame = "Space Shooter";
 		GameObject ads = Root("AdManager", typeof(AdManager), typeof(AdMobController), typeof(UnityAdsController), typeof(ImageLoader));
 		FullPopupController full = Add<FullPopupController>("fullAd", ads);
 		full.panelAd = Go("panelAd", full.gameObject, false);

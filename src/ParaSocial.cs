@@ -6,7 +6,7 @@ using UnityEngine;
 public static class ParaSocial
 {
 	public static string LINK_ANDROID = " https://play.google.com/store/apps/details?id=" + Application.identifier;
-	public const string LINK_CAPTION = "Galaxy Shooter";
+	public const string LINK_CAPTION = "Space Shooter";
 	public const string LINK_DESCRIPTION = "Join me to fight the alien invasion!";
 	public const string URLIMAGE = "https://images.example/android.png";
 	public const string URL1FB = "https://graph.facebook.com/";

@@ -34,7 +34,7 @@ public class GameServer : IDisposable
 	/// <summary>Member-info and IAP-log posts ("path body") sent with ApiKey; YouTube channels the user subscribes to.</summary>
 	public readonly List<string> SdkPosts = new List<string>();
 	public readonly HashSet<string> Subscriptions = new HashSet<string>();
-	public string ApiKey = "galaxy-api-key";
+	public string ApiKey = "game-api-key";
 
 	public GameServer(string prefix)
 	{
