@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using GoogleMobileAds.Api;
 
-/// <summary>
-/// Banner and interstitial ads of the menu and game; nothing is shown once ads are removed.
-/// </summary>
+// Banner and interstitial ads of the menu and game; nothing is shown once ads are removed.
 public class AdmobController : MonoBehaviour
 {
 	public static AdmobController instance;
@@ -68,9 +66,7 @@ public class AdmobController : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Shows the interstitial on the menu visits MenuEventListener picks, if one is loaded.
-	/// </summary>
+	// Shows the interstitial on the menu visits MenuEventListener picks, if one is loaded.
 	public void ShowInterBannerCount()
 	{
 		if (isAdsPurchased)

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Boss 4 body: descends, opens fire (Constants.isFire) so its wings take damage, and dies once
-/// both wings are down.
-/// </summary>
+// Boss 4 body: descends, opens fire, and dies once both wings are down.
 public class Boss4Control : MonoBehaviour
 {
 	public static Boss4Control instance;

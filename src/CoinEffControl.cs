@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// Pooled coin: bursts out, flies to the player and counts toward the run's coins.
-/// </summary>
+// Pooled coin: bursts out, flies to the player and counts toward the run's coins.
 public class CoinEffControl : MonoBehaviour
 {
 	private WaitForSeconds waitFly = new WaitForSeconds(0.5f);

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Persistent social data: the player's avatar, the last packed social score and the remove-ads flag.
-/// </summary>
+// Persistent social data: the player's avatar, the last packed social score and the remove-ads flag.
 public class DataSocial : MonoBehaviour
 {
 	public static DataSocial instance;

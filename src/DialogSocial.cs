@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Message popup used by every scene; the OK button closes it.
-/// </summary>
+// Message popup used by every scene; the OK button closes it.
 public class DialogSocial : MonoBehaviour
 {
 	public static DialogSocial instance;

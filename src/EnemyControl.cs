@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A wave enemy: stats from the enemy table, flies its path once, then is removed.
-/// </summary>
+// A wave enemy: stats from the enemy table, flies its path once, then is removed.
 public class EnemyControl : MonoBehaviour
 {
 	private int heath, score, def;
@@ -30,8 +28,7 @@ public class EnemyControl : MonoBehaviour
 			return;
 		}
 		int att = MyPlaneController.instance.att;
-		// Same bullet rule as the sub-boss: 30 when equal, 20 against higher defence, else the
-		// difference when it exceeds 10.
+		// Same bullet rule as the sub-boss.
 		if (other.CompareTag(ListTag.TAG_DANTA))
 		{
 			heath -= def == att ? 30 : def > att ? 20 : att - def > 10 ? att - def : 30;

@@ -1,8 +1,6 @@
 using System.IO;
 
-/// <summary>
-/// Image cache files (avatars) under Application.persistentDataPath; callers pass full paths.
-/// </summary>
+// Image cache files (avatars) under Application.persistentDataPath; callers pass full paths.
 public static class FileHandler
 {
 	public static bool isExist(string path)

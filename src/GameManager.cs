@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Gameplay-scene holder of the effect pools; Instance is null outside that scene.
-/// </summary>
+// Gameplay-scene holder of the effect pools; Instance is null outside that scene.
 public class GameManager : MonoBehaviour
 {
 	public static GameManager Instance;

@@ -1,10 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Gameplay-scene UI controller: resets the run's state, opens the win or lose popup (pausing on a
-/// loss) and revives the player when the lose popup is resumed. instance is null outside the
-/// gameplay scene.
-/// </summary>
+// Gameplay-scene UI: resets the run, opens the win or lose popup, revives on resume.
 public class GamePlayEventListener : MonoBehaviour
 {
 	public static GamePlayEventListener instance;

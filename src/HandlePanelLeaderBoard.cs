@@ -4,10 +4,7 @@ using com.miralio.sdkminigame;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Friends leaderboard rows from SocialController.listUser. Scores are packed (score, 2-digit level,
-/// 2-digit plane), so the score shown is score / 10000.
-/// </summary>
+// Friends leaderboard rows; scores are packed (score, 2-digit level, 2-digit plane).
 public class HandlePanelLeaderBoard : MonoBehaviour
 {
 	public static HandlePanelLeaderBoard instance;
@@ -53,10 +50,7 @@ public class HandlePanelLeaderBoard : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Rank climb: SocialController lists the player at the old rank (rankNow); a second later the
-	/// row moves up to the new rank (rankTmp), which becomes the stored rank.
-	/// </summary>
+	// Rank climb: a second later the player's row moves from rankNow up to rankTmp.
 	IEnumerator ShowClimb()
 	{
 		yield return new WaitForSeconds(1f);

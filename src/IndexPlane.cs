@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Stat bars (0 attack, 1 defend, 2 energy) of the current plane at its level, as fills of 0..1.
-/// </summary>
+// Stat bars (0 attack, 1 defend, 2 energy) of the current plane at its level, as fills of 0..1.
 public class IndexPlane : MonoBehaviour
 {
 	public static IndexPlane instance;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Upgrade view stat bars of the current plane: at its level and at the next one.
-/// </summary>
+// Upgrade view stat bars of the current plane: at its level and at the next one.
 public class IndexPlaneUpdate : MonoBehaviour
 {
 	public static IndexPlaneUpdate instance;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// One friend row of the random-invite list.
-/// </summary>
+// One friend row of the random-invite list.
 public class ItemInviteRandom : MonoBehaviour
 {
 	public Toggle btToggle;

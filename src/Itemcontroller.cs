@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Pooled power-up dropped by a sub-boss: kind picks its tag and sprite; it drifts down until the
-/// player takes it or it leaves the screen.
-/// </summary>
+// Pooled power-up dropped by a sub-boss; drifts down until taken or off screen.
 public class Itemcontroller : MonoBehaviour
 {
 	public ItemType[] items;

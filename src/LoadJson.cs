@@ -3,10 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Enemy stat table (index 0-8 enemies, 9-10 sub-bosses, 11-14 bosses 1-4) and the current
-/// level's waves.
-/// </summary>
+// Enemy stat table (index 0-8 enemies, 9-10 sub-bosses, 11-14 bosses 1-4) and the current level's waves.
 public class LoadJson : MonoBehaviour
 {
 	public static LoadJson instance;
@@ -43,9 +40,7 @@ public class LoadJson : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// levelName is a file name under Resources/Json/Level, e.g. "LevelData1".
-	/// </summary>
+	// levelName is a file name under Resources/Json/Level, e.g. "LevelData1".
 	public void LoadJsonDataLevel(string levelName)
 	{
 		try

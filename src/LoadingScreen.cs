@@ -2,9 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// Loading scene: loads the scene named in SCENE.
-/// </summary>
+// Loading scene: loads the scene named in SCENE.
 public class LoadingScreen : MonoBehaviour
 {
 	public static string SCENE = "Lobby";

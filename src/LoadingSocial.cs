@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// On the social loading panel: closes the panel if no answer comes within timeOut seconds.
-/// </summary>
+// On the social loading panel: closes the panel if no answer comes within timeOut seconds.
 public class LoadingSocial : MonoBehaviour
 {
 	public static LoadingSocial instance;

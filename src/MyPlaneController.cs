@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The player's ship: stats from the menu's fight setup, auto-fire of gun and rockets, hits taken.
-/// </summary>
+// The player's ship: stats from the menu's fight setup, auto-fire of gun and rockets, hits taken.
 public class MyPlaneController : MonoBehaviour
 {
 	public static MyPlaneController instance;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Pool of prefab clones. New hands out an inactive object; Store is called from each OnDisable.
-/// </summary>
+// Pool of prefab clones. New hands out an inactive object; Store is called from each OnDisable.
 [System.Serializable]
 public class ObjectPool<T> where T : Component
 {

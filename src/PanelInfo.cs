@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Player info panel: name, avatar and the VIP card. Keep it on an active object: SocialController
-/// and VipController reach its fields while the panel is closed.
-/// </summary>
+// Player info panel: name, avatar and VIP card; its object stays active while closed.
 public class PanelInfo : MonoBehaviour
 {
 	public static PanelInfo instance;

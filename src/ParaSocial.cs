@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Social links and the online-gift, free-spin and upgrade timers shared across scenes.
-/// </summary>
+// Social links and the online-gift, free-spin and upgrade timers shared across scenes.
 public static class ParaSocial
 {
 	public static string LINK_ANDROID = " https://play.google.com/store/apps/details?id=" + Application.identifier;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds the menu's shared message popup; isHideUpgradeItem records that the info canvas was hidden for it.
-/// </summary>
+// The menu's shared popup; isHideUpgradeItem: the info canvas was hidden for it.
 public class PopupManager : MonoBehaviour
 {
 	public static PopupManager instance;

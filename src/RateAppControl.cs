@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Rate-us popup: offered on entering the menu until the player rates, once some levels are done.
-/// </summary>
+// Rate-us popup: offered on entering the menu until the player rates, once some levels are done.
 public class RateAppControl : MonoBehaviour
 {
 	public static RateAppControl instance;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// On the top-bar offer popup: the video button shows only while a rewarded video is loaded.
-/// </summary>
+// On the top-bar offer popup: the video button shows only while a rewarded video is loaded.
 public class RecommendControl : MonoBehaviour
 {
 	public static RecommendControl instance;

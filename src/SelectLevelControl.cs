@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>
-/// Level map: wallet labels; playing an open level costs energy and goes through the Loading scene.
-/// </summary>
+// Level map: wallet labels; playing an open level costs energy and goes through the Loading scene.
 public class SelectLevelControl : MonoBehaviour
 {
 	public static SelectLevelControl instance;
@@ -27,9 +25,7 @@ public class SelectLevelControl : MonoBehaviour
 		txtEnergy.text = Constants.energyToPlay.Value.ToString();
 	}
 
-	/// <summary>
-	/// level is 1-based (button i of LevelManager.level). Short of energy, the shortfall offer opens.
-	/// </summary>
+	// level is 1-based (button i of LevelManager.level). Short of energy, the shortfall offer opens.
 	public void PlayLevel(int level)
 	{
 		if (LevelManager.instance.lockLevel[level - 1].activeSelf)

@@ -3,10 +3,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Lucky wheel: a spin turns the wheel to a random sector and pays its reward. With no spin left,
-/// popupConfirmSpin offers one for a video.
-/// </summary>
+// Lucky wheel: a spin pays a random sector; with no spin left, a video gives one.
 public class SpinWheel : MonoBehaviour
 {
 	public static SpinWheel instance;
@@ -93,9 +90,7 @@ public class SpinWheel : MonoBehaviour
 		MenuEventListener.instance.isClick = false;
 	}
 
-	/// <summary>
-	/// Closes the wheel and returns to the main view, unless it is turning.
-	/// </summary>
+	// Closes the wheel and returns to the main view, unless it is turning.
 	public void SpinCancel()
 	{
 		if (isSpinning)

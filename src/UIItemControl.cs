@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Shop items: the VIP and remove-ads offers are hidden once owned; GetDefault closes the item popup.
-/// </summary>
+// Shop items: the VIP and remove-ads offers are hidden once owned; GetDefault closes the item popup.
 public class UIItemControl : MonoBehaviour
 {
 	public static UIItemControl instance;

@@ -2,10 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Upgrade view: starts the timed plane upgrade that SocialController counts down, skip by video,
-/// and the level-up at the end.
-/// </summary>
+// Upgrade view: starts the timed upgrade SocialController counts down; skip by video.
 public class UIUpgradeControl : MonoBehaviour
 {
 	public static UIUpgradeControl instance;
@@ -21,9 +18,7 @@ public class UIUpgradeControl : MonoBehaviour
 		btnSkipVideo.onClick.AddListener(SkipVideo);
 	}
 
-	/// <summary>
-	/// Shows the current plane (MenuEventListener.mainUpdate), and the wait group while it upgrades.
-	/// </summary>
+	// Shows the current plane (MenuEventListener.mainUpdate), and the wait group while it upgrades.
 	public void SetAnimationMain()
 	{
 		int plane = (int)Constants.currentPlane;
@@ -62,9 +57,7 @@ public class UIUpgradeControl : MonoBehaviour
 		Singleton<GoogleMobileAdsDemoScript>.Instance.ShowRewardBasedVideo();
 	}
 
-	/// <summary>
-	/// After the skip video: the upgrade ends at once.
-	/// </summary>
+	// After the skip video: the upgrade ends at once.
 	public void UpgradeSuccessful()
 	{
 		if (Constants.GetPlaneUpgrading() != 0)
@@ -73,9 +66,7 @@ public class UIUpgradeControl : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The timer ended with the wait group open: level up, effect hidden 3 s later.
-	/// </summary>
+	// The timer ended with the wait group open: level up, effect hidden 3 s later.
 	public IEnumerator ChangeUgrade()
 	{
 		LevelUp(Constants.GetPlaneUpgrading());

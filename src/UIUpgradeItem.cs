@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Item upgrade panel; isClick is true while an upgrade action runs, so Back keeps the panel open.
-/// </summary>
+// Item upgrade panel; isClick is true while an upgrade action runs, so Back keeps the panel open.
 public class UIUpgradeItem : MonoBehaviour
 {
 	public static UIUpgradeItem instance;

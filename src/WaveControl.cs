@@ -2,10 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Plays the loaded level: each wave's enemies along their path, then the sub-boss and boss
-/// (prefabs "SubBoss"+n, "Boss"+n), then sets Constants.won.
-/// </summary>
+// Plays the loaded level: waves, then sub-boss and boss prefabs, then sets Constants.won.
 public class WaveControl : MonoBehaviour
 {
 	public static WaveControl instance;
@@ -60,7 +57,7 @@ public class WaveControl : MonoBehaviour
 		{
 			yield return null;
 		}
-		// Lets the last coins reach the player before the win popup pays them; a lost run wins only once revived.
+		// The last coins land before the win popup pays; a lost run wins only once revived.
 		yield return new WaitForSeconds(2f);
 		while (Constants.lose)
 		{

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Win popup: on opening, records the level as completed, its best score, and pays the run's coins and crystals.
-/// </summary>
+// Win popup: records the level and its best score, pays the run's coins and crystals.
 public class WinControl : MonoBehaviour
 {
 	public static WinControl instance;

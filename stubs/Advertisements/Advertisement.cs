@@ -9,7 +9,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public enum DebugLevel { None = 0, Error = 1, Warning = 2, Info = 4, Debug = 8 }
+		public enum DebugLevel { Error = 1 }
 		public static DebugLevel debugLevel { get; set; }
 		static StandIn initRunner, readyRunner;
 		public static bool isInitialized { get { return initRunner != null; } }

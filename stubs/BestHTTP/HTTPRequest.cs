@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-	public enum HTTPMethods { Get, Head, Post, Put, Delete, Patch, Merge, Options, Connect }
+	public enum HTTPMethods { Get, Post }
 
 	public class HTTPRequest
 	{
@@ -18,7 +18,6 @@ namespace BestHTTP
 		public Uri Uri { get; private set; }
 		public HTTPMethods MethodType { get; set; }
 		public byte[] RawData { get; set; }
-		public HTTPResponse Response { get; private set; }
 		public Exception Exception { get; private set; }
 
 		public HTTPRequest(Uri uri, Action<HTTPRequest, HTTPResponse> callback) : this(uri, HTTPMethods.Get, callback) { }
@@ -64,7 +63,6 @@ namespace BestHTTP
 				catch (Exception e) { Exception = e; }
 				runner.Add(() =>
 				{
-					Response = r;
 					if (r == null) Debug.Log("HTTPRequest failed: " + Uri + " " + Exception.Message);
 					if (callback != null) callback(this, r);
 				});

@@ -10,7 +10,7 @@ namespace Facebook.Unity
 	public delegate void InitDelegate();
 	public delegate void HideUnityDelegate(bool isUnityShown);
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 
 	public interface IResult
 	{
@@ -19,18 +19,17 @@ namespace Facebook.Unity
 		string RawResult { get; }
 		bool Cancelled { get; }
 	}
-	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+	public interface ILoginResult : IResult { }
 	public interface IGraphResult : IResult { Texture2D Texture { get; } }
-	public interface IAppRequestResult : IResult { string RequestID { get; } IEnumerable<string> To { get; } }
-	public interface IShareResult : IResult { string PostId { get; } }
+	public interface IAppRequestResult : IResult { }
+	public interface IShareResult : IResult { }
 
 	public class AccessToken
 	{
 		public static AccessToken CurrentAccessToken { get; internal set; }
 		public string UserId { get; private set; }
 		public string TokenString { get; private set; }
-		public IEnumerable<string> Permissions { get; private set; }
-		public AccessToken(string userId, IEnumerable<string> permissions) { UserId = userId; TokenString = "token-" + userId; Permissions = permissions; }
+		public AccessToken(string userId, IEnumerable<string> permissions) { UserId = userId; TokenString = "token-" + userId; }
 	}
 
 	class FBResult : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
@@ -39,10 +38,6 @@ namespace Facebook.Unity
 		public string RawResult { get; set; }
 		public bool Cancelled { get; set; }
 		public Texture2D Texture { get; set; }
-		public AccessToken AccessToken { get { return AccessToken.CurrentAccessToken; } }
-		public string RequestID { get; set; }
-		public IEnumerable<string> To { get; set; }
-		public string PostId { get; set; }
 		public IDictionary<string, object> ResultDictionary { get { return string.IsNullOrEmpty(RawResult) ? null : FB.Parse(JsonDocument.Parse(RawResult).RootElement) as IDictionary<string, object>; } }
 		public FBResult(object raw) { RawResult = raw == null ? null : JsonSerializer.Serialize(raw); }
 	}
@@ -122,7 +117,7 @@ namespace Facebook.Unity
 			if (!IsLoggedIn) { Answer(callback, (IAppRequestResult)new FBResult(null) { Cancelled = true }); return; }
 			List<string> ids = to == null ? new List<string>() : to.ToList();
 			TestPosts.Add("request:" + string.Join(",", ids));
-			Answer(callback, (IAppRequestResult)new FBResult(new Dictionary<string, object> { { "request", TestPosts.Count.ToString() }, { "to", ids } }) { RequestID = TestPosts.Count.ToString(), To = ids });
+			Answer(callback, (IAppRequestResult)new FBResult(new Dictionary<string, object> { { "request", TestPosts.Count.ToString() }, { "to", ids } }));
 		}
 
 		public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
@@ -130,7 +125,7 @@ namespace Facebook.Unity
 			if (!IsLoggedIn) { Answer(callback, (IShareResult)new FBResult(null) { Cancelled = true }); return; }
 			TestPosts.Add("feed:" + link);
 			string id = TestUserId + "_" + TestPosts.Count;
-			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }) { PostId = id });
+			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }));
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, object formData = null)

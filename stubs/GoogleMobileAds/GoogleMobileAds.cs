@@ -4,15 +4,13 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-	public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+	public enum AdPosition { Top, Bottom }
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
 		public static readonly AdSize SmartBanner = new AdSize(0, 50);
-		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public AdSize(int width, int height) { Height = height; }
 	}
 
 	public class AdRequest
@@ -20,7 +18,7 @@ namespace GoogleMobileAds.Api
 		public class Builder { public AdRequest Build() { return new AdRequest(); } }
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
+	public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; } }
 
 	public class Reward : EventArgs
 	{
@@ -45,8 +43,6 @@ namespace GoogleMobileAds.Api
 			StandIn.Later(() => OnAdOpening?.Invoke(this, EventArgs.Empty), 1);
 			StandIn.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty), 2);
 		}
-
-		public void Destroy() { loaded = false; }
 	}
 
 	public class BannerView
@@ -59,7 +55,6 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { StandIn.Later(() => { Debug.Log("Banner loaded"); OnAdLoaded?.Invoke(this, EventArgs.Empty); }); }
 		public void Show() { Debug.Log("Banner shown"); }
 		public void Hide() { Debug.Log("Banner hidden"); }
-		public void Destroy() { Debug.Log("Banner destroyed"); }
 	}
 
 	public class RewardBasedVideoAd

@@ -8,16 +8,12 @@ using UnityEngine;
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
-	public enum LeaderboardStart { TopScores, PlayerCentered }
-	public enum LeaderboardCollection { Public, Social }
-	public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+	public enum DataSource { ReadCacheOrNetwork }
+	public enum LeaderboardStart { PlayerCentered }
+	public enum LeaderboardCollection { Public }
+	public enum LeaderboardTimeSpan { AllTime }
 
-	public class LeaderboardScoreData
-	{
-		public string Id { get; internal set; }
-		public bool Valid { get; internal set; }
-	}
+	public class LeaderboardScoreData { }
 
 	public class PlayGamesClientConfiguration
 	{
@@ -34,30 +30,25 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-	public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged, UseManual, UseLastKnownGood, UseMostRecentlySaved }
+	public enum ConflictResolutionStrategy { UseLongestPlaytime }
 	public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
 
 	public interface ISavedGameMetadata
 	{
-		bool IsOpen { get; }
 		string Filename { get; }
-		string Description { get; }
 		TimeSpan TotalTimePlayed { get; }
-		DateTime LastModifiedTimestamp { get; }
 	}
 
 	public struct SavedGameMetadataUpdate
 	{
 		public TimeSpan? UpdatedPlayedTime { get; private set; }
-		public string UpdatedDescription { get; private set; }
 
 		public struct Builder
 		{
 			TimeSpan? playedTime;
-			string description;
 			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) { playedTime = newPlayedTime; return this; }
-			public Builder WithUpdatedDescription(string newDescription) { description = newDescription; return this; }
-			public SavedGameMetadataUpdate Build() { return new SavedGameMetadataUpdate { UpdatedPlayedTime = playedTime, UpdatedDescription = description }; }
+			public Builder WithUpdatedDescription(string newDescription) { return this; }
+			public SavedGameMetadataUpdate Build() { return new SavedGameMetadataUpdate { UpdatedPlayedTime = playedTime }; }
 		}
 	}
 
@@ -78,9 +69,7 @@ namespace GooglePlayGames
 		{
 			public bool IsOpen { get; set; }
 			public string Filename { get; set; }
-			public string Description { get; set; }
 			public TimeSpan TotalTimePlayed { get; set; }
-			public DateTime LastModifiedTimestamp { get; set; }
 			public byte[] Data = new byte[0];
 			public Metadata Copy(bool open) { Metadata m = (Metadata)MemberwiseClone(); m.IsOpen = open; return m; }
 		}
@@ -103,7 +92,7 @@ namespace GooglePlayGames
 				{
 					Dictionary<string, Metadata> mine = Mine();
 					if (mine == null) { callback(SavedGameRequestStatus.AuthenticationError, null); return; }
-					if (!mine.ContainsKey(filename)) mine[filename] = new Metadata { Filename = filename, Description = "", LastModifiedTimestamp = DateTime.Now };
+					if (!mine.ContainsKey(filename)) mine[filename] = new Metadata { Filename = filename };
 					callback(SavedGameRequestStatus.Success, mine[filename].Copy(true));
 				});
 			}
@@ -120,8 +109,6 @@ namespace GooglePlayGames
 					Metadata saved = m.Copy(false);
 					saved.Data = (byte[])updatedBinaryData.Clone();
 					saved.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? m.TotalTimePlayed;
-					saved.Description = updateForMetadata.UpdatedDescription ?? m.Description;
-					saved.LastModifiedTimestamp = DateTime.Now;
 					mine[m.Filename] = saved;
 					callback(SavedGameRequestStatus.Success, saved.Copy(false));
 				});
@@ -161,7 +148,7 @@ namespace GooglePlayGames
 
 		public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
 		{
-			StandIn.Later(() => callback(new LeaderboardScoreData { Id = leaderboardId, Valid = Social.localUser.authenticated }));
+			StandIn.Later(() => callback(new LeaderboardScoreData()));
 		}
 
 		internal static void Reset()

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch }
+public enum LeanTweenType { easeInOutExpo, easeInOutElastic }
 
 public class LTDescr
 {
@@ -13,8 +13,7 @@ public class LTDescr
 	internal Action init;
 	internal Action<float> apply;
 	internal bool started;
-	public LeanTweenType tweenType = LeanTweenType.linear;
-	public LTDescr setEase(LeanTweenType easeType) { tweenType = easeType; return this; }
+	public LTDescr setEase(LeanTweenType easeType) { return this; }
 }
 
 public static class LeanTween

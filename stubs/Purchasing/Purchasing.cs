@@ -5,9 +5,9 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum ProductType { Consumable, NonConsumable }
+	public enum InitializationFailureReason { NoProductsAvailable }
+	public enum PurchaseFailureReason { ProductUnavailable, UserCancelled }
 	public enum PurchaseProcessingResult { Complete, Pending }
 
 	public interface IStoreListener
@@ -22,7 +22,6 @@ namespace UnityEngine.Purchasing
 	{
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
-		void InitiatePurchase(string productId);
 	}
 
 	public interface IStoreExtension { }
@@ -47,9 +46,7 @@ namespace UnityEngine.Purchasing
 	public class ProductMetadata
 	{
 		public string localizedPriceString { get; private set; }
-		public decimal localizedPrice { get; private set; }
-		public string isoCurrencyCode { get { return "USD"; } }
-		public ProductMetadata(decimal price) { localizedPrice = price; localizedPriceString = "$" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); }
+		public ProductMetadata(decimal price) { localizedPriceString = "$" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); }
 	}
 
 	public class Product
@@ -58,7 +55,6 @@ namespace UnityEngine.Purchasing
 		public ProductMetadata metadata { get; private set; }
 		public bool availableToPurchase { get { return true; } }
 		public string receipt { get; internal set; }
-		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 		public string transactionID { get; internal set; }
 		public Product(ProductDefinition definition, ProductMetadata metadata) { this.definition = definition; this.metadata = metadata; }
 	}
@@ -113,8 +109,6 @@ namespace UnityEngine.Purchasing
 			public ProductCollection products { get; private set; }
 			public Store(IStoreListener listener, ProductCollection products) { this.listener = listener; this.products = products; }
 
-			public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
-
 			public void InitiatePurchase(Product product)
 			{
 				StandIn.Later(() =>
@@ -152,7 +146,6 @@ namespace UnityEngine.Purchasing.Security
 {
 	public class IAPSecurityException : Exception
 	{
-		public IAPSecurityException() { }
 		public IAPSecurityException(string message) : base(message) { }
 	}
 
@@ -160,7 +153,6 @@ namespace UnityEngine.Purchasing.Security
 	{
 		string productID { get; }
 		DateTime purchaseDate { get; }
-		string transactionID { get; }
 	}
 
 	public class CrossPlatformValidator

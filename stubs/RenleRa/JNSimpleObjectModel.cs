@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace RenleRa.Json.Examples
 {
-	public enum JNObjectType { BaseClass, SubClass }
+	public enum JNObjectType { BaseClass }
 
 	public class JNSimpleObjectModel
 	{

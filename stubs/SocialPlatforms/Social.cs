@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
 	}
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public string userName { get; set; }
 			public string id { get; set; }
 			public bool authenticated { get; set; }
 
@@ -43,7 +41,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, long> TestScores = new Dictionary<string, long>();
 		public static ILocalUser localUser { get { return user; } }
 
-		public static void TestSignIn(string id, string userName) { user = new LocalUser { id = id, userName = userName, authenticated = true }; }
+		public static void TestSignIn(string id, string userName) { user = new LocalUser { id = id, authenticated = true }; }
 
 		internal static void Reset()
 		{

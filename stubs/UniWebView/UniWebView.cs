@@ -12,12 +12,11 @@ public class UniWebView : MonoBehaviour
 	public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 	public string url;
 	public bool autoShowWhenLoadComplete;
-	public bool TestShown;
 	public readonly List<string> TestLoaded = new List<string>();
 
 	public void Load() { TestLoaded.Add(url); }
-	public void Show() { TestShown = true; }
-	public void Hide(bool fade = false) { TestShown = false; }
+	public void Show() { }
+	public void Hide(bool fade = false) { }
 	public void HideToolBar(bool animate) { }
 	public void AddJavaScript(string javaScript) { }
 	public void EvaluatingJavaScript(string javaScript) { }
@@ -29,11 +28,4 @@ public class UniWebView : MonoBehaviour
 	}
 
 	public void TestEvalJavaScriptFinished(string result) { if (OnEvalJavaScriptFinished != null) OnEvalJavaScriptFinished(this, result); }
-
-	public bool TestClose()
-	{
-		bool close = OnWebViewShouldClose == null || OnWebViewShouldClose(this);
-		if (close) Destroy(gameObject);
-		return close;
-	}
 }

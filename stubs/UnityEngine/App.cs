@@ -13,31 +13,14 @@ namespace UnityEngine
 		MetroPlayerX86 = 18, WSAPlayerX86 = 18, MetroPlayerX64 = 19, WSAPlayerX64 = 19, MetroPlayerARM = 20, WSAPlayerARM = 20,
 		WP8Player = 21, TizenPlayer = 23, PSP2 = 24, PS4 = 25, XboxOne = 27, tvOS = 31, Switch = 32
 	}
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English = 10, Thai = 36, Vietnamese = 39, Unknown = 42 }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
-		public static bool isPlaying => true;
 		public static string identifier => "com.example.spaceshooter";
-		public static string bundleIdentifier => identifier;
-		public static string version => "1.0";
-		public static string productName => "SpaceShooter";
-		public static string companyName => "Company";
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-		public static string temporaryCachePath => Path.GetTempPath();
 		public static string persistentDataPath { get; internal set; } = DefaultDataPath();
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		static string DefaultDataPath()
 		{
 			string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
@@ -48,89 +31,35 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 		[Obsolete] public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
-		[Obsolete] public static int loadedLevel => Engine.activeScene;
 		[Obsolete] public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
-		[Obsolete] public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
-		[Obsolete] public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
 	}
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 720;
-		public static int height { get; private set; } = 1280;
-		public static float dpi => 320;
-		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool autorotateToPortrait { get; set; } = true;
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static int width { get; } = 720;
+		public static int height { get; } = 1280;
+		public static ScreenOrientation orientation { get; } = ScreenOrientation.Portrait;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier => "5a7d1c3e9b2f4a60";
-		public static string deviceModel => "Stand-in Device";
-		public static string deviceName => "Stand-in";
-		public static DeviceType deviceType => DeviceType.Handheld;
-		public static string operatingSystem => "Android OS 10 / API-29";
-		public static int systemMemorySize => 4096;
-		public static int graphicsMemorySize => 1024;
 	}
 
-	public static class Handheld
-	{
-		public static void Vibrate() { }
-	}
-
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, End = 279,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
-	}
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
-		public int tapCount;
-	}
+	public enum KeyCode { Escape = 27, Space = 32 }
 
 	public static class Input
 	{
-		static HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		internal static void Press(KeyCode k) => next.Add(k);
-		internal static void Clear() { next.Clear(); down.Clear(); up.Clear(); }
-		internal static void BeginFrame() { up = down; down = next; next = new HashSet<KeyCode>(); }
+		internal static void Clear() { next.Clear(); down.Clear(); }
+		internal static void BeginFrame() { down = next; next = new HashSet<KeyCode>(); }
 		internal static void EndFrame() { }
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKey(KeyCode key) => down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-		public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k);
-		public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKey(k);
-		public static bool GetKeyUp(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k);
-		public static bool anyKey => down.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetMouseButton(int button) => false;
 		public static bool GetMouseButtonUp(int button) => false;
-		public static bool GetButtonDown(string buttonName) => false;
-		public static float GetAxis(string axisName) => 0f;
-		public static float GetAxisRaw(string axisName) => 0f;
-		public static Vector3 mousePosition => Vector3.zero;
-		public static int touchCount => 0;
-		public static Touch[] touches => new Touch[0];
-		public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 acceleration => Vector3.zero;
 	}
 
 	public static class PlayerPrefs
@@ -170,19 +99,13 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => P.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => P.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => P.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => P.ContainsKey(key);
-		public static void DeleteKey(string key) => P.Remove(key);
-		public static void DeleteAll() => P.Clear();
 	}
 
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');
-		public byte[] bytes => data;
 		public override string ToString() => text;
 	}
 
@@ -211,29 +134,22 @@ namespace UnityEngine
 			return null;
 		}
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded => buildIndex >= 0;
-		public bool IsValid() => buildIndex >= 0;
 	}
 	public static class SceneManager
 	{
-		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		internal static void RaiseLoaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
-		public static int sceneCountInBuildSettings => Engine.scenes.Count;
 		public static Scene GetActiveScene()
 		{
 			int i = Engine.activeScene;
-			return new Scene { name = i >= 0 ? Engine.scenes[i].name : "", buildIndex = i };
+			return new Scene { name = i >= 0 ? Engine.scenes[i].name : "" };
 		}
 		static int Index(string name)
 		{
@@ -242,7 +158,6 @@ namespace UnityEngine.SceneManagement
 			return i;
 		}
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { int i = Index(sceneName); if (i >= 0) Engine.RequestLoad(i); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { if (sceneBuildIndex >= 0 && sceneBuildIndex < Engine.scenes.Count) Engine.RequestLoad(sceneBuildIndex); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(Index(sceneName), mode);
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
 		{

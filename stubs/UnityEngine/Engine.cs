@@ -1,7 +1,6 @@
 // Stand-in for the Unity player loop: the host/test API (Engine.*) plus object registry, lifecycle, coroutines, scenes.
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -26,7 +25,6 @@ namespace UnityEngine
 		static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
 		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
-		static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int pendingScene = -1, loading;
 		static bool inFrame, quitSent;
@@ -37,9 +35,9 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			foreach (GameObject g in prefabCache.Values) g.destroyed = true;
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-			asyncLoads.Clear(); prefabCache.Clear(); posted.Clear(); Physics2D.contacts.Clear();
+			asyncLoads.Clear(); prefabCache.Clear(); Physics2D.contacts.Clear();
 			pendingScene = -1; activeScene = -1; loading = building = buildingAsset = 0;
-			Time.t = Time.ut = Time.fixedT = Time.levelStart = 0; Time.frameCount = 0; Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.t = Time.ut = Time.fixedT = Time.levelStart = 0; Time.frameCount = 0; Time.deltaTime = 0;
 			Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			QuitRequested = quitSent = false;
 			lock (Logs) Logs.Clear();
@@ -62,8 +60,6 @@ namespace UnityEngine
 		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 		public static void Focus(bool focused) => Broadcast("OnApplicationFocus", focused);
 		public static void Quit() { QuitRequested = true; SendQuit(); }
-		/// <summary>Runs an action on the frame loop (after Update); safe to call from any thread.</summary>
-		public static void Post(Action action) => posted.Enqueue(action);
 		/// <summary>Presses a Button as a tap would: only when it is active and interactable. Returns whether it was pressed.</summary>
 		public static bool Click(UI.Button button)
 		{
@@ -271,7 +267,6 @@ namespace UnityEngine
 				try { scenes[index].build?.Invoke(); } catch (Exception e) { Report(e); } finally { building--; }
 				WakeAll();
 				foreach (MonoBehaviour mb in survivors) if (mb.awoken && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnLevelWasLoaded", index);
-				SceneManagement.SceneManager.RaiseLoaded();
 			}
 			finally { loading--; }
 		}
@@ -298,7 +293,6 @@ namespace UnityEngine
 			try
 			{
 				Time.frameCount++;
-				Time.unscaledDeltaTime = FrameDelta;
 				float dt = Time.deltaTime = FrameDelta * Time.timeScale;
 				Time.ut += FrameDelta; Time.t += dt;
 				Input.BeginFrame();
@@ -314,7 +308,6 @@ namespace UnityEngine
 				Time.deltaTime = dt;
 				RunStarts();
 				Each("Update");
-				while (posted.TryDequeue(out Action a)) { try { a(); } catch (Exception e) { Report(e); } }
 				RunInvokes();
 				RunCoroutines(false);
 				Each("LateUpdate");
@@ -328,7 +321,6 @@ namespace UnityEngine
 				{
 					if (Time.frameCount < op.dueFrame) continue;
 					op._progress = 0.9f;
-					if (!op.allowSceneActivation) continue;
 					asyncLoads.Remove(op);
 					LoadNow(op.sceneIndex);
 					op.Complete();

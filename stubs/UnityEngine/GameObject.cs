@@ -9,14 +9,13 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool dontDestroy, isAsset, pendingDestroy;
+		internal bool dontDestroy, isAsset;
 		internal bool _active = true;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
 		public GameObject gameObject => this;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -29,7 +28,7 @@ namespace UnityEngine
 
 		public bool activeSelf => _active;
 		public bool activeInHierarchy => _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		[Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
+		[Obsolete] public bool active => activeInHierarchy;
 		public void SetActive(bool value)
 		{
 			if (_active == value) return;
@@ -37,14 +36,13 @@ namespace UnityEngine
 			Engine.Refresh(this);
 		}
 		public bool CompareTag(string tag) => this.tag == tag;
-		public UnityEngine.SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
 		internal void Attach(Component c) { c.go = this; components.Add(c); if (c is MonoBehaviour mb && !isAsset) Engine.behaviours.Add(mb); }
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
 			if (type == typeof(Transform) || type == typeof(RectTransform)) { if (type == typeof(RectTransform) && !(transform is RectTransform)) SwapToRect(); return transform; }
-			if ((type.Namespace == "UnityEngine.UI" || type == typeof(Canvas)) && !(transform is RectTransform)) SwapToRect();
+			if (type.Namespace == "UnityEngine.UI" && !(transform is RectTransform)) SwapToRect();
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			if (c is MonoBehaviour mb) Engine.Sync(mb);
@@ -63,21 +61,13 @@ namespace UnityEngine
 		static bool Is(object c, Type t) => c != null && t.IsInstanceOfType(c) && !((Object)c).destroyed;
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) { foreach (Component c in components) if (Is(c, type)) return c; return null; }
-		public Component GetComponent(string type) { foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c; return null; }
 		public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in components) if (Is(c, typeof(T))) l.Add((T)(object)c); return l.ToArray(); }
-		public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (Component c in components) if (Is(c, type)) l.Add(c); return l.ToArray(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); Collect(this, l, includeInactive); return l.ToArray(); }
 		static void Collect<T>(GameObject g, List<T> l, bool inactive)
 		{
 			if (!inactive && !g.activeInHierarchy) return;
 			foreach (Component c in g.components) if (Is(c, typeof(T))) l.Add((T)(object)c);
 			foreach (Transform ch in g.transform.children.ToArray()) Collect(ch.gameObject, l, inactive);
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent) { object c = t.gameObject.GetComponent(typeof(T)); if (c != null) return (T)c; }
-			return default;
 		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -86,12 +76,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed && Engine.Method(mb.GetType(), methodName) != null) { found = true; Engine.Call(mb, methodName, value); }
 			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!activeInHierarchy) return;
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform ch in transform.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, value, options);
 		}
 
 		public static GameObject Find(string name)
@@ -105,13 +89,7 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.objects) if (g.name == name && g.activeInHierarchy) return g;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) { foreach (GameObject g in Engine.objects) if (g.tag == tag && g.activeInHierarchy) return g; return null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
-		public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
 	}
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -129,7 +107,7 @@ namespace UnityEngine
 			if (_parent != null) _parent.children[_parent.children.IndexOf(o)] = this;
 		}
 
-		public Transform parent { get => _parent; set => SetParent(value, true); }
+		public Transform parent => _parent;
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -161,15 +139,7 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
-		public Vector3 forward => rotation * Vector3.forward;
-		static Quaternion FromTo(Vector3 a, Vector3 b)
-		{
-			float ang = Mathf.Atan2(b.y, b.x) - Mathf.Atan2(a.y, a.x);
-			return Quaternion.Euler(0, 0, ang * Mathf.Rad2Deg);
-		}
+		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -182,27 +152,15 @@ namespace UnityEngine
 			p = Quaternion.Inverse(localRotation) * p;
 			return new Vector3(D(p.x, localScale.x), D(p.y, localScale.y), D(p.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0) rotation = Quaternion.Euler(-Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0); }
 
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 		public Transform Find(string n)
 		{
@@ -216,13 +174,7 @@ namespace UnityEngine
 			}
 			return cur;
 		}
-		public Transform FindChild(string n) => Find(n);
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Clamp(i, 0, _parent.children.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 
@@ -231,9 +183,6 @@ namespace UnityEngine
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100, 100);
 		public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-		public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); set { Vector2 d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); } }
-		public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); } }
 		public Rect rect
 		{
 			get
@@ -243,19 +192,6 @@ namespace UnityEngine
 				else size += Vector2.Scale(anchorMax - anchorMin, new Vector2(Screen.width, Screen.height));
 				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
 			}
-		}
-		public enum Axis { Horizontal, Vertical }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Rect r = rect;
-			if (axis == Axis.Horizontal) sizeDelta = new Vector2(sizeDelta.x + size - r.width, sizeDelta.y);
-			else sizeDelta = new Vector2(sizeDelta.x, sizeDelta.y + size - r.height);
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
 		}
 	}
 }

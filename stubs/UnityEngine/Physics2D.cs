@@ -4,19 +4,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
-		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-		internal Vector2 Center => transform.TransformPoint(offset);
+		internal Vector2 Center => transform.position;
 		internal virtual Vector2 Extents => Vector2.zero;
-		public Bounds bounds => new Bounds(Center, Extents * 2);
-		public bool OverlapPoint(Vector2 p) { Bounds b = bounds; return Math.Abs(p.x - b.center.x) <= b.extents.x && Math.Abs(p.y - b.center.y) <= b.extents.y; }
-		public bool IsTouching(Collider2D other) => Physics2D.contacts.ContainsKey(Physics2D.Key(this, other));
 	}
 	public class BoxCollider2D : Collider2D
 	{
@@ -33,32 +24,17 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float angularVelocity, gravityScale = 1, mass = 1, drag, angularDrag = 0.05f;
-		public bool simulated = true, freezeRotation;
-		public RigidbodyType2D bodyType;
-		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
-		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float angle) => rotation = angle;
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) => velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
-		public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
-		public void WakeUp() { }
+		public float gravityScale = 1;
 	}
 
 	public class Collision2D
 	{
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
+		public Collider2D collider { get; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
-		public Vector2 relativeVelocity { get; internal set; }
 	}
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
 		internal static readonly Dictionary<(int, int), (Collider2D a, Collider2D b)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D)>();
 		internal static (int, int) Key(Collider2D a, Collider2D b) => a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 
@@ -96,11 +72,7 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				foreach (Component c in g.components)
 				{
-					if (c is Rigidbody2D rb && rb.simulated && rb.bodyType != RigidbodyType2D.Static)
-					{
-						if (rb.velocity != Vector2.zero) g.transform.position += (Vector3)(rb.velocity * dt);
-						if (rb.angularVelocity != 0 && !rb.freezeRotation) g.transform.Rotate(0, 0, rb.angularVelocity * dt);
-					}
+					if (c is Rigidbody2D rb && rb.velocity != Vector2.zero) g.transform.position += (Vector3)(rb.velocity * dt);
 					if (c is Collider2D col && col.enabled) cols.Add(col);
 				}
 			}
@@ -123,12 +95,6 @@ namespace UnityEngine
 			foreach (var (a, b) in enter) { Send(a, b, "OnTriggerEnter2D"); Send(b, a, "OnTriggerEnter2D"); }
 			foreach (var (a, b) in stay) { Send(a, b, "OnTriggerStay2D"); Send(b, a, "OnTriggerStay2D"); }
 			foreach (var (a, b) in exit) { Send(a, b, "OnTriggerExit2D"); Send(b, a, "OnTriggerExit2D"); }
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point)
-		{
-			foreach (var g in Engine.objects) if (g.activeInHierarchy) foreach (Component c in g.components) if (c is Collider2D col && col.enabled && col.OverlapPoint(point)) return col;
-			return null;
 		}
 	}
 }

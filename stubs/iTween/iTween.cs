@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween
 {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, linear, spring, easeInBack, easeOutBack, easeInOutBack, punch }
+	public enum EaseType { linear }
 
 	class Tween
 	{
@@ -41,8 +41,6 @@ public class iTween
 	}
 
 	public static void Pause(GameObject target) { foreach (Tween t in tweens.Where(t => t.target == target)) t.paused = true; }
-	public static void Resume(GameObject target) { foreach (Tween t in tweens.Where(t => t.target == target)) t.paused = false; }
-	public static void Stop(GameObject target) { tweens.RemoveAll(t => t.target == target); }
 
 	static Vector3 Interp(Vector3[] pts, float t)
 	{

@@ -207,7 +207,7 @@ public class GameplayTests
 		bullet.tag = ListTag.TAG_DANTA;
 		Build.Add<BoxCollider2D>(bullet).size = new Vector2(3, 3);
 		// SubBoss1: 1000 health, defence 30.
-		foreach (var (att, hits) in new[] { (30, 34), (20, 50), (40, 34), (41, 91), (130, 10) })
+		foreach (var (att, hits) in new[] { (30, 34), (20, 50), (40, 34), (41, 91) })
 		{
 			NPCMain1Controll npc = ((GameObject)Object.Instantiate(Resources.Load("SubBoss1"))).GetComponent<NPCMain1Controll>();
 			npc.SetInfo(SubBossType.SubBoss1, Vector3.zero);

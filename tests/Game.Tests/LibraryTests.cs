@@ -25,8 +25,10 @@ public class LibraryTests
 	[Fact]
 	public void J44_NetworkTimeFallsBackToLocalClockOffline()
 	{
+		Environment.SetEnvironmentVariable("TZ", "Etc/GMT-7");
+		TimeZoneInfo.ClearCachedData();
 		DateTime now = DateTimeUtil.GetCurrentTime();
-		Assert.True(Math.Abs((now - DateTime.Now).TotalHours) < 8);
+		Assert.True(Math.Abs((now - DateTime.Now).TotalMinutes) < 5);
 		Assert.Equal(DateTime.Now.Date, DateTimeUtil.NistTimeToDatetime(0).Date);
 	}
 

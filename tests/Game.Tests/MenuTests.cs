@@ -7,20 +7,10 @@ public class MenuTests
 {
 	static MenuEventListener M => MenuEventListener.instance;
 
-	// A fresh start with the given saved data; the game's statics that outlive Engine.Reset start over too.
+	// A fresh start with the given saved data.
 	static void Boot(Action saved = null)
 	{
 		World.Reset();
-		Constants.currentPlane.Value = 1;
-		Constants.isReduce10Percent = false;
-		Constants.goToMainMenuSceneTime = 0;
-		Constants.isLoadAchievement = false;
-		Constants.LevelFull = false;
-		ParaSocial.timeCountNow = ParaSocial.timeCountNowSpin = ParaSocial.timeCountUpgrade = 0;
-		ParaSocial.giftNumberOfTime = 0;
-		ParaSocial.processCountTime = true;
-		ParaSocial.sendGift = ParaSocial.hasReceiveGift = false;
-		PlayerPrefController.LoadToday();
 		saved?.Invoke();
 		Scenes.Start(4f);
 		M.panelFirstIAP.SetActive(false);
@@ -339,14 +329,20 @@ public class MenuTests
 	public void J12_FreeEnergyOncePerWindow()
 	{
 		Boot();
-		int h = DateTime.Now.Hour;
-		int bonus = h >= 7 && h < 10 || h >= 17 && h < 20 ? 50 : 0;
-		Engine.Run(2f);
-		Assert.Equal(100 + bonus, Constants.GetEnergy());
-		Assert.Equal((100 + bonus).ToString(), World.Text("txtEnergy"));
+		Engine.Run(2.5f);
+		Assert.Equal("100", World.Text("txtEnergy"));
+		World.ClockHour(8);
 		Lobby();
 		Engine.Run(2.5f);
-		Assert.Equal(100 + bonus, Constants.GetEnergy());
+		Assert.Equal("150", World.Text("txtEnergy"));
+		Assert.True(World.Logged("[7h-10h] Receiced 50 energies"));
+		Lobby();
+		Engine.Run(2.5f);
+		Assert.Equal(150, Constants.GetEnergy());
+		World.ClockHour(18);
+		Lobby();
+		Engine.Run(2.5f);
+		Assert.Equal("200", World.Text("txtEnergy"));
 	}
 
 	[Fact]

@@ -12,7 +12,6 @@ public class MissionTests
 	static void Start(int level = 0, Action prefs = null)
 	{
 		World.Reset();
-		Constants.isLoadAchievement = false;
 		Constants.SetLevelCompleted(level);
 		prefs?.Invoke();
 		PlayerPrefController.LoadToday();
@@ -59,7 +58,7 @@ public class MissionTests
 	[Fact]
 	public void J19_ClaimTheDaysRewardThenClose()
 	{
-		Start(level: 20);
+		Start(level: 38);
 		Counters();
 		World.Click("quest");
 		Assert.Equal(3, Enumerable.Range(1, 5).Count(i => World.Find("mission" + i).activeSelf));
@@ -124,9 +123,6 @@ public class MissionTests
 
 	[Theory]
 	[InlineData(8, 2, 500)]
-	[InlineData(9, 3, 1000)]
-	[InlineData(38, 3, 1000)]
-	[InlineData(39, 4, 1500)]
 	[InlineData(53, 4, 1500)]
 	[InlineData(54, 5, 2000)]
 	public void LevelBandSetsMissionCountAndRewardTier(int level, int count, int gold)

@@ -24,14 +24,6 @@ public class SocialTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
 		World.Reset();
-		Constants.isReduce10Percent = Constants.isX2Reward = Constants.isCheckFollow = Constants.isShareFromCaptureScreenShot = false;
-		ParaSocial.highScore = 0;
-		ParaSocial.id_fb = ParaSocial.name_player = "";
-		ParaSocial.rankCurrPlayer = 99;
-		ParaSocial.checkLeaderBoardSpecial = false;
-		ParaSocial.timeCountNow = 0;
-		Constants.isLoadAchievement = false;
-		PlayerPrefController.LoadToday();
 		device?.Invoke();
 		Scenes.Start(4f);
 	}

@@ -8,13 +8,33 @@ using Xunit;
 // Loads the game's scenes through the host's builders, as the start does.
 public static class World
 {
+	// A fresh process: the engine, the stand-ins, and the game's statics that outlive Engine.Reset.
 	public static void Reset()
 	{
+		ClockHour(12);
 		Engine.Reset();
 		StandIn.TestReset();
 		Scenes.Register();
-		Constants.isLoadAchievement = false;
+		Constants.isLoadAchievement = Constants.isReduce10Percent = Constants.isX2Reward = Constants.LevelFull = false;
+		Constants.isCheckFollow = Constants.isShareFromCaptureScreenShot = false;
+		Constants.goToMainMenuSceneTime = 0;
+		Constants.TypeTabTop = 0;
+		Constants.currentPlane.Value = 1;
+		ParaSocial.timeCountNow = ParaSocial.timeCountNowSpin = ParaSocial.timeCountUpgrade = 0;
+		ParaSocial.giftNumberOfTime = ParaSocial.highScore = 0;
+		ParaSocial.rankCurrPlayer = 99;
+		ParaSocial.processCountTime = true;
+		ParaSocial.sendGift = ParaSocial.hasReceiveGift = ParaSocial.checkLeaderBoardSpecial = false;
+		ParaSocial.id_fb = ParaSocial.name_player = "";
 		PlayerPrefController.LoadToday();
+	}
+
+	// The device clock shows this local hour (the time zone moves; the free-energy windows read DateTime.Now).
+	public static void ClockHour(int hour)
+	{
+		int offset = (hour - System.DateTime.UtcNow.Hour + 36) % 24 - 12;
+		System.Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + System.Math.Abs(offset));
+		System.TimeZoneInfo.ClearCachedData();
 	}
 
 	public static void Boot(float seconds = 4f)

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace com.miralio.sdkminigame
 {
-    /// <summary>
-    /// The server ads panel; SDKManager reports it shown while it is active and closes it.
-    /// </summary>
+    // The server ads panel; SDKManager reports it shown while it is active and closes it.
     public class AdsManager : MonoBehaviour
     {
         public GameObject panel;

@@ -3,16 +3,12 @@ using UnityEngine;
 
 namespace com.miralio.sdkminigame
 {
-    /// <summary>
-    /// Customer care: support mail through a mailto link and the FAQ page.
-    /// </summary>
+    // Customer care: support mail through a mailto link and the FAQ page.
     public class CareManager : MonoBehaviour
     {
         public string urlFAQ = "https://studio.example/faq";
 
-        /// <summary>
-        /// Empty parts are left out of the link.
-        /// </summary>
+        // Empty parts are left out of the link.
         public void SendEmail(string email, string subject, string body, string cc, string bcc)
         {
             string query = string.Empty;

@@ -5,10 +5,7 @@ namespace com.miralio.sdkminigame
 {
     public static class UtilFacebook
     {
-        /// <summary>
-        /// Best score in a /me/scores reply ({data:[{score}]}): 0 when it holds none, -1 when the
-        /// reply has no data.
-        /// </summary>
+        // Best score in a /me/scores reply: 0 when it holds none, -1 without data.
         public static int ParseScores(IGraphResult result)
         {
             object data;

@@ -2,9 +2,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
 {
     public class AdEnums
     {
-        /// <summary>
-        /// Decides the suffix of the cached image file; POPUP images keep the bare name.
-        /// </summary>
+        // Decides the suffix of the cached image file; POPUP images keep the bare name.
         public enum ImageType
         {
             MORE_GAME_BACKGROUND,

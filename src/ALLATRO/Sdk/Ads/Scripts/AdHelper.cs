@@ -9,14 +9,10 @@ namespace ALLATRO.Sdk.Ads.Scripts
 {
     public static class AdHelper
     {
-        /// <summary>
-        /// PlayerPrefs key: the bundle ids already rewarded, each followed by ';'.
-        /// </summary>
+        // PlayerPrefs key: the bundle ids already rewarded, each followed by ';'.
         private const string RECEIVED_REWARD = "sdk_ads_received_reward";
 
-        /// <summary>
-        /// 1 for portrait, as UtilSDK tells the orientation.
-        /// </summary>
+        // 1 for portrait, as UtilSDK tells the orientation.
         public static int GetOrientation()
         {
             return (int)com.miralio.sdkminigame.UtilSDK.CheckOrientation();
@@ -27,18 +23,14 @@ namespace ALLATRO.Sdk.Ads.Scripts
             return (int)com.miralio.sdkminigame.UtilSDK.CheckOS();
         }
 
-        /// <summary>
-        /// 2 for a 4:3-like screen (960-high landscape layout), 1 for wider ones (720-high).
-        /// </summary>
+        // 2 for a 4:3-like screen (960-high landscape layout), 1 for wider ones (720-high).
         public static int GetScreenRatio()
         {
             float ratio = (float)Math.Max(Screen.width, Screen.height) / Math.Max(1, Math.Min(Screen.width, Screen.height));
             return ratio < 1.55f ? 2 : 1;
         }
 
-        /// <summary>
-        /// Android only: Settings.Secure android_id through JNI, as ServiceAuthenController reads it.
-        /// </summary>
+        // Android only: Settings.Secure android_id through JNI, as ServiceAuthenController reads it.
         public static string GetDeviceId()
         {
             AndroidJavaObject contentResolver = GetActivity().Call<AndroidJavaObject>("getContentResolver");
@@ -69,9 +61,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
             return GetLaunchIntent(bundleId) != null;
         }
 
-        /// <summary>
-        /// Launches the game when it is installed, otherwise opens its store page.
-        /// </summary>
+        // Launches the game when it is installed, otherwise opens its store page.
         public static void OpenGame(string bundleId, string storeUrl)
         {
             AndroidJavaObject intent = GetLaunchIntent(bundleId);
@@ -100,9 +90,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
             SendLog(apiKey, host + "/log/close", "groupId", groupId);
         }
 
-        /// <summary>
-        /// Fire and forget: posts the name/value pairs as JSON; the reply is only logged.
-        /// </summary>
+        // Fire and forget: posts the name/value pairs as JSON; the reply is only logged.
         private static void SendLog(string apiKey, string url, params string[] fields)
         {
             try
@@ -131,9 +119,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
             return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
         }
 
-        /// <summary>
-        /// Null when the package is not installed (or the device cannot tell).
-        /// </summary>
+        // Null when the package is not installed (or the device cannot tell).
         private static AndroidJavaObject GetLaunchIntent(string bundleId)
         {
             try

@@ -127,10 +127,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
             }
         }
 
-        /// <summary>
-        /// Records the placement's ad type and reward from its AdResponse&lt;PopupResponse&gt;; the
-        /// popups also keep the cards.
-        /// </summary>
+        // Records the placement's ad type and reward; the popups also keep the cards.
         private void LoadAdCallback(int id, HTTPResponse resp)
         {
             try

@@ -4,10 +4,7 @@ using UnityEngine.Events;
 
 namespace ALLATRO.Sdk.Ads.Scripts.AdMob
 {
-    /// <summary>
-    /// AdMob source of AdManager: interstitial, rewarded video and banner. Its events go to
-    /// AdManager's listeners, as UnityAdsController's do.
-    /// </summary>
+    // AdMob source of AdManager; its events go to AdManager's listeners.
     public class AdMobController : MonoBehaviour
     {
         public AdMobUnit androidUnit, iosUnit;
@@ -15,10 +12,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.AdMob
         private BannerView bannerView;
         private bool isBannerLoaded, isBannerShown;
         private UnityAction<AdEnums.BannerResponse> bannerCallback;
-        /// <summary>
-        /// The rewarded video object is shared with GoogleMobileAdsDemoScript, so its events are
-        /// forwarded only while this controller shows it.
-        /// </summary>
+        // The video object is shared with GoogleMobileAdsDemoScript: forward only while this shows it.
         private bool isShowingRewarded;
         private int lastRewardValue;
 
@@ -92,9 +86,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.AdMob
             else RequestRewardBasedVideo();
         }
 
-        /// <summary>
-        /// The banner is made and loaded on first use; the callback hears whether it loaded.
-        /// </summary>
+        // The banner is made and loaded on first use; the callback hears whether it loaded.
         public void ShowBanerAd(UnityAction<AdEnums.BannerResponse> callbackEvent)
         {
             bannerCallback = callbackEvent;

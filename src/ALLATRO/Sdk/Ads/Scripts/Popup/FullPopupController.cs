@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace ALLATRO.Sdk.Ads.Scripts.Popup
 {
-    /// <summary>
-    /// Full-screen popup: one SlideItem per card of the placement's PopupResponse.
-    /// </summary>
+    // Full-screen popup: one SlideItem per card of the placement's PopupResponse.
     public class FullPopupController : MonoBehaviour
     {
         public string apiKey = string.Empty;
@@ -15,9 +13,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.Popup
         private string hostAddress = string.Empty;
         private PopupResponse showingData;
 
-        /// <summary>
-        /// Called by AdManager when a placement's reply names this popup.
-        /// </summary>
+        // Called by AdManager when a placement's reply names this popup.
         public void SetData(int id, PopupResponse data, string host)
         {
             dictData[id] = data;

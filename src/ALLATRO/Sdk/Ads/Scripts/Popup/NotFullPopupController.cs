@@ -4,9 +4,7 @@ using UnityEngine;
 
 namespace ALLATRO.Sdk.Ads.Scripts.Popup
 {
-    /// <summary>
-    /// Partial popup: the first card of the placement's PopupResponse in one NotFullPopupItem.
-    /// </summary>
+    // Partial popup: the first card of the placement's PopupResponse in one NotFullPopupItem.
     public class NotFullPopupController : MonoBehaviour
     {
         public string apiKey = string.Empty;
@@ -16,9 +14,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.Popup
         private string hostAddress = string.Empty;
         private NotFullPopupData showingData;
 
-        /// <summary>
-        /// Called by AdManager when a placement's reply names this popup.
-        /// </summary>
+        // Called by AdManager when a placement's reply names this popup.
         public void SetData(int id, PopupResponse data, string host)
         {
             hostAddress = host;
@@ -45,9 +41,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.Popup
             return showingData != null;
         }
 
-        /// <summary>
-        /// The first click on a bundle pays its reward, as MoreGameController does.
-        /// </summary>
+        // The first click on a bundle pays its reward, as MoreGameController does.
         public void ClickAds()
         {
             AdManager manager = AdManager.Instance;
