@@ -1,4 +1,4 @@
-// Stand-in for the UniWebView web view: records the URL and scripts; its events fire only through the Test* calls (no page is shown).
+// Stand-in for the UniWebView web view: records the URLs it loads; its events fire only through the Test* calls (no page is shown).
 using System.Collections.Generic;
 using UnityEngine;
 

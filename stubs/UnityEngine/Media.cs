@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine rendering, audio, animation and IMGUI: textures (real PNG encoding), sprites, cameras, renderers, Animator, AudioSource, GUI.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -102,9 +101,8 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material shared;
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get => shared; set { shared = value; } }
+		public Material sharedMaterial { get; set; }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer

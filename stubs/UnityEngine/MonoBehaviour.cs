@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour, coroutines (Coroutine, yield instructions) and AsyncOperation.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine

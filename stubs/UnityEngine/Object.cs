@@ -62,7 +62,7 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject => go;
 		public Transform transform => go?.transform;
-		public string tag { get => go.tag; }
+		public string tag => go.tag;
 		public bool CompareTag(string tag) => go.CompareTag(tag);
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
