@@ -10,7 +10,6 @@ public class DestroyRocket : MonoBehaviour
 	private void Awake()
 	{
 		timeWait = new WaitForSeconds(timeDes);
-		StartCoroutine(WaitHide());
 	}
 
 	private void OnEnable()
