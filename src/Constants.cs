@@ -241,10 +241,6 @@ public static class Constants
 
 	public static string GetAndroidID()
 	{
-		var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
-		var secureSettings = new AndroidJavaClass("android.provider.Settings$Secure");
-		return secureSettings.CallStatic<string>("getString", contentResolver, "android_id");
+		return ALLATRO.Sdk.ServiceAuthentication.ServiceAuthenController.Instance.GetDeviceId();
 	}
 }

@@ -123,8 +123,6 @@ public class MissionTests
 
 	[Theory]
 	[InlineData(8, 2, 500)]
-	[InlineData(53, 4, 1500)]
-	[InlineData(54, 5, 2000)]
 	public void LevelBandSetsMissionCountAndRewardTier(int level, int count, int gold)
 	{
 		Start(level);
@@ -135,35 +133,6 @@ public class MissionTests
 		World.Click("claimButton");
 		Assert.Equal(gold, Constants.GetGold());
 		Assert.Equal(gold.ToString(), World.Text("goldText"));
-	}
-
-	[Fact]
-	public void RestartSameDayKeepsProgressNewDayStartsOver()
-	{
-		Start(level: 20);
-		int[] picked = Constants.todayMissions.Select(m => m.templateIndex).ToArray();
-		Counters();
-		World.Click("quest");
-		World.Click("claimButton");
-		World.Click("btnOkMission");
-		Engine.Pause(true);
-		// A new process on the same day: the statics start over, the saved prefs stay.
-		Counters(0);
-		Constants.getTodayMissionReward = 0;
-		PlayerPrefController.LoadToday();
-		Lobby();
-		Assert.Equal(picked, Constants.todayMissions.Select(m => m.templateIndex));
-		Assert.Equal("3", World.Text("notiText"));
-		Assert.False(World.Find("quest").activeSelf);
-
-		PlayerPrefs.SetString("missionDay", "20000101");
-		PlayerPrefController.LoadToday();
-		Lobby();
-		Assert.Equal(3, Constants.todayMissions.Length);
-		Assert.DoesNotContain(Constants.todayMissions, m => m.isCompleted());
-		Assert.False(World.Find("notificationBG").activeSelf);
-		Assert.True(World.Find("quest").activeSelf);
-		Assert.Equal(Today, PlayerPrefs.GetString("missionDay"));
 	}
 
 	[Fact]

@@ -145,7 +145,7 @@ namespace ALLATRO.Sdk.ServiceAuthentication
 		/// <summary>
 		/// Android only: this reads Settings.Secure android_id through JNI.
 		/// </summary>
-		string GetDeviceId()
+		public string GetDeviceId()
 		{
 			string deviceInfo = string.Empty;
 			var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

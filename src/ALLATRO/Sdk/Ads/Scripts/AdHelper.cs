@@ -30,12 +30,10 @@ namespace ALLATRO.Sdk.Ads.Scripts
             return ratio < 1.55f ? 2 : 1;
         }
 
-        // Android only: Settings.Secure android_id through JNI, as ServiceAuthenController reads it.
+        // The device id the service authentication sends.
         public static string GetDeviceId()
         {
-            AndroidJavaObject contentResolver = GetActivity().Call<AndroidJavaObject>("getContentResolver");
-            var secureSettings = new AndroidJavaClass("android.provider.Settings$Secure");
-            return secureSettings.CallStatic<string>("getString", contentResolver, "android_id");
+            return ServiceAuthentication.ServiceAuthenController.Instance.GetDeviceId();
         }
 
         public static string CreateMoneyText(int money)
