@@ -47,19 +47,3 @@ public static partial class Scenes
 		foreach (string p in new[] { "panelQRcode", "panelShareScore", "panelShareImage" }) Panel(s, r, p);
 	}
 }
-
-// The game's own System.Net requests (network check, NIST time) follow GAME_SERVER as BestHTTP and WWW do.
-#pragma warning disable SYSLIB0014
-sealed class GameServerRequests : System.Net.IWebRequestCreate
-{
-	static bool installed;
-
-	public System.Net.WebRequest Create(System.Uri uri) => System.Net.WebRequest.CreateHttp(WWW.Redirect(uri.ToString()));
-
-	public static void Install()
-	{
-		if (installed) return;
-		installed = true;
-		foreach (string p in new[] { "http://", "https://" }) System.Net.WebRequest.RegisterPrefix(p, new GameServerRequests());
-	}
-}

@@ -18,7 +18,6 @@ public static partial class Scenes
 
 	public static void Register()
 	{
-		GameServerRequests.Install();
 		Scene(Boot, BuildBoot);
 		Scene("SplashScreen", Splash);
 		Scene("Lobby", Lobby);

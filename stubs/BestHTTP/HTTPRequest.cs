@@ -31,18 +31,10 @@ namespace BestHTTP
 
 		public void AddHeader(string name, string value) { headers.Add(new KeyValuePair<string, string>(name, value)); }
 
-		public static Uri ToGameServer(Uri uri)
-		{
-			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
-			if (string.IsNullOrEmpty(server)) return uri;
-			Uri s = new Uri(server);
-			return new UriBuilder(uri) { Scheme = s.Scheme, Host = s.Host, Port = s.Port }.Uri;
-		}
-
 		public HTTPRequest Send()
 		{
 			StandIn runner = StandIn.Runner;
-			HttpRequestMessage msg = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), ToGameServer(Uri));
+			HttpRequestMessage msg = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), WWW.Redirect(Uri.AbsoluteUri));
 			if (RawData != null) msg.Content = new ByteArrayContent(RawData);
 			foreach (KeyValuePair<string, string> h in headers)
 			{

@@ -29,6 +29,8 @@ namespace UnityEngine
 		static int pendingScene = -1, loading;
 		static bool inFrame, quitSent;
 
+		static Engine() => GameServerRequests.Install();
+
 		// ---- host / test API ----
 		public static void Reset()
 		{

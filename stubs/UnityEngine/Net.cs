@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW/WWWForm (real HTTP; GAME_SERVER redirects) and the Android JNI bridge (AndroidJavaClass/Object).
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -19,19 +18,19 @@ namespace UnityEngine
 		volatile bool done;
 		byte[] body = new byte[0];
 		public string error { get; private set; }
-		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 		public override bool keepWaiting => !done;
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(body); return t; } }
 
 		public WWW(string url) { _ = Send(Redirect(url)); }
 
-		/// <summary>With GAME_SERVER set (e.g. http://127.0.0.1:5080) its scheme, host and port replace the URL's.</summary>
+		/// <summary>With GAME_SERVER set (e.g. http://127.0.0.1:5080) its scheme, host and port replace the URL's: the one redirect of
+		/// every request (WWW, BestHTTP, and the game's own System.Net requests through GameServerRequests).</summary>
 		public static string Redirect(string url)
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u)) return url;
 			var s = new Uri(server);
-			return new UriBuilder(u) { Scheme = s.Scheme, Host = s.Host, Port = s.Port }.Uri.ToString();
+			return new UriBuilder(u) { Scheme = s.Scheme, Host = s.Host, Port = s.Port }.Uri.AbsoluteUri;
 		}
 
 		async Task Send(string target)
@@ -40,9 +39,6 @@ namespace UnityEngine
 			{
 				using HttpResponseMessage res = await client.GetAsync(target);
 				body = await res.Content.ReadAsByteArrayAsync();
-				foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-				foreach (var h in res.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-				responseHeaders["STATUS"] = "HTTP/1.1 " + (int)res.StatusCode + " " + res.ReasonPhrase;
 				if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
 			}
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
@@ -72,5 +68,17 @@ namespace UnityEngine
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	// The game's own System.Net requests (network check, NIST time) follow GAME_SERVER; installed when the engine starts.
+#pragma warning disable SYSLIB0014
+	sealed class GameServerRequests : System.Net.IWebRequestCreate
+	{
+		public System.Net.WebRequest Create(Uri uri) => System.Net.WebRequest.CreateHttp(WWW.Redirect(uri.AbsoluteUri));
+
+		internal static void Install()
+		{
+			foreach (string p in new[] { "http://", "https://" }) System.Net.WebRequest.RegisterPrefix(p, new GameServerRequests());
+		}
 	}
 }
