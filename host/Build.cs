@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public static class Build
 {
 	public static readonly List<GameObject> All = new List<GameObject>();
+	static readonly HashSet<GameObject> popups = new HashSet<GameObject>();
 	static int start;
 	static bool asset;
 	const BindingFlags F = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
@@ -40,7 +41,28 @@ public static class Build
 		if (parent != null) go.transform.SetParent(parent.transform);
 		go.SetActive(active);
 		if (!asset) All.Add(go);
+		if (!active && Popup(name)) popups.Add(go);
 		return go;
+	}
+
+	static bool Popup(string name) => name.ToLowerInvariant().Contains("popup") || name.ToLowerInvariant().Contains("panel");
+
+	// Presses a button unless an open popup (built hidden, drawn later in the hierarchy, not the button's own) takes the press, as Unity's raycast would;
+	// what persists from earlier scenes (the managers' canvases) lies over the scene.
+	public static bool Press(Button b)
+	{
+		List<GameObject> order = new List<GameObject>();
+		foreach (GameObject g in All.Skip(start).Concat(All.Take(start)).Where(g => g != null && g.transform.parent == null)) Walk(g.transform, order);
+		GameObject cover = order.Skip(order.IndexOf(b.gameObject) + 1)
+			.LastOrDefault(p => popups.Contains(p) && p.activeInHierarchy && !b.transform.IsChildOf(p.transform));
+		if (cover != null) Console.WriteLine("covered by popup " + cover.name + ": " + b.name);
+		return cover == null && Engine.Click(b);
+	}
+
+	static void Walk(Transform t, List<GameObject> order)
+	{
+		order.Add(t.gameObject);
+		foreach (Transform c in t) Walk(c, order);
 	}
 
 	public static T Add<T>(GameObject go) where T : Component
@@ -143,8 +165,7 @@ public static class Build
 		if (owner == null) return null;
 		if (t == typeof(GameObject))
 		{
-			string n = name.ToLowerInvariant();
-			return Go(name, owner, !(n.Contains("popup") || n.Contains("panel")));
+			return Go(name, owner, !Popup(name));
 		}
 		if (typeof(Component).IsAssignableFrom(t))
 		{

@@ -45,8 +45,8 @@ public static class Program
 	{
 		Button b = Build.All.Where(g => g != null && g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).LastOrDefault(x => x != null);
 		if (b == null && GameObject.Find(name) != null) b = GameObject.Find(name).GetComponent<Button>();
-		if (b == null || !Engine.Click(b)) { Console.WriteLine("no active button named " + name); return; }
-		Engine.Step();
+		if (b == null) Console.WriteLine("no active button named " + name);
+		else if (Build.Press(b)) Engine.Step();
 	}
 
 	static void Text(string name)

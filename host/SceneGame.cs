@@ -159,6 +159,8 @@ public static partial class Scenes
 		TutorialManager t = Add<TutorialManager>("TutorialManager");
 		t.support = support;
 		t.shield = shield;
+		t.panelRight = Go("panelRight", canvas, false);
+		foreach (string f in new[] { "buttonRocket", "buttonSupport", "buttonShield" }) Set(t, f, Btn(f, t.panelRight).gameObject);
 		t.groupHand = Go("groupHand", canvas);
 		t.groupPopup = Go("groupPopup", canvas);
 		t.hand = Many("hand", 6, t.groupHand, false);
@@ -171,8 +173,6 @@ public static partial class Scenes
 			Btn("btnOK", pt.gameObject, pt.ClickOK);
 			return pt.gameObject;
 		}).ToArray();
-		t.panelRight = Go("panelRight", canvas, false);
-		foreach (string f in new[] { "buttonRocket", "buttonSupport", "buttonShield" }) Set(t, f, Btn(f, t.panelRight).gameObject);
 		GameObject waves = Go("waves");
 		int[] counts = { 2, 4, 6, 6, 6, 18 };
 		t.listWave = Enumerable.Range(0, 6).Select(w => Go("wave" + (w + 1), waves, false)).ToArray();

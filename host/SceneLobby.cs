@@ -80,6 +80,7 @@ public static partial class Scenes
 		B(m, "restorePurchase", last, m.RestorePurchase);
 		m.notification = Go("notification", m.archiement.gameObject, false);
 		m.indexNotification = Add<Text>("indexNotification", m.notification);
+		Spin(m, root); // the wheel's button, which also closes it, lies over the wheel
 		m.spinWheel = Btn("spinWheel", root);
 		m.iconTimeSpin = Go("iconTimeSpin", m.spinWheel.gameObject, false);
 		T(m, "txtIndexSpin", m.iconTimeSpin);
@@ -191,10 +192,10 @@ public static partial class Scenes
 			return d;
 		}).ToArray();
 		dm.claimButton = Btn("claimButton", quest, dm.ClaimReward, false).gameObject;
-		dm.missionReward = G(m, "rewardPanelDaily", quest, false, "missionReward");
+		Buttons(quest, ("btnCloseQuest", () => quest.SetActive(false)));
+		dm.missionReward = G(m, "rewardPanelDaily", quest, false);
 		Add<DailyMissionReward>(dm.missionReward);
 		Buttons(dm.missionReward, ("btnOkMission", dm.ClosePanelAfterReceived));
-		Buttons(quest, ("btnCloseQuest", () => quest.SetActive(false)));
 		m.quest.onClick.AddListener(() => Show(quest));
 		DailyMissionController dmc = Add<DailyMissionController>("DailyMissionController", root);
 		dmc.notificationBG = Go("notificationBG", m.quest.gameObject, false);
@@ -216,7 +217,6 @@ public static partial class Scenes
 
 		// upgrade view and lucky wheel
 		Upgrade(m, root, upg);
-		Spin(m, root);
 	}
 
 	static GameObject[] Ships(string prefix, GameObject parent) => Many(prefix, 12, parent).Select(g =>

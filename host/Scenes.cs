@@ -89,11 +89,11 @@ public static partial class Scenes
 		MoreGameController more = Add<MoreGameController>("MoreGameController", ads);
 		more.panelAd = Go("panelAd", more.gameObject, false);
 		more.listAdItem = Enumerable.Range(1, 4).Select(i => Add<MoreGameItem>("moreGame" + i, more.panelAd)).ToList();
-		foreach (MoreGameItem item in more.listAdItem) item.btPlay = Btn("btPlay", item.gameObject, item.OpenGame);
+		for (int i = 0; i < 4; i++) more.listAdItem[i].btPlay = Btn("btPlay" + (i + 1), more.listAdItem[i].gameObject, more.listAdItem[i].OpenGame);
 		Btn("CloseMoreGames", more.panelAd, more.CloseAd);
 		// The game wires no caller to these SDK entry points; they stand for the buttons a screen would give them.
 		Btn("ShowMoreGames", ads, () => more.ShowAd());
-		Btn("ShowPopupAd", ads, () => AdManager.Instance.ShowInterstitialAd(2));
+		for (int i = 1; i <= 6; i++) { int id = i; Btn("ShowPopupAd" + id, ads, () => AdManager.Instance.ShowInterstitialAd(id)); }
 	}
 
 	public static void Splash()

@@ -13,8 +13,7 @@ public class MenuTests
 		World.Reset();
 		saved?.Invoke();
 		Scenes.Start(4f);
-		M.panelFirstIAP.SetActive(false);
-		M.panelBuyVip.SetActive(false);
+		World.CloseOffer();
 	}
 
 	static void Select(int plane)
@@ -105,7 +104,9 @@ public class MenuTests
 		Select(3);
 		World.Click("buyPlane");
 		Assert.True(On("popupBuyPlane"));
+		Assert.True(World.Refused("plane12"));
 		World.Click("YesBuy");
+		Assert.Equal(0, Constants.GetLockPlane(11));
 		Assert.Equal("1000", World.Text("txtCoin"));
 		Assert.Equal(1000, Constants.GetGold());
 		Assert.Equal(1, Constants.GetLockPlane(2));
@@ -132,25 +133,6 @@ public class MenuTests
 		Engine.Run(1.5f);
 		Assert.Equal("150", World.Text("txtCrystal"));
 		Assert.True(World.Logged("Dialog: Receive 5 crystals successful!"));
-		SocialController.instance.popupReward.SetActive(true);
-		World.Click("btnOkReward");
-		Assert.Equal(155, Constants.GetCrystal());
-		Assert.False(On("popupReward"));
-	}
-
-	[Fact]
-	public void J06_PlaneBuysAdvanceAchievements8Then9Then10()
-	{
-		Boot(() => { Constants.SetGold(20000); Constants.SetCrystal(150); });
-		foreach (int plane in new[] { 3, 7, 8 })
-		{
-			Select(plane);
-			World.Click("buyPlane");
-			World.Click("YesBuy");
-		}
-		Assert.Equal("0", World.Text("txtCoin"));
-		Assert.Equal("0", World.Text("txtCrystal"));
-		for (int id = 8; id <= 10; id++) Assert.Equal(1, PlayerPrefs.GetInt("claim" + id));
 	}
 
 	[Fact]
@@ -162,16 +144,19 @@ public class MenuTests
 		Assert.Equal("Unlock at level 45", World.Text("txtContentUnlock"));
 		World.Click("btnUnlock");
 		Assert.Equal("UNLOCK UNSUCCESSFUL !", World.Text("txtNotiLock"));
+		World.Click("CloseNotiLock");
 		Constants.SetLevelCompleted(45);
 		World.Click("buyPlane");
 		World.Click("btnUnlock");
 		Assert.Equal("UNLOCK SUCCESSFUL !", World.Text("txtNotiLock"));
 		Assert.Equal(1, Constants.GetLockPlane(3));
+		World.Click("CloseNotiLock");
 		Select(2);
 		World.Click("buyPlane");
 		Engine.Run(1.5f);
 		Assert.Equal(1, Constants.GetLockPlane(1));
 		Assert.Equal("Unlock successful !", World.Text("txtNotiLock"));
+		World.Click("CloseNotiLock");
 		foreach (int plane in new[] { 6, 11, 12 })
 		{
 			Select(plane);
@@ -191,6 +176,7 @@ public class MenuTests
 		Assert.Equal("You have 89 star", World.Text("txtDetailUnlock"));
 		World.Click("btnUnlock");
 		Assert.Equal(0, Constants.GetLockPlane(4));
+		World.Click("CloseNotiLock");
 		Constants.SetLevelStar(29, 3);
 		World.Click("buyPlane");
 		World.Click("btnUnlock");
@@ -212,6 +198,7 @@ public class MenuTests
 		Assert.Equal(2, Constants.GetLevelPlane(0));
 		Assert.Equal(0, Constants.GetPlaneUpgrading());
 		Assert.True(World.Logged("Dialog: 'Galaxy Fighter' upgrade complete!"));
+		World.Ok();
 		World.Click("back");
 		Assert.Equal("LEVEL 2", World.Text("LevelPlane"));
 	}
@@ -226,6 +213,7 @@ public class MenuTests
 		Select(3);
 		World.Click("upgrade");
 		Assert.True(World.Logged("Dialog: Please wait while 'Galaxy Fighter' upgrade!"));
+		World.Ok();
 		Assert.False(On("LastUpgradeCanvas"));
 		Select(1);
 		World.Click("upgrade");
@@ -255,12 +243,15 @@ public class MenuTests
 		World.Click("itemShop");
 		Assert.True(On("itemCanvas"));
 		World.Click("buyRocket");
+		World.Ok();
 		World.Click("buyShield");
+		World.Ok();
 		Assert.Equal("70", World.Text("txtCrystal"));
 		Assert.Equal(10, Constants.GetRocket());
 		World.Click("buy40");
 		Assert.Equal("30", World.Text("txtCrystal"));
 		Assert.Equal("5000", World.Text("txtCoin"));
+		World.Ok();
 		World.Click("buy40");
 		Assert.True(On("popupNotEnough"));
 		Lobby();
@@ -277,6 +268,7 @@ public class MenuTests
 		Engine.Run(1.5f);
 		Assert.True(Constants.isReduce10Percent);
 		World.Click("btnCloseRecommend");
+		World.Click("CloseNotiLock");
 		World.Click("itemShop");
 		World.Click("buySupport");
 		Assert.Equal(8, Constants.GetCrystal());
@@ -306,10 +298,10 @@ public class MenuTests
 	{
 		Boot();
 		World.Click("btnSetting");
-		World.Click("coinBtn");
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Step();
 		Assert.False(On("panelSetting"));
+		World.Click("coinBtn");
 		Assert.True(On("popupRecommend"));
 		World.Click("back");
 		Assert.False(On("popupRecommend"));
@@ -397,11 +389,13 @@ public class MenuTests
 		World.Click("btnSpin");
 		Engine.Run(3.2f);
 		Assert.True(World.Logged("Dialog: You received"));
+		World.Ok();
 		Assert.Equal(0, Constants.GetCountSpin());
 		World.Click("btnSpin");
 		World.Click("btnVideoSpin");
 		Engine.Run(1.5f);
 		Assert.Equal(1, Constants.GetCountSpin());
+		World.Ok();
 		World.Click("spinWheel");
 		Assert.True(On("showCanvas"));
 		Assert.False(On("spinWheelObject"));

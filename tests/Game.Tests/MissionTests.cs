@@ -16,6 +16,8 @@ public class MissionTests
 		prefs?.Invoke();
 		PlayerPrefController.LoadToday();
 		Scenes.Start(4f);
+		World.CloseOffer();
+		if (World.Find("popupRate").activeInHierarchy) World.Click("btnLater");
 	}
 
 	// Sets every day's counter (1000 is past any mission's number), as their writers do.
@@ -30,6 +32,7 @@ public class MissionTests
 	{
 		Engine.LoadScene("Lobby");
 		Engine.Step(2);
+		World.CloseOffer();
 	}
 
 	[Fact]
@@ -48,6 +51,7 @@ public class MissionTests
 		Assert.False(World.Find("notificationBG").activeSelf);
 		UnityEngine.Object.FindObjectOfType<ReceiveEvent>().btRcveiveGift(0);
 		Assert.Equal("1", World.Text("notiText"));
+		World.Click("okSuccess");
 		World.Click("quest");
 		Assert.True(World.Find("missionComplete1").activeSelf);
 		Assert.Equal("Share the game 1 time", World.Text("missionName2"));
@@ -67,6 +71,8 @@ public class MissionTests
 		Assert.Equal(4, Constants.GetCrystal());
 		Assert.Equal("1000", World.Text("txtCoin"));
 		Assert.Equal("1000", World.Text("goldText"));
+		Assert.True(World.Refused("claimButton") && World.Refused("btnCloseQuest"));
+		Assert.Equal(1000, Constants.GetGold());
 		World.Click("btnOkMission");
 		Assert.False(World.Find("panelQuestDaily").activeSelf);
 		Assert.False(World.Find("quest").activeSelf);

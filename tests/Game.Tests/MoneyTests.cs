@@ -156,6 +156,7 @@ public class MoneyTests
 		Scenes.Start(4);
 		Engine.LoadScene("Lobby");
 		Engine.Step(5);
+		World.CloseOffer();
 		World.Click("itemShop");
 		Assert.True(AdmobController.instance.isAdsPurchased);
 		Assert.False(World.Logged("Banner shown") || World.Logged("Interstitial shown"));
@@ -178,14 +179,14 @@ public class MoneyTests
 		Assert.Equal("INSTALL", more.listAdItem[1].textButton.text);
 		Assert.False(more.listAdItem[3].gameObject.activeSelf);
 		Until(() => first.imageIcon.sprite != null && first.imageBackground.sprite != null);
-		Engine.Click(first.btPlay);
+		World.Click("btPlay1");
 		Assert.Equal(100, paid);
 		Assert.Contains("https://play.google.com/store/apps/details?id=com.example.game1", Engine.OpenedUrls);
 		Engine.Run(1);
 		Assert.False(more.panelAd.activeSelf);
 		more.ShowAd();
 		Assert.Equal("INSTALL", first.textButton.text);
-		Engine.Click(first.btPlay);
+		World.Click("btPlay1");
 		Assert.Equal(100, paid);
 		Until(() => server.AdLogs.Count(l => l.Contains("get-game1")) == 2);
 	}

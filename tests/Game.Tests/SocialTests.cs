@@ -26,6 +26,7 @@ public class SocialTests : IDisposable
 		World.Reset();
 		device?.Invoke();
 		Scenes.Start(4f);
+		World.CloseOffer();
 	}
 
 	static void Ann() => FB.TestLogin("10", "Ann Lee");
@@ -139,6 +140,7 @@ public class SocialTests : IDisposable
 		World.Click("btnInviteFB");
 		Engine.Run(1.5f);
 		Assert.Equal("Invite Successful!", Dialog);
+		World.Ok();
 		int energy = Constants.GetEnergy();
 		World.Click("energyBtn");
 		World.Click("btnInvite");
@@ -167,6 +169,7 @@ public class SocialTests : IDisposable
 			S._listObjItemInvite[0].GetComponent<ItemInviteRandom>().btToggle.isOn = true;
 			World.Click("InviteRandom");
 			Engine.Step(2);
+			World.Ok();
 		}
 		Assert.Equal(energy + 5, Constants.GetEnergy());
 		Assert.Equal(gold + 500, Constants.GetGold());
@@ -242,6 +245,7 @@ public class SocialTests : IDisposable
 		World.Click("TweetByAPI");
 		Engine.Step(3);
 		Assert.Equal("Beat my score" + ParaSocial.LINK_ANDROID, TwitterService.TestTweets.Single());
+		World.Ok();
 		World.Click("ShareButton");
 		World.Click("btnCapture");
 		Engine.Step(2);
@@ -266,6 +270,7 @@ public class SocialTests : IDisposable
 		TwitterService.TestFollows.Add("Example_Dev");
 		for (int i = 0; i < 2; i++)
 		{
+			World.Ok();
 			World.Click("btnLikeTw");
 			Engine.Focus(true);
 			Engine.Step(3);
@@ -349,6 +354,8 @@ public class SocialTests : IDisposable
 		World.Click("btShare");
 		Engine.Step(3);
 		Assert.Equal("Connection error!", Dialog);
+		World.Ok();
+		World.Click("ClosePanelChoseShare");
 		World.Click("btnLeaderBoard");
 		Engine.Step(3);
 		Assert.False(S.panelLeaderBoard.activeSelf);

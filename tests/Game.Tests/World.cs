@@ -41,15 +41,32 @@ public static class World
 	{
 		Reset();
 		Scenes.Start(seconds);
+		CloseOffer();
+	}
+
+	// The menu may open a message and an offer (first purchase or VIP, at random) on a visit; the user closes them first.
+	public static void CloseOffer()
+	{
+		Ok();
+		foreach (string b in new[] { "ClickCloseFirstIAP", "ClickCloseVip" }) if (Find(b) != null && Find(b).activeInHierarchy) Click(b);
 	}
 
 	public static GameObject Find(string name) => Build.Find(name);
 
 	public static void Click(string name)
 	{
-		Assert.True(Engine.Click(Find(name).GetComponent<Button>()), "button " + name);
+		Assert.True(Build.Press(Find(name).GetComponent<Button>()), "button " + name);
 		Engine.Step();
 	}
+
+	// The user reads the message dialog, when one is open, and presses its OK.
+	public static void Ok()
+	{
+		if (Find("panelDialog").activeInHierarchy) Click("btnOk");
+	}
+
+	// True when an open popup takes the press the user makes on this button (as Unity's raycast would).
+	public static bool Refused(string name) => !Build.Press(Find(name).GetComponent<Button>());
 
 	public static string Text(string name) => Find(name).GetComponent<Text>().text;
 
