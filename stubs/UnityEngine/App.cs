@@ -23,8 +23,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get; internal set; } = DefaultDataPath();
 		static string DefaultDataPath()
 		{
-			string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-			string p = Path.Combine(string.IsNullOrEmpty(root) ? Path.GetTempPath() : root, identifier);
+			string p = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), identifier);
 			Directory.CreateDirectory(p);
 			return p;
 		}
