@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, quit).
+// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, type, away, quit).
 public static class Program
 {
 	public static void Main()
@@ -24,6 +24,8 @@ public static class Program
 				else if (p[0] == "wait") Wait(float.Parse(arg, CultureInfo.InvariantCulture));
 				else if (p[0] == "key") { Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); }
 				else if (p[0] == "text") Text(arg);
+				else if (p[0] == "type") Type(arg);
+				else if (p[0] == "away") { Engine.Focus(false); Engine.Pause(true); Engine.Pause(false); Engine.Focus(true); Engine.Step(); }
 				else Console.WriteLine("unknown command: " + p[0]);
 			}
 			catch (Exception e) { Console.WriteLine("error: " + e); }
@@ -47,6 +49,14 @@ public static class Program
 		if (b == null && GameObject.Find(name) != null) b = GameObject.Find(name).GetComponent<Button>();
 		if (b == null || !Engine.Click(b)) { Console.WriteLine("no active button named " + name); return; }
 		Engine.Step();
+	}
+
+	static void Type(string arg)
+	{
+		string[] a = arg.Split(new[] { ' ' }, 2);
+		InputField field = Build.Find(a[0])?.GetComponent<InputField>();
+		if (field == null) Console.WriteLine("no input field named " + a[0]);
+		else field.text = a.Length > 1 ? a[1] : "";
 	}
 
 	static void Text(string name)

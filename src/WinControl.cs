@@ -31,5 +31,6 @@ public class WinControl : MonoBehaviour
 		Constants.AddCrystal((int)Constants.currentCrystal);
 		Constants.SaveCrystal();
 		Add2Crystal.SetActive(!Constants.isX2Reward);
+		SocialController.instance.SetScore(Constants.currentScore, Constants.currentPlane, level);
 	}
 }

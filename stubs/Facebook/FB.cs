@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): signed out by default; a test's FB.TestLogin signs a user in, and the Graph answers from this small state.
+// Stand-in for the Facebook SDK (Facebook.Unity): signed out by default; a login signs in the account of stubs/account.json (as a user accepting the dialog), and the Graph answers from that file and what the game posted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,42 +44,23 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		public class Friend { public string Id, Name; public int Score; }
 		static StandIn initRunner;
 		public static bool IsInitialized { get { return initRunner != null; } }
 		public static bool IsLoggedIn { get; private set; }
-		public static string TestUserId, TestUserName;
+		// The signed-in user's posted score (-1: none) and what the game posted.
 		public static int TestScore = -1;
-		public static readonly List<Friend> TestFriends = new List<Friend>();
-		public static readonly HashSet<string> TestLikes = new HashSet<string>();
 		public static readonly List<string> TestPosts = new List<string>();
-
-		public static void TestLogin(string userId, string name)
-		{
-			TestUserId = userId;
-			TestUserName = name;
-			SignIn(new[] { "public_profile" });
-		}
-
-		public static void TestAddFriend(string id, string name, int score = -1) { TestFriends.Add(new Friend { Id = id, Name = name, Score = score }); }
+		static Account.Facebook me { get { return Account.Current.facebook; } }
 
 		internal static void Reset()
 		{
 			initRunner = null;
 			IsLoggedIn = false;
 			AccessToken.CurrentAccessToken = null;
-			TestUserId = TestUserName = null;
 			TestScore = -1;
-			TestFriends.Clear();
-			TestLikes.Clear();
 			TestPosts.Clear();
 		}
 
-		static void SignIn(IEnumerable<string> permissions)
-		{
-			IsLoggedIn = true;
-			AccessToken.CurrentAccessToken = new AccessToken(TestUserId, permissions);
-		}
 
 		static void Answer<T>(FacebookDelegate<T> callback, T result) where T : IResult
 		{
@@ -106,9 +87,10 @@ namespace Facebook.Unity
 		{
 			StandIn.Later(() =>
 			{
-				if (TestUserId == null) { if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "cancelled", true } }) { Cancelled = true }); return; }
-				SignIn(permissions);
-				if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "user_id", TestUserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }));
+				if (me == null) { if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "cancelled", true } }) { Cancelled = true }); return; }
+				IsLoggedIn = true;
+				AccessToken.CurrentAccessToken = new AccessToken(me.id, permissions);
+				if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "user_id", me.id }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }));
 			});
 		}
 
@@ -124,7 +106,7 @@ namespace Facebook.Unity
 		{
 			if (!IsLoggedIn) { Answer(callback, (IShareResult)new FBResult(null) { Cancelled = true }); return; }
 			TestPosts.Add("feed:" + link);
-			string id = TestUserId + "_" + TestPosts.Count;
+			string id = me.id + "_" + TestPosts.Count;
 			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }));
 		}
 
@@ -149,20 +131,20 @@ namespace Facebook.Unity
 			int pic = Array.IndexOf(path, "picture");
 			if (pic > 0)
 			{
-				string id = path[pic - 1] == "me" ? TestUserId : path[pic - 1];
-				if (id != TestUserId && !TestFriends.Any(f => f.Id == id)) return new FBResult(null) { Error = "Unknown user " + id };
+				string id = path[pic - 1] == "me" ? me.id : path[pic - 1];
+				if (id != me.id && !me.friends.Concat(me.invitable).Any(f => f.id == id)) return new FBResult(null) { Error = "Unknown user " + id };
 				int w = args.ContainsKey("width") ? int.Parse(args["width"]) : 200, h = args.ContainsKey("height") ? int.Parse(args["height"]) : w;
 				return new FBResult(null) { Texture = new Texture2D(w, h) };
 			}
 			string p = string.Join("/", path);
 			if (p == "me" && method == HttpMethod.GET)
 			{
-				Dictionary<string, object> me = User(TestUserId, TestUserName);
+				Dictionary<string, object> user = User(me.id, me.name);
 				string[] fields = args.ContainsKey("fields") ? args["fields"].Split(',').Select(f => f.Split('.')[0]).ToArray() : new string[0];
-				if (fields.Contains("first_name")) me["first_name"] = TestUserName.Split(' ')[0];
-				if (fields.Contains("age_range")) me["age_range"] = new Dictionary<string, object>();
-				if (fields.Contains("friends")) me["friends"] = new Dictionary<string, object> { { "data", new List<object>() }, { "summary", new Dictionary<string, object> { { "total_count", TestFriends.Count } } } };
-				return new FBResult(me);
+				if (fields.Contains("first_name")) user["first_name"] = me.name.Split(' ')[0];
+				if (fields.Contains("age_range")) user["age_range"] = new Dictionary<string, object>();
+				if (fields.Contains("friends")) user["friends"] = new Dictionary<string, object> { { "data", new List<object>() }, { "summary", new Dictionary<string, object> { { "total_count", me.friends.Count + me.invitable.Count } } } };
+				return new FBResult(user);
 			}
 			if (p == "me/scores" && method == HttpMethod.POST)
 			{
@@ -173,20 +155,20 @@ namespace Facebook.Unity
 			}
 			if ((p == "me/scores" || p == "app/scores") && method == HttpMethod.GET)
 			{
-				List<Friend> all = new List<Friend>();
-				if (TestScore >= 0) all.Add(new Friend { Id = TestUserId, Name = TestUserName, Score = TestScore });
-				if (p == "app/scores") all.AddRange(TestFriends.Where(f => f.Score >= 0));
-				return Data(all.OrderByDescending(f => f.Score).Select(f => (object)new Dictionary<string, object> { { "score", f.Score }, { "user", User(f.Id, f.Name) } }));
+				List<Account.Person> all = new List<Account.Person>();
+				if (TestScore >= 0) all.Add(new Account.Person { id = me.id, name = me.name, score = TestScore });
+				if (p == "app/scores") all.AddRange(me.friends.Where(f => f.score >= 0));
+				return Data(all.OrderByDescending(f => f.score).Select(f => (object)new Dictionary<string, object> { { "score", f.score }, { "user", User(f.id, f.name) } }));
 			}
 			if (p == "me/invitable_friends")
-				return Data(TestFriends.Where(f => f.Score < 0).Take(limit).Select(f => (object)new Dictionary<string, object> { { "id", f.Id }, { "name", f.Name },
-					{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + f.Id + "/picture?width=128&height=128" } } } } } }));
+				return Data(me.invitable.Take(limit).Select(f => (object)new Dictionary<string, object> { { "id", f.id }, { "name", f.name },
+					{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + f.id + "/picture?width=128&height=128" } } } } } }));
 			if (path.Length == 3 && p.StartsWith("me/likes/"))
-				return Data(TestLikes.Where(l => l == path[2]).Select(l => (object)new Dictionary<string, object> { { "id", l } }));
+				return Data(me.likes.Where(l => l == path[2]).Select(l => (object)new Dictionary<string, object> { { "id", l } }));
 			if (p == "me/photos" && method == HttpMethod.POST)
 			{
 				TestPosts.Add("photo");
-				return new FBResult(new Dictionary<string, object> { { "id", TestPosts.Count.ToString() }, { "post_id", TestUserId + "_" + TestPosts.Count } });
+				return new FBResult(new Dictionary<string, object> { { "id", TestPosts.Count.ToString() }, { "post_id", me.id + "_" + TestPosts.Count } });
 			}
 			return new FBResult(null) { Error = "Unsupported request: " + method + " " + query };
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the game's web server (auth login, more-games list, popup ads, ad logs, images): answers from its own state.
+// Stand-in for the game's web server (auth login, more-games list, popup ads, ad logs, images, Twitter's PIN page, YouTube subscriptions): answers from its own state and stubs/account.json.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -31,9 +31,8 @@ public class GameServer : IDisposable
 	public readonly List<Dictionary<string, object>> MoreGames = new List<Dictionary<string, object>>();
 	/// <summary>Popup ads by placement id, in the reply's keys: 1 id, 2 ad type, 3 group, 4 cards, 5 reward.</summary>
 	public readonly Dictionary<int, Dictionary<string, object>> Popups = new Dictionary<int, Dictionary<string, object>>();
-	/// <summary>Member-info and IAP-log posts ("path body") sent with ApiKey; YouTube channels the user subscribes to.</summary>
+	/// <summary>Member-info and IAP-log posts ("path body") sent with ApiKey.</summary>
 	public readonly List<string> SdkPosts = new List<string>();
-	public readonly HashSet<string> Subscriptions = new HashSet<string>();
 	public string ApiKey = "game-api-key";
 
 	public GameServer(string prefix)
@@ -63,7 +62,10 @@ public class GameServer : IDisposable
 				lock (SdkPosts) SdkPosts.Add(c.Path + " " + c.Body);
 				return Json(new { error = 0 });
 			};
-		Routes["/youtube/v3/subscriptions"] = c => Json(new { items = Subscriptions.Contains(c.Query["forChannelId"] ?? "") ? new object[] { new { id = "sub-" + c.Query["forChannelId"] } } : new object[0] });
+		Routes["/youtube/v3/subscriptions"] = c => Json(new { items = Account.Current.games?.subscriptions.Contains(c.Query["forChannelId"] ?? "") == true ? new object[] { new { id = "sub-" + c.Query["forChannelId"] } } : new object[0] });
+		// Twitter's authorize page: the user accepts, and the page shows the PIN for the request token.
+		Routes["/oauth/authorize"] = c => new Reply { Type = "text/html", Body = Encoding.UTF8.GetBytes("<html><body><p>Authorized. Enter this PIN:</p><code>"
+			+ Account.TwitterPin(c.Query["oauth_token"]) + "</code></body></html>") };
 		Routes["*/picture"] = c => new Reply { Type = "image/png", Body = Png(128, 128) };
 		Routes["/login"] = Login;
 		Routes["/moregames/get"] = c => Authorized(c, () => MoreGameList(c));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: signed out by default; a test's Social.TestSignIn signs a user in.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: signed out until the game authenticates; then the "games" account of stubs/account.json is signed in.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -30,6 +30,7 @@ namespace UnityEngine
 			{
 				StandIn.Later(() =>
 				{
+					id = Account.Current.games?.id;
 					authenticated = id != null;
 					if (callback != null) callback(authenticated);
 				});
@@ -40,8 +41,6 @@ namespace UnityEngine
 		public static readonly Dictionary<string, double> TestAchievements = new Dictionary<string, double>();
 		public static readonly Dictionary<string, long> TestScores = new Dictionary<string, long>();
 		public static ILocalUser localUser { get { return user; } }
-
-		public static void TestSignIn(string id, string userName) { user = new LocalUser { id = id, authenticated = true }; }
 
 		internal static void Reset()
 		{
@@ -54,7 +53,7 @@ namespace UnityEngine
 		{
 			StandIn.Later(() =>
 			{
-				if (user.authenticated) TestAchievements[achievementID] = Math.Max(progress, TestAchievements.TryGetValue(achievementID, out double old) ? old : 0);
+				if (user.authenticated) Debug.Log("Social: achievement " + achievementID + " " + (TestAchievements[achievementID] = Math.Max(progress, TestAchievements.TryGetValue(achievementID, out double old) ? old : 0)));
 				if (callback != null) callback(user.authenticated);
 			});
 		}
@@ -63,7 +62,7 @@ namespace UnityEngine
 		{
 			StandIn.Later(() =>
 			{
-				if (user.authenticated) TestScores[board] = Math.Max(score, TestScores.TryGetValue(board, out long old) ? old : long.MinValue);
+				if (user.authenticated) Debug.Log("Social: score " + board + " " + (TestScores[board] = Math.Max(score, TestScores.TryGetValue(board, out long old) ? old : long.MinValue)));
 				if (callback != null) callback(user.authenticated);
 			});
 		}

@@ -1,43 +1,43 @@
-// Stand-in for Twitter's REST service (what TwitterAPI calls): signed out by default; a test's TwitterService.TestLogin makes an account, and tweets/follows live in this small state.
+// Stand-in for Twitter's REST service (what TwitterAPI calls): the "twitter" account of stubs/account.json signs in with the PIN its
+// authorize page shows for the request token (Account.TwitterPin; the server stand-in serves that page); tweets are kept here, follows read from the file.
+using System;
 using System.Collections.Generic;
 
 public static class TwitterService
 {
-	public static string TestUserId, TestScreenName;
 	public static readonly List<string> TestTweets = new List<string>();
-	public static readonly HashSet<string> TestFollows = new HashSet<string>();
 	static readonly List<string> media = new List<string>();
+	static string requestToken;
 	public const string Unauthorized = "{\"errors\":[{\"code\":89,\"message\":\"Invalid or expired token.\"}]}";
 	public const string AuthorizationURL = "https://api.twitter.com/oauth/authorize?oauth_token={0}";
 
-	public static string TestPin { get { return TestUserId == null ? null : "pin" + TestUserId; } }
-
-	public static void TestLogin(string userId, string screenName)
-	{
-		TestUserId = userId;
-		TestScreenName = screenName;
-	}
-
 	internal static void Reset()
 	{
-		TestUserId = TestScreenName = null;
+		requestToken = null;
 		TestTweets.Clear();
-		TestFollows.Clear();
 		media.Clear();
 	}
 
-	static bool Authorized(string token) { return TestUserId != null && token == "token-" + TestUserId; }
+	static Account.Twitter Me { get { return Account.Current.twitter; } }
+
+	static bool Authorized(string token) { return Me != null && token == "token-" + Me.id; }
 
 	static string Quote(string s) { return "\"" + (s ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\""; }
 
-	// Returns {token, secret} or null when no account can sign in.
-	public static string[] RequestToken() { return TestUserId == null ? null : new[] { "request-" + TestUserId, "request-secret-" + TestUserId }; }
-
-	// Returns {token, secret, userId, screenName} or null.
-	public static string[] AccessToken(string requestToken, string pin)
+	// Returns {token, secret} (null with no account to sign in); a new request token makes the earlier one stale.
+	public static string[] RequestToken()
 	{
-		if (TestUserId == null || requestToken != "request-" + TestUserId || pin != TestPin) return null;
-		return new[] { "token-" + TestUserId, "secret-" + TestUserId, TestUserId, TestScreenName };
+		if (Me == null) return null;
+		requestToken = "request-" + Guid.NewGuid().ToString("N");
+		return new[] { requestToken, "request-secret-" + requestToken };
+	}
+
+	// Returns {token, secret, userId, screenName}, or null for a stale token, a wrong PIN or no account.
+	public static string[] AccessToken(string token, string pin)
+	{
+		if (Me == null || token == null || token != requestToken || pin != Account.TwitterPin(token)) return null;
+		requestToken = null;
+		return new[] { "token-" + Me.id, "secret-" + Me.id, Me.id, Me.name };
 	}
 
 	// Each returns the JSON reply, or null when the token is refused.
@@ -59,6 +59,6 @@ public static class TwitterService
 	public static string Friendship(string token, string source, string target)
 	{
 		if (!Authorized(token)) return null;
-		return "{\"relationship\":{\"source\":{\"screen_name\":" + Quote(source) + ",\"following\":" + (TestFollows.Contains(target) ? "true" : "false") + "},\"target\":{\"screen_name\":" + Quote(target) + "}}}";
+		return "{\"relationship\":{\"source\":{\"screen_name\":" + Quote(source) + ",\"following\":" + (Me.follows.Contains(target) ? "true" : "false") + "},\"target\":{\"screen_name\":" + Quote(target) + "}}}";
 	}
 }

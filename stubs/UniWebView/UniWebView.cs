@@ -1,5 +1,6 @@
-// Stand-in for the UniWebView web view: records the URLs it loads; its events fire only through the Test* calls (no page is shown).
-using System.Collections.Generic;
+// Stand-in for the UniWebView web view: loads the page at its url (real HTTP through WWW, so GAME_SERVER redirects it) and answers the page script from that page; nothing is shown.
+using System.Collections;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
@@ -12,20 +13,27 @@ public class UniWebView : MonoBehaviour
 	public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 	public string url;
 	public bool autoShowWhenLoadComplete;
-	public readonly List<string> TestLoaded = new List<string>();
+	string page = "";
 
-	public void Load() { TestLoaded.Add(url); }
+	public void Load() { StandIn.Runner.StartCoroutine(Loading(new WWW(url))); }
+
+	IEnumerator Loading(WWW www)
+	{
+		yield return www;
+		page = www.error == null ? www.text : "";
+		if (www.error == null && autoShowWhenLoadComplete) Show();
+		if (OnLoadComplete != null) OnLoadComplete(this, www.error == null, www.error);
+	}
+
 	public void Show() { }
 	public void Hide(bool fade = false) { }
 	public void HideToolBar(bool animate) { }
 	public void AddJavaScript(string javaScript) { }
-	public void EvaluatingJavaScript(string javaScript) { }
 
-	public void TestLoadComplete(bool success, string errorMessage = null)
+	// The only script the game evaluates, its getProtocol(), gives the text of the page's first <code> element, or "".
+	public void EvaluatingJavaScript(string javaScript)
 	{
-		if (success && autoShowWhenLoadComplete) Show();
-		if (OnLoadComplete != null) OnLoadComplete(this, success, errorMessage);
+		string result = Regex.Match(page, "<code[^>]*>(.*?)</code>", RegexOptions.Singleline).Groups[1].Value;
+		StandIn.Later(() => { if (OnEvalJavaScriptFinished != null) OnEvalJavaScriptFinished(this, result); });
 	}
-
-	public void TestEvalJavaScriptFinished(string result) { if (OnEvalJavaScriptFinished != null) OnEvalJavaScriptFinished(this, result); }
 }

@@ -18,7 +18,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform => RuntimePlatform.Android;
+		// GAME_PLATFORM (e.g. IPhonePlayer) sets it; Android by default.
+		public static RuntimePlatform platform => Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
 		public static string identifier => "com.example.spaceshooter";
 		public static string persistentDataPath { get; internal set; } = DefaultDataPath();
 		static string DefaultDataPath()

@@ -19,6 +19,7 @@ namespace UnityEngine
 		byte[] body = new byte[0];
 		public string error { get; private set; }
 		public override bool keepWaiting => !done;
+		public string text => System.Text.Encoding.UTF8.GetString(body);
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(body); return t; } }
 
 		public WWW(string url) { _ = Send(Redirect(url)); }

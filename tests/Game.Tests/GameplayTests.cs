@@ -393,7 +393,6 @@ public class GameplayTests
 		Engine.Step();
 		Assert.Equal(coins + 30, Constants.lastCoin.Value);
 		Assert.Equal(crystals + 2, Constants.lastCrystal.Value);
-		Facebook.Unity.FB.TestLogin("42", "Pilot");
 		World.Click("Add2Crystal");
 		World.Click("btnCapture");
 		Engine.Step(2);

@@ -78,7 +78,6 @@ public class MissionTests
 	public void J20_AchievementBecomesClaimableIsReportedAndPaysCrystals()
 	{
 		Start();
-		Social.TestSignIn("p1", "Pilot");
 		Constants.SaveAchievement1(8);
 		Engine.Step();
 		Assert.Equal(1, PlayerPrefs.GetInt("claim8"));
@@ -138,7 +137,7 @@ public class MissionTests
 	[Fact]
 	public void SignedOutAchievementStaysLocalAndAClaimedRowStaysDone()
 	{
-		Start();
+		Start(prefs: () => Environment.SetEnvironmentVariable("ACCOUNT_FILE", "no-account.json"));
 		Constants.SaveAchievement1(9);
 		Constants.SaveAchievement1(9);
 		Engine.Step();

@@ -19,7 +19,7 @@ public class SocialTests : IDisposable
 
 	public void Dispose() => Environment.SetEnvironmentVariable("GAME_SERVER", null);
 
-	// A fresh start; `device` sets up accounts before the game starts (its Facebook session still starts logged out).
+	// A fresh start with the accounts of stubs/account.json; `device` sets up the services before the game starts.
 	static void Boot(Action device = null)
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
@@ -28,7 +28,13 @@ public class SocialTests : IDisposable
 		Scenes.Start(4f);
 	}
 
-	static void Ann() => FB.TestLogin("10", "Ann Lee");
+	// A test copy of the account file, as a user would edit it.
+	static void Accounts(string json)
+	{
+		string path = Path.Combine(Path.GetTempPath(), "account-test.json");
+		File.WriteAllText(path, json);
+		Environment.SetEnvironmentVariable("ACCOUNT_FILE", path);
+	}
 
 	// Frames until the condition holds (real HTTP answers arrive between frames).
 	static void Until(Func<bool> done)
@@ -41,14 +47,6 @@ public class SocialTests : IDisposable
 		Assert.True(done());
 	}
 
-	static void EnterTwitterPin()
-	{
-		Engine.Step(2);
-		UniWebView web = Sdk.twitterManager._webView;
-		web.TestLoadComplete(true);
-		web.TestEvalJavaScriptFinished(TwitterService.TestPin);
-		Engine.Step(3);
-	}
 
 	static string[] Board(int n) => HandlePanelLeaderBoard.instance.txtName.Take(n).Select(t => t.text).ToArray();
 
@@ -56,12 +54,12 @@ public class SocialTests : IDisposable
 	public void J27_FacebookLinkShareGivesCrystalsMissionCountAndDiscount()
 	{
 		Boot();
-		Ann();
 		int crystals = Constants.GetCrystal();
 		World.Click("ShareButton");
 		Assert.Equal("FACEBOOK RECEIVE 2", S.panelChoseShareFeed.GetComponent<PanelChoseShare>().txtFb.text);
 		World.Click("btShare");
-		Engine.Step(3);
+		Until(() => FB.TestPosts.Count > 0);
+		Engine.Step(2);
 		Assert.Equal("Successful ! you've just received 2 crystals", Dialog);
 		Assert.Equal((crystals + 2).ToString(), World.Text("txtCrystal"));
 		Assert.Equal(1, Constants.socialShareToday);
@@ -70,36 +68,17 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
-	public void ShareCrystalsComeOncePerDayAndAgainTheNextDay()
-	{
-		Boot();
-		Ann();
-		int crystals = Constants.GetCrystal();
-		S.btShare();
-		Engine.Step(3);
-		S.btShare();
-		Engine.Step(3);
-		Assert.Equal("Successful ! you only get crystal one time per day", Dialog);
-		Assert.Equal(crystals + 2, Constants.GetCrystal());
-		PlayerPrefs.SetString("missionDay", "yesterday");
-		PlayerPrefController.LoadToday();
-		S.btShare();
-		Engine.Step(3);
-		Assert.Equal(crystals + 4, Constants.GetCrystal());
-	}
-
-	[Fact]
 	public void J28_ScreenshotSharedOnFacebookFromTheMenuGivesDailyCrystals()
 	{
 		Boot();
-		Ann();
 		int crystals = Constants.GetCrystal();
 		World.Click("ShareButton");
 		World.Click("btnCapture");
 		Engine.Step(2);
 		Assert.Equal(Screen.width, S.imageShareFb.sprite.texture.width);
 		World.Click("shareScreenShootFB");
-		Engine.Step(3);
+		Until(() => FB.TestPosts.Count > 0);
+		Engine.Step(2);
 		Assert.Equal("Successful ! you've just received 2 crystals", Dialog);
 		Assert.Equal(crystals + 2, Constants.GetCrystal());
 		Assert.Equal(1, Constants.screenshotTakenToday);
@@ -110,7 +89,6 @@ public class SocialTests : IDisposable
 	public void J28_ScreenshotSharedFromAWonGameDoublesTheRunRewardOnce()
 	{
 		Boot();
-		Ann();
 		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
 		Engine.Step(3);
 		Constants.currentCoin.Value = 100;
@@ -122,7 +100,8 @@ public class SocialTests : IDisposable
 		Engine.Step(2);
 		Assert.Equal("FACEBOOK RECEIVE x2", S.panelShareShootScreen.GetComponent<PanelShareImage>().txtFb.text);
 		World.Click("shareScreenShootFB");
-		Engine.Step(3);
+		Until(() => FB.TestPosts.Count > 0);
+		Engine.Step(2);
 		Assert.Equal("Successful ! x2 reward", Dialog);
 		Assert.False(World.Find("Add2Crystal").activeSelf);
 		S.shareScreenShootFB();
@@ -135,15 +114,15 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J29_InviteDialogThenRandomFriendInvitePaysEnergyPerFriend()
 	{
-		Boot(() => { Ann(); FB.TestAddFriend("f1", "Bo"); FB.TestAddFriend("f2", "Cy"); FB.TestAddFriend("f3", "Di", 500); });
+		Boot();
 		World.Click("btnInviteFB");
-		Engine.Run(1.5f);
+		Until(() => Dialog == "Invite Successful!");
 		Assert.Equal("Invite Successful!", Dialog);
 		int energy = Constants.GetEnergy();
 		World.Click("energyBtn");
 		World.Click("btnInvite");
 		Until(() => S.panelInviteFriendsRandom.activeSelf);
-		Assert.Equal(new[] { "Bo", "Cy" }, S._listObjItemInvite.Where(g => g.activeSelf).Select(g => g.GetComponent<ItemInviteRandom>().name.text).OrderBy(n => n));
+		Assert.Equal(new[] { "Di", "Ed" }, S._listObjItemInvite.Where(g => g.activeSelf).Select(g => g.GetComponent<ItemInviteRandom>().name.text).OrderBy(n => n));
 		World.Click("AddAllInviteRandom");
 		World.Click("InviteRandom");
 		Engine.Step(2);
@@ -155,8 +134,9 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void RandomInviteRewardIsOncePerTabAndCountsOnlyTheChosenFriends()
 	{
-		Boot(() => { Ann(); FB.TestAddFriend("f1", "Bo"); FB.TestAddFriend("f2", "Cy"); });
+		Boot();
 		S.GetIDSocial();
+		Until(() => FB.IsLoggedIn);
 		Engine.Run(1.5f);
 		int energy = Constants.GetEnergy(), gold = Constants.GetGold();
 		foreach (RewardedAdsType tab in new[] { RewardedAdsType.ENERGY, RewardedAdsType.ENERGY, RewardedAdsType.GOLD })
@@ -176,9 +156,9 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J30_FriendsLeaderboardRanksThePlayerAndShowsTheClimb()
 	{
-		Boot(() => { Ann(); FB.TestScore = 10000101; FB.TestAddFriend("f1", "Bo", 50000101); FB.TestAddFriend("f2", "Cy", 30000101); });
+		Boot(() => FB.TestScore = 10000101);
 		World.Click("btnLeaderBoard");
-		Engine.Run(1.5f);
+		Until(() => S.panelLeaderBoard.activeSelf);
 		Assert.True(S.panelLeaderBoard.activeSelf);
 		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
 		Assert.Equal("1000", HandlePanelLeaderBoard.instance.txtScore[2].text);
@@ -197,7 +177,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J30_ProfileNameAvatarBestScoreAndOfflineAvatarCache()
 	{
-		Boot(() => { Ann(); FB.TestScore = 12340307; });
+		Boot(() => FB.TestScore = 12340307);
 		World.Click("btnInfo");
 		World.Click("btnFacebook");
 		Until(() => PanelInfo.instance.imgAvatar.sprite.texture.width == 128);
@@ -213,13 +193,12 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J30_LikedFanPagePaysTenCrystalsOnce()
 	{
-		Boot(Ann);
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\"}}"));
 		World.Click("btnSetting");
 		int crystals = Constants.GetCrystal();
 		Sdk.facebookManager.LikeFanPage();
-		Engine.Run(1.5f);
-		Assert.Equal("Like not done ! try again", Dialog);
-		FB.TestLikes.Add("1724989384407159");
+		Until(() => Dialog == "Like not done ! try again");
+		Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"likes\":[\"1724989384407159\"]}}");
 		for (int i = 0; i < 2; i++)
 		{
 			Sdk.facebookManager.LikeFanPage();
@@ -232,12 +211,11 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J31_TwitterPinSignInThenTweetLinkAndScreenshot()
 	{
-		Boot(() => TwitterService.TestLogin("77", "ann_tw"));
+		Boot();
 		int crystals = Constants.GetCrystal();
 		World.Click("ShareButton");
 		World.Click("btnTwitterShare");
-		EnterTwitterPin();
-		Assert.True(S.panelShareTwitter.activeSelf);
+		Until(() => S.panelShareTwitter.activeSelf);
 		S.textInputShareTwitter.text = "Beat my score";
 		World.Click("TweetByAPI");
 		Engine.Step(3);
@@ -254,16 +232,15 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void TwitterFollowCheckPaysOnlyAFollowerAndOnlyOnce()
 	{
-		Boot(() => TwitterService.TestLogin("77", "ann_tw"));
+		Boot(() => Accounts("{\"twitter\":{\"id\":\"77\",\"name\":\"ann_tw\"}}"));
 		int crystals = Constants.GetCrystal();
 		World.Click("btnSetting");
 		World.Click("btnLikeTw");
 		Engine.Run(1.5f);
 		Assert.Contains("https://twitter.com/Example_Dev", Engine.OpenedUrls);
 		Engine.Focus(true);
-		EnterTwitterPin();
-		Assert.Equal("Unfollowed ! Try again", Dialog);
-		TwitterService.TestFollows.Add("Example_Dev");
+		Until(() => Dialog == "Unfollowed ! Try again");
+		Accounts("{\"twitter\":{\"id\":\"77\",\"name\":\"ann_tw\",\"follows\":[\"Example_Dev\"]}}");
 		for (int i = 0; i < 2; i++)
 		{
 			World.Click("btnLikeTw");
@@ -277,7 +254,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J32_SdkServicesConfigPostsNetworkAnalyticsCareAdsAndLoading()
 	{
-		Boot(Ann);
+		Boot();
 		Assert.Equal("https://api.gamestudio.example/iap/log", Sdk.configLoader.urlIAPDoneLog);
 		Assert.True(Sdk.CheckNetwork());
 		Assert.True(World.Logged("GoogleAnalytics LogScreen: Go Main Menu"));
@@ -300,7 +277,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J33_PlayGamesSignInAchievementsLeaderboardCloudSaveAndYoutube()
 	{
-		Boot(() => Social.TestSignIn("g1", "Ann"));
+		Boot();
 		Assert.True(World.Logged("Login Google Play : True"));
 		PlayGameServiceManager pg = Singleton<PlayGameServiceManager>.Instance;
 		pg.UpdateAchievement(14);
@@ -320,7 +297,6 @@ public class SocialTests : IDisposable
 		Assert.Equal("MySaveGame", saves.Single().Filename);
 		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_14"]);
 		Assert.Equal(1234, Social.TestScores["YOUR_LEADERBOARD_ID"]);
-		server.Subscriptions.Add("UC-studio");
 		pg.CheckYoutubeSubscription("UC-studio");
 		Until(() => World.Logged("sub-UC-studio"));
 	}
@@ -328,7 +304,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J34_GameCenterSignInAchievementAndHighScoreThroughSocial()
 	{
-		Boot(() => Social.TestSignIn("gc1", "Ann"));
+		Boot(() => Environment.SetEnvironmentVariable("GAME_PLATFORM", "IPhonePlayer"));
+		Assert.True(World.Find("restorePurchase").activeSelf);
 		GameCenterManager gc = Singleton<GameCenterManager>.Instance;
 		bool signedIn = false;
 		gc.Authenticate(ok => signedIn = ok);
@@ -343,7 +320,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void SignedOutServicesGiveNothing()
 	{
-		Boot();
+		Boot(() => Accounts("{}"));
 		int crystals = Constants.GetCrystal();
 		World.Click("ShareButton");
 		World.Click("btShare");

@@ -8,10 +8,12 @@ using Xunit;
 // Loads the game's scenes through the host's builders, as the start does.
 public static class World
 {
-	// A fresh process: the engine, the stand-ins, and the game's statics that outlive Engine.Reset.
+	// A fresh process: the engine, the stand-ins (with stubs/account.json, on Android), and the game's statics that outlive Engine.Reset.
 	public static void Reset()
 	{
 		ClockHour(12);
+		System.Environment.SetEnvironmentVariable("ACCOUNT_FILE", null);
+		System.Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
 		Engine.Reset();
 		StandIn.TestReset();
 		Scenes.Register();
