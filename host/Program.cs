@@ -59,11 +59,15 @@ public static class Program
 		else field.text = a.Length > 1 ? a[1] : "";
 	}
 
+	// Rows of a list share a name: each active one is printed.
 	static void Text(string name)
 	{
-		GameObject go = Build.Find(name);
-		object text = go == null ? null : go.GetComponents<Component>()
-			.Select(c => c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c)).FirstOrDefault(v => v != null);
-		Console.WriteLine(text != null ? name + ": " + text : "no text object named " + name);
+		GameObject[] rows = Build.All.Where(g => g != null && g.name == name && g.activeInHierarchy).ToArray();
+		foreach (GameObject go in rows.Length > 1 ? rows : new[] { Build.Find(name) })
+		{
+			object text = go == null ? null : go.GetComponents<Component>()
+				.Select(c => c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c)).FirstOrDefault(v => v != null);
+			Console.WriteLine(text != null ? name + ": " + text : "no text object named " + name);
+		}
 	}
 }

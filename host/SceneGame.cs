@@ -125,6 +125,7 @@ public static partial class Scenes
 		gl.winPopup = Go("winPopup", canvas, false);
 		Add<WinControl>(gl.winPopup).Add2Crystal = Btn("Add2Crystal", gl.winPopup, () => SocialController.instance.ChoseShare()).gameObject;
 		Btn("btnHome", gl.winPopup, Add<Ads>(gl.winPopup).Game);
+		Btn("GetleaderBoardSpecial", gl.winPopup, () => SocialController.instance.GetleaderBoardSpecial());
 		gl.losePopup = Go("losePopup", canvas, false);
 		Add<PopupLoseControl>(gl.losePopup);
 		Btn("btnResume", gl.losePopup, Add<SaveMeDone>(gl.losePopup).ClickResume);

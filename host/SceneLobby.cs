@@ -115,6 +115,12 @@ public static partial class Scenes
 		ShowWebview faq = Add<ShowWebview>(setting);
 		Buttons(setting, ("btnFAQ", faq.Show), ("SaveGame", () => Singleton<PlayGameServiceManager>.Instance.SaveGame()),
 			("TwitterLogout", () => SocialController.instance.TwitterLogout()), ("btnCloseSetting", () => setting.SetActive(false)));
+		// entry points no game code calls, wired as a scene would: the verified page like, Play Games score, cloud load and list, the studio channel's subscription check
+		Buttons(setting, ("LikeFanPage", () => com.miralio.sdkminigame.SDKManager.instance.facebookManager.LikeFanPage()),
+			("SaveHighScore", () => Singleton<PlayGameServiceManager>.Instance.SaveHighScore(Constants.GetTotalHighScore())),
+			("LoadGame", () => Singleton<PlayGameServiceManager>.Instance.LoadGame(s => Debug.Log("LoadGame: " + s))),
+			("GetAllSavedGames", () => Singleton<PlayGameServiceManager>.Instance.GetAllSavedGames((s, all) => Debug.Log("Saved games: " + string.Join(", ", all.Select(g => g.Filename))))),
+			("CheckYoutubeSubscription", () => Singleton<PlayGameServiceManager>.Instance.CheckYoutubeSubscription("UC-studio")));
 		PanelInfo info = Add<PanelInfo>("PanelInfo", root);
 		GameObject pInfo = G(m, "panelInfo", info.gameObject, false);
 		info.vipCard = Go("vipCard", pInfo);
