@@ -45,6 +45,7 @@ public static class TwitterService
 	{
 		if (!Authorized(token) || (!string.IsNullOrEmpty(mediaId) && !media.Contains(mediaId))) return null;
 		TestTweets.Add(string.IsNullOrEmpty(mediaId) ? text : text + " [" + mediaId + "]");
+		UnityEngine.Debug.Log("Twitter: tweeted " + TestTweets[TestTweets.Count - 1]);
 		return "{\"id_str\":\"" + TestTweets.Count + "\",\"text\":" + Quote(text) + "}";
 	}
 

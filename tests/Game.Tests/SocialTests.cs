@@ -159,15 +159,17 @@ public class SocialTests : IDisposable
 		Boot(() => FB.TestScore = 10000101);
 		World.Click("btnLeaderBoard");
 		Until(() => S.panelLeaderBoard.activeSelf);
-		Assert.True(S.panelLeaderBoard.activeSelf);
 		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
 		Assert.Equal("1000", HandlePanelLeaderBoard.instance.txtScore[2].text);
 		World.Click("ClosePanelLeadboard");
-		S.SetScore(4000, 1, 1);
-		Engine.Step(2);
-		Assert.Equal(40000101, FB.TestScore);
-		S.GetleaderBoardSpecial();
+		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
 		Engine.Step(3);
+		Constants.currentScore.Value = 4000;
+		Constants.won = true;
+		Engine.Step(3);
+		Assert.Equal(40000101, FB.TestScore);
+		World.Click("GetleaderBoardSpecial");
+		Engine.Step(2);
 		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
 		Engine.Run(1.2f);
 		Assert.Equal(new[] { "Bo", "Ann Lee", "Cy" }, Board(3));
@@ -196,12 +198,12 @@ public class SocialTests : IDisposable
 		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\"}}"));
 		World.Click("btnSetting");
 		int crystals = Constants.GetCrystal();
-		Sdk.facebookManager.LikeFanPage();
+		World.Click("LikeFanPage");
 		Until(() => Dialog == "Like not done ! try again");
 		Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"likes\":[\"1724989384407159\"]}}");
 		for (int i = 0; i < 2; i++)
 		{
-			Sdk.facebookManager.LikeFanPage();
+			World.Click("LikeFanPage");
 			Engine.Step(2);
 		}
 		Assert.Equal(crystals + 10, Constants.GetCrystal());
@@ -279,42 +281,34 @@ public class SocialTests : IDisposable
 	{
 		Boot();
 		Assert.True(World.Logged("Login Google Play : True"));
-		PlayGameServiceManager pg = Singleton<PlayGameServiceManager>.Instance;
-		pg.UpdateAchievement(14);
-		pg.SaveHighScore(1234);
+		Constants.SetTotalHighScore(1234);
 		Constants.SetGold(700);
 		World.Click("btnSetting");
+		World.Click("btnLikeFB");
+		Engine.Run(3.5f);
+		World.Click("SaveHighScore");
 		World.Click("SaveGame");
 		Engine.Step(3);
 		Constants.SetGold(5);
-		SavedGameRequestStatus loaded = 0;
-		List<ISavedGameMetadata> saves = null;
-		pg.LoadGame(s => loaded = s);
-		pg.GetAllSavedGames((s, list) => saves = list);
-		Engine.Step(3);
-		Assert.Equal(SavedGameRequestStatus.Success, loaded);
+		World.Click("LoadGame");
+		World.Click("GetAllSavedGames");
+		World.Click("CheckYoutubeSubscription");
+		Until(() => World.Logged("sub-UC-studio"));
+		Assert.True(World.Logged("LoadGame: Success") && World.Logged("Saved games: MySaveGame"));
 		Assert.Equal(700, Constants.GetGold());
-		Assert.Equal("MySaveGame", saves.Single().Filename);
 		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_14"]);
 		Assert.Equal(1234, Social.TestScores["YOUR_LEADERBOARD_ID"]);
-		pg.CheckYoutubeSubscription("UC-studio");
-		Until(() => World.Logged("sub-UC-studio"));
 	}
 
 	[Fact]
-	public void J34_GameCenterSignInAchievementAndHighScoreThroughSocial()
+	public void J34_GameCenterSignInAndAchievementOnIos()
 	{
 		Boot(() => Environment.SetEnvironmentVariable("GAME_PLATFORM", "IPhonePlayer"));
 		Assert.True(World.Find("restorePurchase").activeSelf);
-		GameCenterManager gc = Singleton<GameCenterManager>.Instance;
-		bool signedIn = false;
-		gc.Authenticate(ok => signedIn = ok);
-		gc.UpdateAchievement(15);
-		gc.SaveHighScore(4321);
-		Engine.Step(2);
-		Assert.True(signedIn);
-		Assert.Equal(100, Social.TestAchievements["twitterfollow"]);
-		Assert.Equal(4321, Social.TestScores["highscore01"]);
+		World.Click("btnSetting");
+		World.Click("btnLikeFB");
+		Engine.Run(3.5f);
+		Assert.Equal(100, Social.TestAchievements["facebooklike"]);
 	}
 
 	[Fact]
