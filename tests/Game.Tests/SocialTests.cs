@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using com.miralio.sdkminigame;
 using Facebook.Unity;
-using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using Xunit;
 
