@@ -63,6 +63,8 @@ public class GameServer : IDisposable
 				lock (SdkPosts) SdkPosts.Add(c.Path + " " + c.Body);
 				return Json(new { error = 0 });
 			};
+		// Network time (DateTimeUtil): this server's clock in ms since 1970, in the page form its pattern reads.
+		Routes["/actualtime.cgi"] = c => new Reply { Type = "text/xml", Body = Encoding.UTF8.GetBytes("<timestamp time=\"" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + "\"/>") };
 		Routes["/youtube/v3/subscriptions"] = c => Json(new { items = Subscriptions.Contains(c.Query["forChannelId"] ?? "") ? new object[] { new { id = "sub-" + c.Query["forChannelId"] } } : new object[0] });
 		Routes["*/picture"] = c => new Reply { Type = "image/png", Body = Png(128, 128) };
 		Routes["/login"] = Login;
