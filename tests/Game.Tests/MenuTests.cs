@@ -47,18 +47,21 @@ public class MenuTests
 	[Fact]
 	public void J04_WalletChangesAreSavedAndShownAtTheNextVisit()
 	{
-		Boot();
+		Boot(() => Constants.SetCrystal(49));
 		Assert.Equal("0", World.Text("txtCoin"));
 		Assert.Equal("100", World.Text("txtEnergy"));
 		Assert.False(On("txtCounter"));
-		Constants.AddCoin(700); Constants.SaveCoin();
-		Constants.AddCrystal(9); Constants.SaveCrystal();
-		Constants.AddEnergy(-30); Constants.SaveEnergy();
-		Constants.AddCoin(5);
+		World.Click("itemShop");
+		World.Click("buy40");
+		World.Ok();
+		World.Click("back");
+		World.Click("fight");
+		Engine.Run(1f);
+		World.Click("level1");
 		Lobby();
-		Assert.Equal("700", World.Text("txtCoin"));
+		Assert.Equal("5000", World.Text("txtCoin"));
 		Assert.Equal("9", World.Text("txtCrystal"));
-		Assert.Equal("70", World.Text("txtEnergy"));
+		Assert.Equal("95", World.Text("txtEnergy"));
 		Assert.True(On("txtCounter"));
 	}
 

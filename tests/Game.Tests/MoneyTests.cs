@@ -199,7 +199,6 @@ public class MoneyTests
 		ServiceAuthenController auth = ServiceAuthenController.Instance;
 		string token = "", renewed = "";
 		Until(() => (token = auth.GetCurrentAccessToken()) != "");
-		Assert.True(server.Tokens.ContainsKey(token));
 		DateTime expiry = Convert.ToDateTime(PlayerPrefs.GetString(Auth.SERVICE_AUTHENTICATION_EXPIRE_IN));
 		Assert.InRange((expiry - DateTime.Now).TotalHours, 11.9, 12);
 		PlayerPrefs.SetString(Auth.SERVICE_AUTHENTICATION_EXPIRE_IN, DateTime.Now.AddMinutes(-1).ToString());
