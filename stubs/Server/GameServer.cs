@@ -62,6 +62,8 @@ public class GameServer : IDisposable
 				lock (SdkPosts) SdkPosts.Add(c.Path + " " + c.Body);
 				return Json(new { error = 0 });
 			};
+		// Network time (DateTimeUtil): this server's clock in ms since 1970, in the page form its pattern reads.
+		Routes["/actualtime.cgi"] = c => new Reply { Type = "text/xml", Body = Encoding.UTF8.GetBytes("<timestamp time=\"" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + "\"/>") };
 		Routes["/youtube/v3/subscriptions"] = c => Json(new { items = Account.Current.games?.subscriptions.Contains(c.Query["forChannelId"] ?? "") == true ? new object[] { new { id = "sub-" + c.Query["forChannelId"] } } : new object[0] });
 		// Twitter's authorize page: the user accepts, and the page shows the PIN for the request token.
 		Routes["/oauth/authorize"] = c => new Reply { Type = "text/html", Body = Encoding.UTF8.GetBytes("<html><body><p>Authorized. Enter this PIN:</p><code>"

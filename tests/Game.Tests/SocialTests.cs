@@ -201,11 +201,13 @@ public class SocialTests : IDisposable
 		int crystals = Constants.GetCrystal();
 		World.Click("LikeFanPage");
 		Until(() => Dialog == "Like not done ! try again");
+		World.Ok();
 		Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"likes\":[\"1724989384407159\"]}}");
 		for (int i = 0; i < 2; i++)
 		{
 			World.Click("LikeFanPage");
 			Engine.Step(2);
+			World.Ok();
 		}
 		Assert.Equal(crystals + 10, Constants.GetCrystal());
 		Assert.False(World.Find("crystal10_1").activeSelf);
@@ -289,6 +291,7 @@ public class SocialTests : IDisposable
 		World.Click("btnSetting");
 		World.Click("btnLikeFB");
 		Engine.Run(3.5f);
+		World.Ok();
 		World.Click("SaveHighScore");
 		World.Click("SaveGame");
 		Engine.Step(3);
