@@ -41,6 +41,8 @@ public static partial class Scenes
 
 	public static void Lobby()
 	{
+		// VipController's countdown reads the Lobby's PanelInfo: it comes with the first Lobby, then persists.
+		if (VipController.instance == null) Root("VipController", typeof(VipController));
 		GameObject root = Go("Menu");
 		MenuEventListener m = Add<MenuEventListener>(root);
 		Add<AudioSource>(root);

@@ -12,10 +12,14 @@ public class PanelInfo : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		vipCard.SetActive(VipController.instance != null && VipController.instance.GetVip() == 1);
 		if (ParaSocial.name_player != string.Empty)
 		{
 			namePlayer.text = ParaSocial.name_player;
 		}
+	}
+
+	void Start()
+	{
+		vipCard.SetActive(VipController.instance.GetVip() == 1);
 	}
 }

@@ -12,7 +12,7 @@ public class UIItemControl : MonoBehaviour
 		instance = this;
 	}
 
-	void OnEnable()
+	void Start()
 	{
 		CheckBuyVip();
 		CheckRemoveAds();
