@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, quit).
+// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, drag, release, scene, quit).
 public static class Program
 {
 	public static void Main()
@@ -24,6 +24,9 @@ public static class Program
 				else if (p[0] == "wait") Wait(float.Parse(arg, CultureInfo.InvariantCulture));
 				else if (p[0] == "key") { Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); }
 				else if (p[0] == "text") Text(arg);
+				else if (p[0] == "drag") { float[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray(); Engine.Drag(xy[0], xy[1]); Engine.Step(); }
+				else if (p[0] == "release") { Engine.Release(); Engine.Step(); }
+				else if (p[0] == "scene") { Engine.LoadScene(arg); Engine.Step(); }
 				else Console.WriteLine("unknown command: " + p[0]);
 			}
 			catch (Exception e) { Console.WriteLine("error: " + e); }

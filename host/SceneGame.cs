@@ -14,7 +14,8 @@ public static partial class Scenes
 		Scene(SelectLevelControl.GAME_SCENE, () => GamePlay(false));
 		Scene("Tutorial", () => GamePlay(true));
 		Prefab("Boss2", Boss2);
-		Prefab("Boss4", Boss4);
+		Prefab("Boss3", () => WingedBoss(3));
+		Prefab("Boss4", () => WingedBoss(4));
 	}
 
 	static GameObject At(GameObject g, float x, float y, float z = 0)
@@ -74,6 +75,7 @@ public static partial class Scenes
 		GameObject player = Body("Player", null, ListTag.TAG_PLAYER, 0.8f, 0.8f);
 		MyPlaneController p = Add<MyPlaneController>(player);
 		p.colliderPlayer = player.GetComponent<BoxCollider2D>();
+		p.boundary = new Boundary { myCamera = cam };
 		p.isFire = !tutorial;
 		p.bullet = Body("bullet", tpl, ListTag.TAG_DANTA, 0.2f, 0.4f);
 		Add<Dan1Controller>(p.bullet);
@@ -114,6 +116,12 @@ public static partial class Scenes
 
 		UbhShowcaseCtrl ubh = Add<UbhShowcaseCtrl>("UbhShowcaseCtrl");
 		ubh._GoShotCtrlList = Many("shot", 20, ubh.gameObject, false);
+		// Slots fire from where their shooter fights: 1-3 Boss 2 (body, wings), 5-6 Boss 3's wings; the sub-boss moves its own.
+		GameObject enemyBullet = Add<Rigidbody2D>(Go("enemyBullet", tpl)).gameObject;
+		enemyBullet.tag = ListTag.TAG_DANDICH;
+		Add<CircleCollider2D>(enemyBullet).radius = 0.15f;
+		foreach (GameObject slot in ubh._GoShotCtrlList) Add<UbhShotCtrl>(slot).bullet = enemyBullet;
+		foreach (var (i, x) in new[] { (1, 0f), (2, -1.3f), (3, 1.3f), (5, -1.5f), (6, 1.5f) }) At(ubh._GoShotCtrlList[i], x, 2.2f);
 		Add<InitBoss>(At(Go("InitBoss"), 0, 6)).myCam = cam;
 		Add<BoundaryControll>(Body("boundaryTop", null, "Untagged", 10, 1)).transform.position = new Vector3(0, 6.5f);
 		Add<BoundaryControll>(Body("boundaryBottom", null, "Untagged", 10, 1)).transform.position = new Vector3(0, -6.5f);
@@ -179,7 +187,7 @@ public static partial class Scenes
 		for (int w = 0; w < 6; w++)
 			for (int k = 0; k < counts[w]; k++)
 			{
-				float x = -2.5f + k % 6, y = 1 + k / 6 * 1.2f;
+				float x = -1.5f + k % 6 * 0.6f, y = 1 + k / 6 * 1.2f;
 				string name = "tut" + (w + 1) + "_" + (k + 1);
 				EnemyTutorial e = Add<EnemyTutorial>(At(Body("enemyTutorial", t.listWave[w], ListTag.TAG_ENEMY, 0.6f, 0.6f), x, 7));
 				e.pathName = name;
@@ -218,13 +226,24 @@ public static partial class Scenes
 		return g;
 	}
 
-	static GameObject Boss4()
+	// Boss 3 or 4: the body (Boss4Control, which ends the fight once both wings are down) and its two wings.
+	static GameObject WingedBoss(int n)
 	{
-		GameObject g = Go("Boss4");
-		g.tag = ListTag.TAG_BOSS4;
+		GameObject g = Go("Boss" + n);
+		g.tag = n == 3 ? ListTag.TAG_BOSS3 : ListTag.TAG_BOSS4;
 		Add<SpriteRenderer>(g);
-		Add<Boss4Control>(g);
-		for (int i = 1; i <= 2; i++) Add<Boss4Wing>(At(Body("wing" + i, g, ListTag.TAG_BOSS4, 1.2f, 1.2f), i == 1 ? -1.5f : 1.5f, 0));
+		Add<Boss4Control>(g).boss = n;
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject wing = At(Body("wing" + i, g, g.tag, 1.2f, 1.2f), i == 1 ? -1.5f : 1.5f, 0);
+			if (n == 4) Add<Boss4Wing>(wing);
+			else
+			{
+				Boss3Wing w = Add<Boss3Wing>(wing);
+				w.id = i;
+				Add<ProgressBarBehaviour>(w.heathbar = Go("heathbar", wing));
+			}
+		}
 		FillTree(g);
 		return g;
 	}

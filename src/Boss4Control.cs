@@ -1,10 +1,10 @@
 using UnityEngine;
 
-// Boss 4 body: descends, opens fire, and dies once both wings are down.
+// Boss 4 body (Boss 3's too, with boss = 3): descends, opens fire, and dies once both wings are down.
 public class Boss4Control : MonoBehaviour
 {
 	public static Boss4Control instance;
-	public int def;
+	public int def, boss = 4;
 	private int score;
 	private bool isEntered;
 
@@ -16,8 +16,8 @@ public class Boss4Control : MonoBehaviour
 
 	void Start()
 	{
-		score = LoadJson.instance.scoreList[14];
-		def = LoadJson.instance.defendList[14];
+		score = LoadJson.instance.scoreList[10 + boss];
+		def = LoadJson.instance.defendList[10 + boss];
 	}
 
 	void Update()
@@ -35,7 +35,7 @@ public class Boss4Control : MonoBehaviour
 				Constants.isFire = true;
 			}
 		}
-		else if (Constants.boss4State >= 2)
+		else if ((boss == 3 ? Constants.boss3State : Constants.boss4State) >= 2)
 		{
 			Constants.totalHit.Value++;
 			Constants.AddScore(score);

@@ -9,7 +9,7 @@ public class Boundary {
     public float xMin, xMax, yMin, yMax;
     public Boundary() { }
 
-    private void ClampAxis() {
+    public void ClampAxis() {
         this.xMin = -1.56f;
         this.xMax = 1.56f;
         // Vertical range is offset from the camera's current height, 3.0 below and 2.4 above.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Gameplay-scene UI: resets the run, opens the win or lose popup, revives on resume.
+// Gameplay-scene UI: resets the run (rocket and support damage from the item tables at the saved item levels), opens the win or lose popup, revives on resume.
 public class GamePlayEventListener : MonoBehaviour
 {
 	public static GamePlayEventListener instance;
@@ -23,6 +23,8 @@ public class GamePlayEventListener : MonoBehaviour
 		Constants.currentScore.Value = 0;
 		Constants.currentCoin.Value = 0;
 		Constants.currentCrystal.Value = 0;
+		Constants.dmgRocket.Value = LoadJsonUpgradeItem.instance.upgradeMissile.upgrade[Constants.GetLevelMissile() - 1].attack;
+		Constants.dmgSupport.Value = LoadJsonUpgradeItem.instance.upgradeSupport.upgrade[Constants.GetLevelSupport() - 1].attack;
 	}
 
 	void Update()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The player's ship: stats from the menu's fight setup, auto-fire of gun and rockets, hits taken.
+// The player's ship: stats from the menu's fight setup, follows the held pointer within the boundary, auto-fire of gun and rockets, hits taken.
 public class MyPlaneController : MonoBehaviour
 {
 	public static MyPlaneController instance;
@@ -11,6 +11,7 @@ public class MyPlaneController : MonoBehaviour
 	public bool isFire;
 	public bool fireRocket;
 	public Collider2D colliderPlayer;
+	public Boundary boundary;
 	public GameObject bullet, rocket;
 	public float fireRate = 0.15f, rocketRate = 1f, speed = 8f;
 	public int hitDamage = 10;
@@ -29,6 +30,12 @@ public class MyPlaneController : MonoBehaviour
 	{
 		if (!Constants.isGamePaused)
 		{
+			if (Input.GetMouseButton(0))
+			{
+				Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				boundary.ClampAxis();
+				transform.position = new Vector3(Mathf.Clamp(pointer.x, boundary.xMin, boundary.xMax), Mathf.Clamp(pointer.y, boundary.yMin, boundary.yMax), transform.position.z);
+			}
 			if (isFire && Time.time >= nextFire)
 			{
 				nextFire = Time.time + fireRate;
@@ -67,6 +74,7 @@ public class MyPlaneController : MonoBehaviour
 		if (other.CompareTag(ListTag.TAG_DANDICH) || other.CompareTag(ListTag.TAG_DANDICH2) || other.CompareTag(ListTag.TAG_DANDICH3) || other.CompareTag(ListTag.TAG_ENEMY))
 		{
 			energy -= hitDamage;
+			Constants.isShake = 0.3f;
 			if (!other.CompareTag(ListTag.TAG_ENEMY))
 			{
 				other.gameObject.SetActive(false);

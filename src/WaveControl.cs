@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Plays the loaded level: waves, then sub-boss and boss prefabs, then sets Constants.won.
+// Plays the loaded level: waves, then the sub-boss (asked of InitBoss) and the boss prefab, then sets Constants.won.
 public class WaveControl : MonoBehaviour
 {
 	public static WaveControl instance;
@@ -40,10 +40,8 @@ public class WaveControl : MonoBehaviour
 		}
 		if (data.subBoss > 0)
 		{
-			GameObject subBoss = (GameObject)Instantiate(Resources.Load("SubBoss" + data.subBoss));
-			subBoss.SetActive(false);
-			subBoss.GetComponent<NPCMain1Controll>().SetInfo((SubBossType)(data.subBoss - 1), transform.position);
-			while (Constants.countMiniBoss > 0)
+			InitBoss.instance.isSpawned = false;
+			while (!InitBoss.instance.isSpawned || Constants.countMiniBoss > 0)
 			{
 				yield return null;
 			}

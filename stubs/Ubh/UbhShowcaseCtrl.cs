@@ -1,4 +1,4 @@
-// Stand-in for Uni Bullet Hell's UbhShowcaseCtrl: holds the shot-pattern slots; ShotUbh(i) activates slot i, StopUbhShot(i) deactivates it.
+// Stand-in for Uni Bullet Hell's UbhShowcaseCtrl: holds the shot-pattern slots; ShotUbh(i) activates slot i (its UbhShotCtrl fires), StopUbhShot(i) deactivates it.
 using UnityEngine;
 
 public class UbhShowcaseCtrl : MonoBehaviour

@@ -53,13 +53,17 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		internal static void Press(KeyCode k) => next.Add(k);
-		internal static void Clear() { next.Clear(); down.Clear(); }
-		internal static void BeginFrame() { down = next; next = new HashSet<KeyCode>(); }
-		internal static void EndFrame() { }
+		internal static void Clear() { next.Clear(); down.Clear(); point = null; held = wasHeld = false; }
+		// The held pointer is a world point (see Engine.Drag); mousePosition gives its screen pixels through the main camera.
+		static Vector3? point;
+		static bool held, wasHeld;
+		internal static void Hold(Vector3? worldPoint) => point = worldPoint;
+		internal static void BeginFrame() { down = next; next = new HashSet<KeyCode>(); wasHeld = held; held = point != null; }
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetMouseButtonDown(int button) => false;
-		public static bool GetMouseButton(int button) => false;
-		public static bool GetMouseButtonUp(int button) => false;
+		public static bool GetMouseButtonDown(int button) => button == 0 && held && !wasHeld;
+		public static bool GetMouseButton(int button) => button == 0 && held;
+		public static bool GetMouseButtonUp(int button) => button == 0 && !held && wasHeld;
+		public static Vector3 mousePosition => point == null ? Vector3.zero : Camera.main ? Camera.main.WorldToScreenPoint(point.Value) : point.Value;
 	}
 
 	public static class PlayerPrefs

@@ -59,6 +59,9 @@ namespace UnityEngine
 		public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Frame(); }
 		public static void Run(float seconds) { double end = Time.ut + seconds; while (Time.ut + 1e-6 < end && !QuitRequested) Frame(); }
 		public static void PressKey(KeyCode key) => Input.Press(key);
+		/// <summary>Holds the pointer over the world point (x, y) for the frames that follow, until Release.</summary>
+		public static void Drag(float x, float y) => Input.Hold(new Vector3(x, y));
+		public static void Release() => Input.Hold(null);
 		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 		public static void Focus(bool focused) => Broadcast("OnApplicationFocus", focused);
 		public static void Quit() { QuitRequested = true; SendQuit(); }
@@ -328,7 +331,7 @@ namespace UnityEngine
 					op.Complete();
 				}
 			}
-			finally { Input.EndFrame(); inFrame = false; }
+			finally { inFrame = false; }
 		}
 	}
 }

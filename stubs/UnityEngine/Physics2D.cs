@@ -24,7 +24,6 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1;
 	}
 
 	public class Collision2D

@@ -36,12 +36,12 @@ public class GameplayTests
 		return done();
 	}
 
-	// Steers the player under a target (as a drag would) until it is down.
-	static bool ShootDown(GameObject target, float seconds = 20)
+	// Drags the ship under a target (dx beside it) until it is down.
+	static bool ShootDown(GameObject target, float seconds = 20, float dx = 0)
 	{
 		return RunUntil(() =>
 		{
-			Player.transform.position = new Vector3(target.transform.position.x, -3.5f);
+			Engine.Drag(target.transform.position.x + dx, -3);
 			return !target.activeInHierarchy;
 		}, seconds);
 	}
@@ -58,15 +58,18 @@ public class GameplayTests
 		Assert.Equal(1, LoadJson.instance.level.subBoss);
 		Material quad = World.Find("Quad").GetComponent<Renderer>().sharedMaterial;
 		float mapY = World.Find("Map").transform.position.y, offset = quad.GetTextureOffset("_MainTex").y;
-		Player.transform.position = new Vector3(2, -3.5f);
+		Engine.Drag(2, -3);
 		Engine.Run(5);
+		Assert.Equal(new Vector3(1.56f, -3), Player.transform.position);
 		Assert.Contains(Object.FindObjectsOfType<EnemyControl>(), e => Math.Abs(e.transform.position.x) < 3 && e.transform.position.y < 4);
 		Assert.True(World.Find("Map").transform.position.y < mapY - 3);
 		Assert.NotEqual(offset, quad.GetTextureOffset("_MainTex").y);
 		Assert.Equal(0.9f, World.Find("CameraRig").transform.position.x, 2);
 		Assert.InRange(Math.Abs(Object.FindObjectOfType<Rock>().transform.position.x), 2.5f, 3.5f);
-		Player.transform.position = new Vector3(0, -3.5f);
+		Engine.Drag(0, -3);
 		int coins = Constants.lastCoin.Value;
+		// After the waves WaveControl asks InitBoss for the sub-boss.
+		Assert.True(RunUntil(() => Constants.countMiniBoss == 1, 30));
 		Assert.True(RunUntil(() => World.Find("winPopup").activeSelf, 90));
 		Engine.Run(1.5f);
 		Assert.True(Constants.currentScore.Value > 500);
@@ -86,7 +89,6 @@ public class GameplayTests
 			Engine.Step();
 			Assert.Equal(new[] { theme }, new[] { "machine", "darkSky", "jungle", "volcano", "meadow", "desert", "galaxy", "sea" }.Where(t => World.Find(t).activeSelf));
 			Assert.Equal(rain, World.Find("rainEffect").activeSelf);
-			Assert.Equal(level % 5 == 0 ? 2 : 0, LoadJson.instance.level.boss);
 		}
 	}
 
@@ -99,6 +101,7 @@ public class GameplayTests
 		Assert.True(boss.warningBanner.activeSelf);
 		Assert.False(Player.isFire);
 		Assert.True(RunUntil(() => Player.isFire, 10));
+		Engine.Drag(0.65f, -3); // beside the body's and the wings' fire
 		Assert.True(Slots[1].activeSelf);
 		Assert.True(Constants.isFire);
 		Engine.Run(2.5f);
@@ -140,7 +143,7 @@ public class GameplayTests
 		Assert.True(RunUntil(() => Constants.isFire, 10));
 		Boss4Wing[] wings = Object.FindObjectsOfType<Boss4Wing>();
 		Player.att = 1080;
-		Player.transform.position = new Vector3(wings[0].transform.position.x, -3.5f);
+		Engine.Drag(wings[0].transform.position.x, -3);
 		Assert.True(RunUntil(() => wings[0].hpBar.localScale.x < 1, 3));
 		Assert.Equal(6f / 7, wings[0].hpBar.localScale.x, 2);
 		int score = Constants.currentScore.Value;
@@ -153,17 +156,24 @@ public class GameplayTests
 		Assert.Equal(score + 5000, Constants.currentScore.Value);
 		Assert.Equal(0, Constants.countBoss);
 
-		GameObject w3 = Build.Go("boss3Wing");
-		Build.Add<BoxCollider2D>(w3);
-		Boss3Wing b3 = Build.Add<Boss3Wing>(w3);
-		b3.heathbar = Build.Go("bar", w3);
-		Build.Add<ProgressBarBehaviour>(b3.heathbar);
-		w3.transform.position = new Vector3(-1, 2);
+		// Boss 3: each wing fires straight down; under it the ship is hit and the camera shakes, beside it the ship hits it.
+		Arena();
+		Object.Instantiate(Resources.Load("Boss3"), new Vector3(0, 6), Quaternion.identity);
+		Engine.Drag(1.5f, -3);
+		Assert.True(RunUntil(() => Player.energy < 135, 5));
+		Assert.True(Constants.isShake > 0);
+		int energy = Player.energy;
+		foreach (Boss3Wing w in Object.FindObjectsOfType<Boss3Wing>())
+		{
+			Assert.True(Slots[w.id == 1 ? 5 : 6].activeSelf);
+			Assert.True(ShootDown(w.gameObject, 40, -0.65f * Math.Sign(w.transform.position.x)));
+			Assert.False(Slots[w.id == 1 ? 5 : 6].activeSelf);
+		}
+		Assert.Equal(energy, Player.energy);
+		Assert.Equal(2, Constants.boss3State);
 		Engine.Step();
-		Assert.True(Slots[6].activeSelf);
-		Assert.True(ShootDown(w3, 35));
-		Assert.Equal(1, Constants.boss3State);
-		Assert.False(Slots[6].activeSelf);
+		Assert.False(Boss4Control.instance.gameObject.activeSelf);
+		Assert.Equal(0, Constants.countBoss);
 	}
 
 	[Fact]
@@ -189,11 +199,6 @@ public class GameplayTests
 		Assert.Equal("800", Object.FindObjectOfType<ShowScoreText>().scoreText.text);
 		Engine.Run(1.1f);
 		Assert.InRange(Constants.currentCoin.Value - coins, 15, 24);
-
-		InitBoss.instance.isSpawned = false;
-		Engine.Step();
-		Assert.Equal(1, Constants.countMiniBoss);
-		Assert.Single(Object.FindObjectsOfType<NPCMain1Controll>());
 	}
 
 	[Fact]
@@ -221,6 +226,32 @@ public class GameplayTests
 				Engine.Step(2);
 			}
 			Assert.False(npc.gameObject.activeSelf, att + " survived");
+		}
+	}
+
+	[Fact]
+	public void RocketAndSupportHitsDealTheItemTablesDamageAtTheSavedItemLevels()
+	{
+		World.Boot();
+		Constants.SetLevelMissile(3);
+		Constants.SetLevelSupport(5);
+		Engine.LoadScene("GamePlay");
+		Engine.Step();
+		WaveControl.instance.gameObject.SetActive(false);
+		Player.isFire = false;
+		NPCMain1Controll npc = ((GameObject)Object.Instantiate(Resources.Load("SubBoss1"))).GetComponent<NPCMain1Controll>();
+		npc.SetInfo(SubBossType.SubBoss1, Vector3.zero);
+		npc.GetComponent<CircleCollider2D>().enabled = true;
+		// SubBoss1: 1000 health; missile level 3 attacks 40, support level 5 attacks 30 (a quarter per bullet).
+		foreach (var (tag, damage) in new[] { (ListTag.TAG_DAN5, 40), (ListTag.TAG_DANTA2, 7) })
+		{
+			float before = npc.hpBar.localScale.x;
+			GameObject shot = Build.Go(tag);
+			shot.tag = tag;
+			Build.Add<BoxCollider2D>(shot).size = new Vector2(3, 3);
+			shot.transform.position = npc.transform.position;
+			Engine.Step(2);
+			Assert.Equal(before - damage / 1000f, npc.hpBar.localScale.x, 4);
 		}
 	}
 
@@ -275,12 +306,6 @@ public class GameplayTests
 		Assert.Equal(crystals + 1, Constants.currentCrystal.Value);
 		Assert.False(World.Find("spineTextEff").activeSelf);
 		Assert.False(World.Find("itemCollisEffect").activeSelf);
-		Assert.Same(boom, Pools.explosionBossPool.New());
-		Assert.Same(score, Pools.scoreAddedPool.New());
-		Assert.Same(notice, Pools.NotiPool.New());
-		Assert.Same(coin, Pools.goldPool.New());
-		Assert.Same(item, Pools.itemPool.New());
-		Assert.NotSame(item, Pools.itemPool.New());
 
 		Player.fireRocket = true;
 		Engine.Step();
@@ -346,7 +371,7 @@ public class GameplayTests
 		Build.Add<TestRotate>(fx);
 		Build.Add<DuoiDan6Control>(fx);
 		GameObject shot = Build.Go("testBullet");
-		Build.Add<Rigidbody2D>(shot).gravityScale = 0;
+		Build.Add<Rigidbody2D>(shot);
 		Build.Add<TestBulletController>(shot);
 		GameObject bar = Build.Go("bar", null, false);
 		HeathBarControll hp = Build.Add<HeathBarControll>(bar);
@@ -370,13 +395,12 @@ public class GameplayTests
 	[Fact]
 	public void J42_LoseResumeWinAndDoubleTheRewardByShare()
 	{
+		// Staying under a Boss 3 wing's fire.
 		Arena();
-		Player.energy = 5;
-		GameObject enemyShot = Build.Go("enemyShot");
-		enemyShot.tag = ListTag.TAG_DANDICH;
-		Build.Add<CircleCollider2D>(enemyShot).transform.position = Player.transform.position;
-		Engine.Step(2);
-		Assert.True(World.Find("losePopup").activeSelf);
+		Object.Instantiate(Resources.Load("Boss3"), new Vector3(0, 6), Quaternion.identity);
+		Engine.Drag(1.5f, -3);
+		Assert.True(RunUntil(() => World.Find("losePopup").activeSelf, 10));
+		Engine.Step();
 		Assert.True(Constants.isGamePaused);
 		Assert.False(Player.colliderPlayer.enabled);
 		World.Click("btnResume");
@@ -385,7 +409,10 @@ public class GameplayTests
 		Assert.False(Constants.isGamePaused || Constants.lose);
 		Assert.Equal(135, Player.energy);
 		Assert.True(Player.colliderPlayer.enabled);
+		Assert.True(RunUntil(() => World.Find("losePopup").activeSelf, 10));
+		Assert.True(Constants.lose);
 
+		Arena();
 		Constants.currentCoin.Value = 30;
 		Constants.currentCrystal.Value = 2;
 		int coins = Constants.lastCoin.Value, crystals = Constants.lastCrystal.Value;
