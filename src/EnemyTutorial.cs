@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Enemy that flies an iTween path after timeStart seconds, freezes when the tutorial pauses, and
+/// Enemy that flies an iTween path after timeStart seconds, freezes while the tutorial pauses, and
 /// counts toward the current step's kill target when hit.
 /// </summary>
 public class EnemyTutorial : MonoBehaviour
@@ -34,9 +34,10 @@ public class EnemyTutorial : MonoBehaviour
             isStop = true;
         }
        
-        // The target is hidden whenever the pause flag is off.
+        // When the pause flag is off the target is hidden and the flight resumes.
         if (Constants.isTutorialPause == false && target.activeInHierarchy)
         {
+            iTween.Resume(gameObject);
             target.SetActive(false);
         }
     }

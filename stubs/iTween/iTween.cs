@@ -41,6 +41,7 @@ public class iTween
 	}
 
 	public static void Pause(GameObject target) { foreach (Tween t in tweens.Where(t => t.target == target)) t.paused = true; }
+	public static void Resume(GameObject target) { foreach (Tween t in tweens.Where(t => t.target == target)) t.paused = false; }
 
 	static Vector3 Interp(Vector3[] pts, float t)
 	{

@@ -265,6 +265,7 @@ public class GameplayTests
 			GameObject popup = t.bgBlack[step - 1];
 			Assert.True(RunUntil(() => popup.activeSelf, 10), "popup " + step);
 			Assert.True(Constants.isTutorialPause);
+			Engine.Run(1); // the popup is read
 			World.Click("btnOK");
 			Assert.False(popup.activeSelf);
 			Assert.True(Player.isFire);
