@@ -354,7 +354,7 @@ public class GameplayTests
 		Assert.Equal("level1", World.Find("planeSkin").GetComponent<SkeletonAnimation>().AnimationName);
 		GameObject shield = World.Find("shield");
 		shield.SetActive(true);
-		Player.transform.position = new Vector3(1, -3);
+		Engine.Drag(1, -3);
 		Engine.Step(10);
 		Assert.Equal(Player.transform.position, shield.transform.position);
 		Assert.NotEqual(0, shield.transform.eulerAngles.z);
