@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, type, away, quit).
+// The start: boots the game like Unity would, then plays stdin commands (click, wait, key, text, type, away, drag, release, scene, quit).
 public static class Program
 {
 	public static void Main()
@@ -26,6 +26,9 @@ public static class Program
 				else if (p[0] == "text") Text(arg);
 				else if (p[0] == "type") Type(arg);
 				else if (p[0] == "away") { Engine.Focus(false); Engine.Pause(true); Engine.Pause(false); Engine.Focus(true); Engine.Step(); }
+				else if (p[0] == "drag") { float[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray(); Engine.Drag(xy[0], xy[1]); Engine.Step(); }
+				else if (p[0] == "release") { Engine.Release(); Engine.Step(); }
+				else if (p[0] == "scene") { Engine.LoadScene(arg); Engine.Step(); }
 				else Console.WriteLine("unknown command: " + p[0]);
 			}
 			catch (Exception e) { Console.WriteLine("error: " + e); }
