@@ -130,15 +130,6 @@ public static partial class Scenes
 		GameObject canvas = Go("Canvas");
 		GamePlayEventListener gl = Add<GamePlayEventListener>(canvas);
 		gl.supportPlane = Many("supportPlane", 12, player, false);
-		gl.winPopup = Go("winPopup", canvas, false);
-		Add<WinControl>(gl.winPopup).Add2Crystal = Btn("Add2Crystal", gl.winPopup, () => SocialController.instance.ChoseShare()).gameObject;
-		Btn("btnHome", gl.winPopup, Add<Ads>(gl.winPopup).Game);
-		Btn("GetleaderBoardSpecial", gl.winPopup, () => SocialController.instance.GetleaderBoardSpecial());
-		gl.losePopup = Go("losePopup", canvas, false);
-		Add<PopupLoseControl>(gl.losePopup);
-		Btn("btnResume", gl.losePopup, Add<SaveMeDone>(gl.losePopup).ClickResume);
-		Btn("btnHome", gl.losePopup, Add<Ads>(gl.losePopup).Game);
-
 		GameObject paths = Go("PathGroup");
 		List<GameObject> pathList = new List<GameObject>
 		{
@@ -160,6 +151,16 @@ public static partial class Scenes
 			}).ToArray();
 		}
 		Add<PathGroup>(paths).pathList = pathList.ToArray();
+		// The end popups lie over the rest of the canvas (the tutorial's right panel included).
+		gl.winPopup = Go("winPopup", canvas, false);
+		Add<WinControl>(gl.winPopup).Add2Crystal = Btn("Add2Crystal", gl.winPopup, () => SocialController.instance.ChoseShare()).gameObject;
+		Btn("btnHome", gl.winPopup, Add<Ads>(gl.winPopup).Game);
+		Btn("GetleaderBoardSpecial", gl.winPopup, () => SocialController.instance.GetleaderBoardSpecial());
+		gl.losePopup = Go("losePopup", canvas, false);
+		Add<PopupLoseControl>(gl.losePopup);
+		Btn("btnResume", gl.losePopup, Add<SaveMeDone>(gl.losePopup).ClickResume);
+		Btn("btnHome", gl.losePopup, Add<Ads>(gl.losePopup).Game);
+
 	}
 
 	// Six waves of EnemyTutorial (as many as each step's kills), each flying straight down its own path to a row; popups with OK.
