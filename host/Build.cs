@@ -45,7 +45,7 @@ public static class Build
 		return go;
 	}
 
-	static bool Popup(string name) => name.ToLowerInvariant().Contains("popup") || name.ToLowerInvariant().Contains("panel");
+	static bool Popup(string name) { string n = name.ToLowerInvariant(); return n.Contains("popup") || n.Contains("panel"); }
 
 	// Presses a button unless an open popup (built hidden, drawn later in the hierarchy, not the button's own) takes the press, as Unity's raycast would;
 	// what persists from earlier scenes (the managers' canvases) lies over the scene.

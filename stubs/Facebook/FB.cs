@@ -50,7 +50,7 @@ namespace Facebook.Unity
 		// The signed-in user's posted score (-1: none) and what the game posted.
 		public static int TestScore = -1;
 		public static readonly List<string> TestPosts = new List<string>();
-		static Account.Facebook me { get { return Account.Current.facebook; } }
+		static Account.Facebook Me { get { return Account.Current.facebook; } }
 
 		internal static void Reset()
 		{
@@ -87,6 +87,7 @@ namespace Facebook.Unity
 		{
 			StandIn.Later(() =>
 			{
+				Account.Facebook me = Me;
 				if (me == null) { if (callback != null) callback(new FBResult(new Dictionary<string, object> { { "cancelled", true } }) { Cancelled = true }); return; }
 				IsLoggedIn = true;
 				AccessToken.CurrentAccessToken = new AccessToken(me.id, permissions);
@@ -106,7 +107,7 @@ namespace Facebook.Unity
 		{
 			if (!IsLoggedIn) { Answer(callback, (IShareResult)new FBResult(null) { Cancelled = true }); return; }
 			TestPosts.Add("feed:" + link);
-			string id = me.id + "_" + TestPosts.Count;
+			string id = Me.id + "_" + TestPosts.Count;
 			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }));
 		}
 
@@ -124,6 +125,7 @@ namespace Facebook.Unity
 		static FBResult Graph(string query, HttpMethod method, object formData)
 		{
 			if (!IsLoggedIn) return new FBResult(null) { Error = "An active access token must be used to query information about the current user." };
+			Account.Facebook me = Me;
 			string[] parts = query.Split('?');
 			string[] path = parts[0].Trim('/').Split('/');
 			Dictionary<string, string> args = parts.Length < 2 ? new Dictionary<string, string>() : parts[1].Split('&').Select(a => a.Split('=')).ToDictionary(a => a[0], a => a.Length > 1 ? a[1] : "");

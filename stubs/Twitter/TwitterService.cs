@@ -20,7 +20,7 @@ public static class TwitterService
 
 	static Account.Twitter Me { get { return Account.Current.twitter; } }
 
-	static bool Authorized(string token) { return Me != null && token == "token-" + Me.id; }
+	static bool Authorized(string token) { Account.Twitter me = Me; return me != null && token == "token-" + me.id; }
 
 	static string Quote(string s) { return "\"" + (s ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\""; }
 
@@ -35,9 +35,10 @@ public static class TwitterService
 	// Returns {token, secret, userId, screenName}, or null for a stale token, a wrong PIN or no account.
 	public static string[] AccessToken(string token, string pin)
 	{
-		if (Me == null || token == null || token != requestToken || pin != Account.TwitterPin(token)) return null;
+		Account.Twitter me = Me;
+		if (me == null || token == null || token != requestToken || pin != Account.TwitterPin(token)) return null;
 		requestToken = null;
-		return new[] { "token-" + Me.id, "secret-" + Me.id, Me.id, Me.name };
+		return new[] { "token-" + me.id, "secret-" + me.id, me.id, me.name };
 	}
 
 	// Each returns the JSON reply, or null when the token is refused.

@@ -46,7 +46,6 @@ public class SocialTests : IDisposable
 		Assert.True(done());
 	}
 
-
 	static string[] Board(int n) => HandlePanelLeaderBoard.instance.txtName.Take(n).Select(t => t.text).ToArray();
 
 	[Fact]
