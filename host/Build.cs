@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public static class Build
 {
 	public static readonly List<GameObject> All = new List<GameObject>();
-	static readonly HashSet<GameObject> popups = new HashSet<GameObject>();
+	static readonly List<PopupLayer> popups = new List<PopupLayer>();
 	static int start;
 	static bool asset;
 	const BindingFlags F = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
@@ -23,6 +23,7 @@ public static class Build
 		{
 			Console.WriteLine("[scene] " + name);
 			All.RemoveAll(g => g == null);
+			popups.RemoveAll(p => p == null);
 			start = All.Count;
 			build();
 			FillAll();
@@ -41,28 +42,25 @@ public static class Build
 		if (parent != null) go.transform.SetParent(parent.transform);
 		go.SetActive(active);
 		if (!asset) All.Add(go);
-		if (!active && Popup(name)) popups.Add(go);
+		if (!active && Popup(name)) Cover(go);
 		return go;
 	}
 
+	// Marks what takes the presses under it while shown: a popup, or the fade's image.
+	public static void Cover(GameObject go) => popups.Add(Add<PopupLayer>(go));
+
 	static bool Popup(string name) { string n = name.ToLowerInvariant(); return n.Contains("popup") || n.Contains("panel"); }
 
-	// Presses a button unless an open popup (built hidden, drawn later in the hierarchy, not the button's own) takes the press, as Unity's raycast would;
-	// what persists from earlier scenes (the managers' canvases) lies over the scene.
+	// Presses a button unless an open cover that is not its own takes the press, as Unity's raycast would: the cover the game showed last
+	// lies over the others, every cover over the buttons outside covers.
 	public static bool Press(Button b)
 	{
-		List<GameObject> order = new List<GameObject>();
-		foreach (GameObject g in All.Skip(start).Concat(All.Take(start)).Where(g => g != null && g.transform.parent == null)) Walk(g.transform, order);
-		GameObject cover = order.Skip(order.IndexOf(b.gameObject) + 1)
-			.LastOrDefault(p => popups.Contains(p) && p.activeInHierarchy && !b.transform.IsChildOf(p.transform));
+		int own = 0;
+		for (Transform t = b.transform; t != null && own == 0; t = t.parent) own = t.GetComponent<PopupLayer>()?.order ?? 0;
+		PopupLayer cover = popups.Where(p => p != null && p.gameObject.activeInHierarchy && p.order > own && !b.transform.IsChildOf(p.transform))
+			.OrderBy(p => p.order).LastOrDefault();
 		if (cover != null) Console.WriteLine("covered by popup " + cover.name + ": " + b.name);
 		return cover == null && Engine.Click(b);
-	}
-
-	static void Walk(Transform t, List<GameObject> order)
-	{
-		order.Add(t.gameObject);
-		foreach (Transform c in t) Walk(c, order);
 	}
 
 	public static T Add<T>(GameObject go) where T : Component
@@ -143,7 +141,7 @@ public static class Build
 	}
 
 	// Unassigned fields as the editor would leave them: "" strings, empty arrays/lists, new [Serializable] objects;
-	// engine objects get a child named after the field (popups/panels start hidden); game components link to one in the scene.
+	// engine objects get a child named after the field (panels start hidden); game components link to one in the scene.
 	public static void Fill(object target, GameObject owner)
 	{
 		for (Type t = target.GetType(); t != null && t.Assembly == game; t = t.BaseType)
@@ -165,7 +163,9 @@ public static class Build
 		if (owner == null) return null;
 		if (t == typeof(GameObject))
 		{
-			return Go(name, owner, !Popup(name));
+			GameObject go = Go(name, owner);
+			go.SetActive(!Popup(name)); // a panel no builder lays out starts hidden, a part of its owner: it takes no presses
+			return go;
 		}
 		if (typeof(Component).IsAssignableFrom(t))
 		{
@@ -188,4 +188,12 @@ public static class Build
 		}
 		return null;
 	}
+}
+
+// Stamps a cover each time it is shown, so the one shown last lies over the others.
+public class PopupLayer : MonoBehaviour
+{
+	static int shown;
+	public int order;
+	void OnEnable() { order = ++shown; }
 }

@@ -151,7 +151,6 @@ public static partial class Scenes
 			}).ToArray();
 		}
 		Add<PathGroup>(paths).pathList = pathList.ToArray();
-		// The end popups lie over the rest of the canvas (the tutorial's right panel included).
 		gl.winPopup = Go("winPopup", canvas, false);
 		Add<WinControl>(gl.winPopup).Add2Crystal = Btn("Add2Crystal", gl.winPopup, () => SocialController.instance.ChoseShare()).gameObject;
 		Btn("btnHome", gl.winPopup, Add<Ads>(gl.winPopup).Game);
@@ -169,7 +168,7 @@ public static partial class Scenes
 		TutorialManager t = Add<TutorialManager>("TutorialManager");
 		t.support = support;
 		t.shield = shield;
-		t.panelRight = Go("panelRight", canvas, false);
+		(t.panelRight = Go("panelRight", canvas)).SetActive(false); // the item bar beside the tutorial's popups: not a popup
 		foreach (string f in new[] { "buttonRocket", "buttonSupport", "buttonShield" }) Set(t, f, Btn(f, t.panelRight).gameObject);
 		t.groupHand = Go("groupHand", canvas);
 		t.groupPopup = Go("groupPopup", canvas);

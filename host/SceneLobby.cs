@@ -118,9 +118,11 @@ public static partial class Scenes
 		ShowWebview faq = Add<ShowWebview>(setting);
 		Buttons(setting, ("btnFAQ", faq.Show), ("SaveGame", () => Singleton<PlayGameServiceManager>.Instance.SaveGame()),
 			("TwitterLogout", () => SocialController.instance.TwitterLogout()), ("btnCloseSetting", () => setting.SetActive(false)));
-		// entry points no game code calls, wired as a scene would: the verified page like, Play Games score, cloud load and list, the studio channel's subscription check
+		// entry points no game code calls, wired as a scene would: the verified page like, the platform's score (as Constants routes achievements),
+		// cloud load and list, the studio channel's subscription check
 		Buttons(setting, ("LikeFanPage", () => com.miralio.sdkminigame.SDKManager.instance.facebookManager.LikeFanPage()),
-			("SaveHighScore", () => Singleton<PlayGameServiceManager>.Instance.SaveHighScore(Constants.GetTotalHighScore())),
+			("SaveHighScore", () => { if (Application.platform == RuntimePlatform.IPhonePlayer) GameCenterManager.Instance.SaveHighScore(Constants.GetTotalHighScore());
+				else Singleton<PlayGameServiceManager>.Instance.SaveHighScore(Constants.GetTotalHighScore()); }),
 			("LoadGame", () => Singleton<PlayGameServiceManager>.Instance.LoadGame(s => Debug.Log("LoadGame: " + s))),
 			("GetAllSavedGames", () => Singleton<PlayGameServiceManager>.Instance.GetAllSavedGames((s, all) => Debug.Log("Saved games: " + string.Join(", ", all.Select(g => g.Filename))))),
 			("CheckYoutubeSubscription", () => Singleton<PlayGameServiceManager>.Instance.CheckYoutubeSubscription("UC-studio")));
@@ -256,7 +258,7 @@ public static partial class Scenes
 	static void Spin(MenuEventListener m, GameObject root)
 	{
 		G(m, "luckyWheel", root, false);
-		T(m, "txtTurn", G(m, "panelTurn", root, false));
+		T(m, "txtTurn", G(m, "panelTurn", root)).transform.parent.gameObject.SetActive(false); // the turn count beside the wheel: not a popup
 		GameObject obj = G(m, "spinWheelObject", root, false);
 		SpinWheel s = Add<SpinWheel>(obj);
 		s.wheel = Go("wheel", obj).transform;

@@ -59,6 +59,7 @@ public static partial class Scenes
 		SceneFading fade = Add<SceneFading>("SceneFading");
 		fade.blackScene = Add<Image>("blackScene", fade.gameObject, false);
 		fade.blackScene.color = new Color(0, 0, 0, 0);
+		Cover(fade.blackScene.gameObject); // over everything while shown
 		foreach (Type t in new[] { typeof(InAppPurchaseController), typeof(DataSocial),
 			typeof(PlayGameServiceManager), typeof(PlayerPrefController), typeof(LoadJsonAchievement), typeof(LoadJsonQuest),
 			typeof(LoadJsonUpgradeItem), typeof(LoadJsonUpgrade), typeof(ServiceAuthenController) })

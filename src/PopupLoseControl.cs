@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class PopupLoseControl : MonoBehaviour {
-	void Start () {
+	void OnEnable () {
 		// Disabling the player collider stops further hits once the loss popup appears.
 		MyPlaneController.instance.colliderPlayer.enabled = false;
 		SoundController.instance.StopAllSound();

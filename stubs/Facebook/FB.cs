@@ -47,8 +47,8 @@ namespace Facebook.Unity
 		static StandIn initRunner;
 		public static bool IsInitialized { get { return initRunner != null; } }
 		public static bool IsLoggedIn { get; private set; }
-		// The signed-in user's posted score (-1: none) and what the game posted.
-		public static int TestScore = -1;
+		// The signed-in user's posted score (-1: none), kept by the service, and what the game posted.
+		public static int TestScore { get { return Account.Sent("facebook.score." + Me.id, -1); } set { Account.Send("facebook.score." + Me.id, value); } }
 		public static readonly List<string> TestPosts = new List<string>();
 		static Account.Facebook Me { get { return Account.Current.facebook; } }
 
@@ -57,7 +57,6 @@ namespace Facebook.Unity
 			initRunner = null;
 			IsLoggedIn = false;
 			AccessToken.CurrentAccessToken = null;
-			TestScore = -1;
 			TestPosts.Clear();
 		}
 

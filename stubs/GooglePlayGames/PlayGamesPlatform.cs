@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games (GooglePlayGames, .BasicApi, .BasicApi.SavedGame): the Social user's saved games kept in memory.
+// Stand-in for Google Play Games (GooglePlayGames, .BasicApi, .BasicApi.SavedGame): the Social user's saved games, kept in the accounts file's sent.json.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,21 +70,16 @@ namespace GooglePlayGames
 			public bool IsOpen { get; set; }
 			public string Filename { get; set; }
 			public TimeSpan TotalTimePlayed { get; set; }
-			public byte[] Data = new byte[0];
+			public byte[] Data { get; set; } = new byte[0];
 			public Metadata Copy(bool open) { Metadata m = (Metadata)MemberwiseClone(); m.IsOpen = open; return m; }
 		}
 
 		class SavedGameClient : ISavedGameClient
 		{
-			// Saved games of each signed-in user: user id -> file name -> last committed save.
-			internal static readonly Dictionary<string, Dictionary<string, Metadata>> saves = new Dictionary<string, Dictionary<string, Metadata>>();
+			// The signed-in user's saved games (file name -> last committed save), kept by the service across launches.
+			static string Key { get { return "games.saves." + Social.localUser.id; } }
 
-			static Dictionary<string, Metadata> Mine()
-			{
-				if (!Social.localUser.authenticated) return null;
-				if (!saves.ContainsKey(Social.localUser.id)) saves[Social.localUser.id] = new Dictionary<string, Metadata>();
-				return saves[Social.localUser.id];
-			}
+			static Dictionary<string, Metadata> Mine() => Social.localUser.authenticated ? Account.Sent(Key, new Dictionary<string, Metadata>()) : null;
 
 			public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 			{
@@ -92,7 +87,11 @@ namespace GooglePlayGames
 				{
 					Dictionary<string, Metadata> mine = Mine();
 					if (mine == null) { callback(SavedGameRequestStatus.AuthenticationError, null); return; }
-					if (!mine.ContainsKey(filename)) mine[filename] = new Metadata { Filename = filename };
+					if (!mine.ContainsKey(filename))
+					{
+						mine[filename] = new Metadata { Filename = filename };
+						Account.Send(Key, mine);
+					}
 					callback(SavedGameRequestStatus.Success, mine[filename].Copy(true));
 				});
 			}
@@ -110,6 +109,7 @@ namespace GooglePlayGames
 					saved.Data = (byte[])updatedBinaryData.Clone();
 					saved.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? m.TotalTimePlayed;
 					mine[m.Filename] = saved;
+					Account.Send(Key, mine);
 					callback(SavedGameRequestStatus.Success, saved.Copy(false));
 				});
 			}
@@ -154,7 +154,6 @@ namespace GooglePlayGames
 		internal static void Reset()
 		{
 			Instance = new PlayGamesPlatform();
-			SavedGameClient.saves.Clear();
 		}
 	}
 }

@@ -17,14 +17,31 @@ class Account
 	public Twitter twitter { get; set; }
 	public Games games { get; set; }
 
-	public static Account Current
+	static string FilePath
 	{
 		get
 		{
 			string path = Environment.GetEnvironmentVariable("ACCOUNT_FILE");
-			if (string.IsNullOrEmpty(path)) path = Path.Combine(AppContext.BaseDirectory, "account.json");
-			return File.Exists(path) ? JsonSerializer.Deserialize<Account>(File.ReadAllText(path)) : new Account();
+			return string.IsNullOrEmpty(path) ? Path.Combine(AppContext.BaseDirectory, "account.json") : path;
 		}
+	}
+
+	public static Account Current { get { return File.Exists(FilePath) ? JsonSerializer.Deserialize<Account>(File.ReadAllText(FilePath)) : new Account(); } }
+
+	// What the game sent a service (a posted score, saved games), kept under a key naming the service and account, across launches as the
+	// service's servers would: in sent.json beside the accounts file.
+	public static string SentFile { get { return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(FilePath)), "sent.json"); } }
+
+	static Dictionary<string, JsonElement> AllSent() =>
+		File.Exists(SentFile) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(SentFile)) : new Dictionary<string, JsonElement>();
+
+	public static T Sent<T>(string key, T none) => AllSent().TryGetValue(key, out JsonElement e) ? e.Deserialize<T>() : none;
+
+	public static void Send<T>(string key, T value)
+	{
+		Dictionary<string, JsonElement> all = AllSent();
+		all[key] = JsonSerializer.SerializeToElement(value);
+		File.WriteAllText(SentFile, JsonSerializer.Serialize(all));
 	}
 
 	// The PIN Twitter's authorize page shows for a request token (the Twitter stand-in and the server stand-in both derive it).

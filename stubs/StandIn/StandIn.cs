@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// SDK process state kept by a runner (e.g. FB.IsInitialized) ends when Engine.Reset destroys it; TestReset also clears the services' test state.
+// SDK process state kept by a runner (e.g. FB.IsInitialized) ends when Engine.Reset destroys it; TestReset also clears the services' test state and what they kept (sent.json).
 public class StandIn : MonoBehaviour
 {
 	static StandIn runner;
@@ -50,6 +50,7 @@ public class StandIn : MonoBehaviour
 	{
 		if (runner != null) Destroy(runner.gameObject);
 		runner = null;
+		System.IO.File.Delete(Account.SentFile);
 		UnityEngine.Purchasing.UnityPurchasing.Reset();
 		Facebook.Unity.FB.Reset();
 		Social.Reset();

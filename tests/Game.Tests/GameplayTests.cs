@@ -412,6 +412,7 @@ public class GameplayTests
 		Assert.True(Player.colliderPlayer.enabled);
 		Assert.True(RunUntil(() => World.Find("losePopup").activeSelf, 10));
 		Assert.True(Constants.lose);
+		Assert.False(Player.colliderPlayer.enabled);
 
 		Arena();
 		Constants.currentCoin.Value = 30;

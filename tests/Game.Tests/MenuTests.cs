@@ -270,8 +270,8 @@ public class MenuTests
 		World.Click("btnVideo");
 		Engine.Run(1.5f);
 		Assert.True(Constants.isReduce10Percent);
-		World.Click("btnCloseRecommend");
 		World.Click("CloseNotiLock");
+		World.Click("btnCloseRecommend");
 		World.Click("itemShop");
 		World.Click("buySupport");
 		Assert.Equal(8, Constants.GetCrystal());
@@ -306,7 +306,8 @@ public class MenuTests
 		Assert.False(On("panelSetting"));
 		World.Click("coinBtn");
 		Assert.True(On("popupRecommend"));
-		World.Click("back");
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
 		Assert.False(On("popupRecommend"));
 		World.Click("back");
 		Assert.True(On("quitPanel"));
@@ -353,7 +354,7 @@ public class MenuTests
 		Assert.Equal("300", World.Text("txtCoin"));
 		Assert.Equal("300 GOLD RECEIVED !", World.Text("txtSuccessContent"));
 		Assert.True(On("bgReceived1"));
-		Engine.Step();
+		World.Click("okSuccess");
 		Assert.Equal(1, ParaSocial.giftNumberOfTime);
 	}
 
@@ -361,20 +362,20 @@ public class MenuTests
 	public void J13_SixPackagesThenTheRoundStartsAgain()
 	{
 		Boot();
-		World.Click("onlineGift");
 		for (int i = 0; i < 6; i++)
 		{
 			ParaSocial.timeCountNow = ParaSocial.TIME_GIFT[i] + 1;
 			Engine.Step(2);
+			World.Click("onlineGift");
 			World.Click("btGift" + (i + 1));
-			Engine.Step();
+			World.Click("okSuccess");
 		}
 		Assert.Equal(6, Constants.GetCrystal());
 		Assert.Equal(190, Constants.GetEnergy());
 		Assert.InRange(Constants.GetGold(), 2850, 3450);
 		Assert.Equal(0, ParaSocial.giftNumberOfTime);
 		Engine.Run(2.1f);
-		Assert.False(On("bgReceived1"));
+		Assert.False(World.Find("bgReceived1").activeSelf);
 	}
 
 	[Fact]
@@ -419,6 +420,7 @@ public class MenuTests
 		Engine.Run(1.5f);
 		Assert.Equal("1", World.Text("txtCrystal"));
 		Assert.Equal("1 crystal received !", World.Text("txtNotiLock"));
+		World.Click("CloseNotiLock");
 	}
 
 	[Fact]
@@ -456,7 +458,8 @@ public class MenuTests
 			"https://play.google.com/store/apps/details?id=com.example.petpuzzle&hl=en" }, Engine.OpenedUrls);
 		World.Click("ClickCloseMoregame");
 		PopupManager.instance.popup.SetActive(true);
-		World.Click("back");
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Step();
 		Assert.False(On("popupManager"));
 		Lobby();
 		Assert.False(On("popupRate"));

@@ -27,13 +27,17 @@ public class SocialTests : IDisposable
 		World.CloseOffer();
 	}
 
-	// A test copy of the account file, as a user would edit it.
-	static void Accounts(string json)
+	// A test copy of the account file (by default the stubs' one), as a user would edit it; what the services keep lies beside it.
+	static string Accounts(string json = null)
 	{
-		string path = Path.Combine(Path.GetTempPath(), "account-test.json");
-		File.WriteAllText(path, json);
+		string path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "account.json");
+		File.WriteAllText(path, json ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "account.json")));
 		Environment.SetEnvironmentVariable("ACCOUNT_FILE", path);
+		return path;
 	}
+
+	// The next launch on the same accounts, with a new saved-data folder.
+	static void Relaunch(string account) => Boot(() => Environment.SetEnvironmentVariable("ACCOUNT_FILE", account));
 
 	// Frames until the condition holds (real HTTP answers arrive between frames).
 	static void Until(Func<bool> done)
@@ -156,7 +160,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J30_FriendsLeaderboardRanksThePlayerAndShowsTheClimb()
 	{
-		Boot(() => FB.TestScore = 10000101);
+		string account = null;
+		Boot(() => { account = Accounts(); FB.TestScore = 10000101; });
 		World.Click("btnLeaderBoard");
 		Until(() => S.panelLeaderBoard.activeSelf);
 		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
@@ -174,6 +179,10 @@ public class SocialTests : IDisposable
 		Engine.Run(1.2f);
 		Assert.Equal(new[] { "Bo", "Ann Lee", "Cy" }, Board(3));
 		Assert.Equal(1, ParaSocial.rankCurrPlayer);
+		Relaunch(account);
+		World.Click("btnLeaderBoard");
+		Until(() => S.panelLeaderBoard.activeSelf);
+		Assert.Equal(new[] { "Bo", "Ann Lee", "Cy" }, Board(3));
 	}
 
 	[Fact]
@@ -283,7 +292,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void J33_PlayGamesSignInAchievementsLeaderboardCloudSaveAndYoutube()
 	{
-		Boot();
+		string account = null;
+		Boot(() => account = Accounts());
 		Assert.True(World.Logged("Login Google Play : True"));
 		Constants.SetTotalHighScore(1234);
 		Constants.SetGold(700);
@@ -294,15 +304,16 @@ public class SocialTests : IDisposable
 		World.Click("SaveHighScore");
 		World.Click("SaveGame");
 		Engine.Step(3);
-		Constants.SetGold(5);
+		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_14"]);
+		Assert.Equal(1234, Social.TestScores["YOUR_LEADERBOARD_ID"]);
+		Relaunch(account);
+		World.Click("btnSetting");
 		World.Click("LoadGame");
 		World.Click("GetAllSavedGames");
 		World.Click("CheckYoutubeSubscription");
 		Until(() => World.Logged("sub-UC-studio"));
 		Assert.True(World.Logged("LoadGame: Success") && World.Logged("Saved games: MySaveGame"));
 		Assert.Equal(700, Constants.GetGold());
-		Assert.Equal(100, Social.TestAchievements["YOUR_ACHIEVEMENT_ID_14"]);
-		Assert.Equal(1234, Social.TestScores["YOUR_LEADERBOARD_ID"]);
 	}
 
 	[Fact]
@@ -314,6 +325,9 @@ public class SocialTests : IDisposable
 		World.Click("btnLikeFB");
 		Engine.Run(3.5f);
 		Assert.Equal(100, Social.TestAchievements["facebooklike"]);
+		World.Ok();
+		World.Click("SaveHighScore");
+		Assert.True(Social.TestScores.ContainsKey("highscore01"));
 	}
 
 	[Fact]
