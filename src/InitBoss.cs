@@ -33,7 +33,7 @@ public class InitBoss : MonoBehaviour
                 ((GameObject)Instantiate(Resources.Load("SubBoss2"), transform.position, Quaternion.identity)).GetComponent<NPCMain1Controll>().SetInfo(SubBossType.SubBoss2, transform.position);
             }
             
-            // Resetting here gives one boss per request: WaveControl clears the flag when a level's waves are done.
+            // Resetting here gives one boss per request until other code clears the flag again.
             isSpawned = true;
         }
     }

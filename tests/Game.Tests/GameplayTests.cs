@@ -307,6 +307,8 @@ public class GameplayTests
 		Assert.Equal(crystals + 1, Constants.currentCrystal.Value);
 		Assert.False(World.Find("spineTextEff").activeSelf);
 		Assert.False(World.Find("itemCollisEffect").activeSelf);
+		Assert.Same(boom, Pools.explosionBossPool.New());
+		Assert.Same(score, Pools.scoreAddedPool.New());
 
 		Player.fireRocket = true;
 		Engine.Step();

@@ -23,13 +23,22 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void J44_NetworkTimeFallsBackToLocalClockOffline()
+	public void J44_NetworkTimeOnlineAndTheLocalClockOffline()
 	{
-		Environment.SetEnvironmentVariable("TZ", "Etc/GMT-7");
-		TimeZoneInfo.ClearCachedData();
-		DateTime now = DateTimeUtil.GetCurrentTime();
-		Assert.True(Math.Abs((now - DateTime.Now).TotalMinutes) < 5);
-		Assert.Equal(DateTime.Now.Date, DateTimeUtil.NistTimeToDatetime(0).Date);
+		// Online the server's UTC time comes back whatever the zone; offline the code takes the local clock as UTC+7.
+		using (GameServer server = GameServer.StartLocal())
+		{
+			World.Reset();
+			World.ClockHour(DateTime.UtcNow.Hour);
+			Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+			Assert.InRange((long)DateTimeUtil.GetNistTimeInMilliseconds() / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -300, 300);
+			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+			Environment.SetEnvironmentVariable("TZ", "Etc/GMT-7");
+			TimeZoneInfo.ClearCachedData();
+			Assert.InRange((DateTimeUtil.GetCurrentTime() - DateTime.Now).TotalMinutes, -5, 5);
+			Assert.Equal(DateTime.Now.Date, DateTimeUtil.NistTimeToDatetime(0).Date);
+			Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		}
 	}
 
 	[Fact]

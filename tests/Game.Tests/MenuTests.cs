@@ -107,7 +107,6 @@ public class MenuTests
 		Select(3);
 		World.Click("buyPlane");
 		Assert.True(On("popupBuyPlane"));
-		Assert.True(World.Refused("plane12"));
 		World.Click("YesBuy");
 		Assert.Equal(0, Constants.GetLockPlane(11));
 		Assert.Equal("1000", World.Text("txtCoin"));

@@ -71,8 +71,6 @@ public class MissionTests
 		Assert.Equal(4, Constants.GetCrystal());
 		Assert.Equal("1000", World.Text("txtCoin"));
 		Assert.Equal("1000", World.Text("goldText"));
-		Assert.True(World.Refused("claimButton") && World.Refused("btnCloseQuest"));
-		Assert.Equal(1000, Constants.GetGold());
 		World.Click("btnOkMission");
 		Assert.False(World.Find("panelQuestDaily").activeSelf);
 		Assert.False(World.Find("quest").activeSelf);

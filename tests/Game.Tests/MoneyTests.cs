@@ -92,7 +92,6 @@ public class MoneyTests
 			Assert.Equal(days < 30 ? 2 : 1, vip.x2Gold);
 			Assert.Equal(days < 30, World.Find("vipCard").activeSelf);
 		}
-		Assert.InRange((long)DateTimeUtil.GetNistTimeInMilliseconds() / 1000 - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -300, 300);
 	}
 
 	[Fact]

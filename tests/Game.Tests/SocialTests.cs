@@ -67,6 +67,13 @@ public class SocialTests : IDisposable
 		Assert.Equal(1, Constants.socialShareToday);
 		Assert.True(Constants.isReduce10Percent);
 		Assert.Contains("feed:https://play.google.com/store/apps/details?id=" + Application.identifier, FB.TestPosts);
+		World.Ok();
+		World.Click("ShareButton");
+		World.Click("btShare");
+		Until(() => FB.TestPosts.Count > 1);
+		Engine.Step(2);
+		Assert.Equal("Successful ! you only get crystal one time per day", Dialog);
+		Assert.Equal((crystals + 2).ToString(), World.Text("txtCrystal"));
 	}
 
 	[Fact]

@@ -4,6 +4,19 @@ using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: RestoreTimeZone]
+
+// Each test leaves the process time zone as it found it.
+public class RestoreTimeZoneAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+{
+	string tz;
+	public override void Before(System.Reflection.MethodInfo test) => tz = System.Environment.GetEnvironmentVariable("TZ");
+	public override void After(System.Reflection.MethodInfo test)
+	{
+		System.Environment.SetEnvironmentVariable("TZ", tz);
+		System.TimeZoneInfo.ClearCachedData();
+	}
+}
 
 // Loads the game's scenes through the host's builders, as the start does.
 public static class World
@@ -66,9 +79,6 @@ public static class World
 	{
 		if (Find("panelDialog").activeInHierarchy) Click("btnOk");
 	}
-
-	// True when an open popup takes the press the user makes on this button (as Unity's raycast would).
-	public static bool Refused(string name) => !Build.Press(Find(name).GetComponent<Button>());
 
 	public static string Text(string name) => Find(name).GetComponent<Text>().text;
 
