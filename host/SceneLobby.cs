@@ -258,7 +258,9 @@ public static partial class Scenes
 	static void Spin(MenuEventListener m, GameObject root)
 	{
 		G(m, "luckyWheel", root, false);
-		T(m, "txtTurn", G(m, "panelTurn", root)).transform.parent.gameObject.SetActive(false); // the turn count beside the wheel: not a popup
+		GameObject turn = G(m, "panelTurn", root); // the turn count beside the wheel: built shown, so not a popup, then hidden
+		T(m, "txtTurn", turn);
+		turn.SetActive(false);
 		GameObject obj = G(m, "spinWheelObject", root, false);
 		SpinWheel s = Add<SpinWheel>(obj);
 		s.wheel = Go("wheel", obj).transform;

@@ -48,7 +48,8 @@ namespace Facebook.Unity
 		public static bool IsInitialized { get { return initRunner != null; } }
 		public static bool IsLoggedIn { get; private set; }
 		// The signed-in user's posted score (-1: none), kept by the service, and what the game posted.
-		public static int TestScore { get { return Account.Sent("facebook.score." + Me.id, -1); } set { Account.Send("facebook.score." + Me.id, value); } }
+		public static int TestScore { get { return Account.Sent(ScoreKey(Me), -1); } set { Account.Send(ScoreKey(Me), value); } }
+		static string ScoreKey(Account.Facebook me) { return "facebook.score." + me.id; }
 		public static readonly List<string> TestPosts = new List<string>();
 		static Account.Facebook Me { get { return Account.Current.facebook; } }
 
@@ -151,13 +152,14 @@ namespace Facebook.Unity
 			{
 				IDictionary<string, string> form = formData as IDictionary<string, string>;
 				if (form == null || !form.ContainsKey("score")) return new FBResult(null) { Error = "(#100) Param score is required" };
-				TestScore = int.Parse(form["score"]);
+				Account.Send(ScoreKey(me), int.Parse(form["score"]));
 				return new FBResult(new Dictionary<string, object> { { "success", true } });
 			}
 			if ((p == "me/scores" || p == "app/scores") && method == HttpMethod.GET)
 			{
 				List<Account.Person> all = new List<Account.Person>();
-				if (TestScore >= 0) all.Add(new Account.Person { id = me.id, name = me.name, score = TestScore });
+				int posted = Account.Sent(ScoreKey(me), -1);
+				if (posted >= 0) all.Add(new Account.Person { id = me.id, name = me.name, score = posted });
 				if (p == "app/scores") all.AddRange(me.friends.Where(f => f.score >= 0));
 				return Data(all.OrderByDescending(f => f.score).Select(f => (object)new Dictionary<string, object> { { "score", f.score }, { "user", User(f.id, f.name) } }));
 			}
