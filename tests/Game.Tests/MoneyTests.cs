@@ -212,9 +212,19 @@ public class MoneyTests
 		more.LoadAd();
 		Engine.Run(1);
 		Assert.Equal(hits + 1, Hits());
+		int loads = 0;
+		more.onMoreGameLoaded = () => loads++;
 		PlayerPrefs.SetString("sdk_ads_moregame_cache_time", DateTime.UtcNow.AddMinutes(-16).ToString());
 		more.LoadAd();
 		Until(() => Hits() == hits + 2);
+		Until(() => loads == 1);
+
+		// The server ends the token before the game's clock does: the refused load renews it.
+		lock (server.Tokens) server.Tokens[renewed] = DateTime.UtcNow.AddMinutes(-1);
+		more.LoadAd(true);
+		Until(() => auth.GetCurrentAccessToken() != renewed);
+		more.LoadAd(true);
+		Until(() => loads == 2);
 	}
 
 	[Fact]

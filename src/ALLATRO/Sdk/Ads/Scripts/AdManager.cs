@@ -91,7 +91,8 @@ namespace ALLATRO.Sdk.Ads.Scripts
             string accessToken = ServiceAuthenController.Instance.GetCurrentAccessToken();
             if (string.IsNullOrEmpty(accessToken))
             {
-                yield return null;
+                onAdInterstitialFailedToLoad?.Invoke("No access token");
+                yield break;
             }
 
             LoadAd(accessToken, id);
@@ -365,11 +366,11 @@ namespace ALLATRO.Sdk.Ads.Scripts
         {
             if (ServiceAuthenController.Instance.isSandbox)
             {
-                hostAddress = "http://sandbox-authen.ads.example";
+                hostAddress = "https://sandbox-authen.ads.example";
             }
             else
             {
-                hostAddress = "http://api.ads.example";
+                hostAddress = "https://api.ads.example";
             }
         }
         

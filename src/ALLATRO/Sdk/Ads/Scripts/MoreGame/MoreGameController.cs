@@ -180,6 +180,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
 
                 lastOffset = offset;
                 lastLimit = limit;
+                isAdLoading = true;
                 StartCoroutine(GetAd(offset, limit));               
             }
             catch (Exception e)
@@ -408,11 +409,11 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
         {
             if (ServiceAuthenController.Instance.isSandbox)
             {
-                hostAddress = "http://sandbox-authen.ads.example";
+                hostAddress = "https://sandbox-authen.ads.example";
             }
             else
             {
-                hostAddress = "http://api.ads.example";
+                hostAddress = "https://api.ads.example";
             }
         }
 
@@ -429,7 +430,11 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
             serviceToken = ServiceAuthenController.Instance.GetCurrentAccessToken();
             if (string.IsNullOrEmpty(serviceToken))
             {
-                yield return null;
+                isAdLoading = false;
+                if (onMoreGameFailedToLoad != null)
+                {
+                    onMoreGameFailedToLoad(0, "No access token", null);
+                }
             }
             else
             {
@@ -490,12 +495,6 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
                 }
                 else
                 {
-                    if (resp.StatusCode == 401)
-                    {
-                        ServiceAuthenController.Instance.GetAccessToken(true);
-                        return;
-                    }
-
                     AdResponse<MoreGameResponse> responseData =
                         JsonConvert.DeserializeObject<AdResponse<MoreGameResponse>>(resp.DataAsText);
 
@@ -519,6 +518,10 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
             else
             {
                 this.ResetAd();
+                if (resp.StatusCode == 401)
+                {
+                    ServiceAuthenController.Instance.GetAccessToken(true);
+                }
                 if (this.onMoreGameFailedToLoad != null)
                 {
                     this.onMoreGameFailedToLoad(resp.StatusCode, resp.Message, resp.DataAsText);
