@@ -254,4 +254,20 @@ public class MoneyTests
 		}
 		Assert.Equal(energy, Constants.GetEnergy());
 	}
+
+	[Fact]
+	public void J26_UnityAdsStartOnceTheNetworkIsBack_ShowAnswersItsCaller()
+	{
+		Func<GameServer.Call, GameServer.Reply> page = server.Routes["/"];
+		server.Routes["/"] = c => GameServer.Json(new { error = 503 }, 503);
+		try { World.Boot(); }
+		finally { server.Routes["/"] = page; }
+		AdManager ads = AdManager.Instance;
+		ads.LoadInterstitialAd(4);
+		Until(() => ads.IsInterstitialAdLoaded(4));
+		bool? shown = null;
+		ads.unityAds.Show(false, 0, ok => shown = ok);
+		Until(() => shown != null);
+		Assert.True(shown);
+	}
 }

@@ -45,7 +45,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
                 Debug.Log("UnityAds start init...");
                 if (!Advertisement.isInitialized)
                 {
-                    Advertisement.Initialize(androidGameId, false);
+                    Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iosGameId : androidGameId, false);
                 }
 
                 isInitAds = false;
@@ -58,8 +58,8 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
         }
 
         /// <summary>
-        /// This reruns the connectivity check only after Update has consumed the flag, so repeated
-        /// calls do not stack checks.
+        /// This reruns the connectivity check only after Update has consumed the flag or the last
+        /// check failed, so repeated calls do not stack checks.
         /// </summary>
         public void TryInit()
         {
@@ -72,7 +72,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
 
         /// <summary>
         /// The connectivity check fetches url. Any error reports through the interstitial failure
-        /// callback and leaves isInternet false.
+        /// callback, leaves isInternet false and lets TryInit check again.
         /// </summary>
         IEnumerator Access()
         {
@@ -81,6 +81,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
             if (www.error != null)
             {
                 isInternet = false;
+                isInitAds = false;
                 if (adsManager.onAdInterstitialFailedToLoad != null)
                 {
                     adsManager.onAdInterstitialFailedToLoad("UnityAd - No Internet");
@@ -120,19 +121,14 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
                     Debug.Log("Unity Ads Init again");
                     // The second argument is test mode. Here it comes from the authentication
                     // sandbox flag, while Update passes false.
-                    Advertisement.Initialize(androidGameId,
+                    Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iosGameId : androidGameId,
                         ServiceAuthenController.Instance.isSandbox);
                 }
 
-                if (callback != null)
-                {
-                    callback(false);
-                    yield break;
-                }
-
                 Debug.Log($"Advertisement.IsReady : {Advertisement.IsReady()}");
-                // This polls once per frame, with no time limit, until an ad is ready.
-                while (!Advertisement.IsReady())
+                // This polls once per frame, for up to 15 seconds, until an ad is ready.
+                float timeout = Time.realtimeSinceStartup + 15;
+                while (!Advertisement.IsReady() && Time.realtimeSinceStartup < timeout)
                 {
                     yield return null;
                 }
@@ -166,6 +162,11 @@ namespace ALLATRO.Sdk.Ads.Scripts.UnityAds
                 }
                 else
                 {
+                    if (callback != null)
+                    {
+                        callback(false);
+                    }
+
                     if (adsManager.onAdInterstitialFailedToLoad != null)
                     {
                         adsManager.onAdInterstitialFailedToLoad("I dont know why");
