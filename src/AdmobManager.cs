@@ -138,15 +138,15 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 		RequestRewardBasedVideo(rewardedAds,RewardedAdsType.SAVEME);
     }	
     /// <summary>
-    /// Loads into the given ad object using the Android unit id, trimmed so pasted whitespace does
-    /// not break the id.
+    /// Loads into the given ad object the unit id of the type asked for this platform, trimmed so
+    /// pasted whitespace does not break the id.
     /// </summary>
     public void RequestRewardBasedVideo(RewardBasedVideoAd rewardVideoAds,RewardedAdsType adsType)
 	{
-		AdsInfo adsInfo = GetAdsInfo(RewardedAdsType.GOLD);
+		AdsInfo adsInfo = GetAdsInfo(adsType);
 		if(adsInfo != null)
 		{
-			string adUnitId = adsInfo.androidId.Trim();
+			string adUnitId = (Application.platform == RuntimePlatform.IPhonePlayer ? adsInfo.iOSId : adsInfo.androidId).Trim();
 			rewardVideoAds.LoadAd(createAdRequest(), adUnitId);
 		}
     }
@@ -186,7 +186,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 			// Hides the video button so it cannot be pressed again while this ad is playing.
 			RecommendControl.instance.ShowVideoButton(false);
 		}
-		else if (MenuEventListener.instance.isWatchVideo)
+		else if (MenuEventListener.instance != null && MenuEventListener.instance.isWatchVideo)
 		{
 			UIListItem.instance.popupSuccess.SetActive(true);
 			UIListItem.instance.txtSuccessContent.text = "Spaceship is repairing ! Come back later";
@@ -332,7 +332,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
         StartCoroutine(ShowRewardedPopUp());
         string type = args.Type;
         int amount = (int)args.Amount;
-        if (MenuEventListener.instance.isWatchVideo && Constants.TypeTabTop == RewardedAdsType.SPACE)
+        if (MenuEventListener.instance != null && MenuEventListener.instance.isWatchVideo && Constants.TypeTabTop == RewardedAdsType.SPACE)
         {
             // The plane unlock applies only when the video was started from the watch-video flow
             // and the space tab is active.
@@ -389,7 +389,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
     IEnumerator ShowRewardedPopUp()
     {
         yield return new WaitForSeconds(1f);
-        if (MenuEventListener.instance.isWatchVideo && Constants.TypeTabTop == RewardedAdsType.SPACE)
+        if (MenuEventListener.instance != null && MenuEventListener.instance.isWatchVideo && Constants.TypeTabTop == RewardedAdsType.SPACE)
         {
             MenuEventListener.instance.CheckActive();
             MenuEventListener.instance.txtNotiLock.text = "Unlock successful !";

@@ -128,6 +128,17 @@ public class MoneyTests
 	}
 
 	[Fact]
+	public void J24_VideoLoadsWithoutAGoldUnit()
+	{
+		World.Reset();
+		Engine.LoadScene(Scenes.Boot);
+		GoogleMobileAdsDemoScript ads = Singleton<GoogleMobileAdsDemoScript>.Instance;
+		ads.adsInfoList.RemoveAll(a => a.type == RewardedAdsType.GOLD);
+		Engine.Run(4);
+		Until(ads.rewardedAds.IsLoaded);
+	}
+
+	[Fact]
 	public void J25_BannerShownAndHidden_InterstitialOnVisitsTwoAndSix()
 	{
 		World.Boot();
