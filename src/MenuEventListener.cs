@@ -586,16 +586,16 @@ public class MenuEventListener : MonoBehaviour
         if (count >= 3)
         {
             Constants.LevelFull = true;
-        }
-        for (int i = 0; i < 60; i++)
-        {
-            Constants.SetLevelCompleted(59);
-            Constants.SetLevelStar(i, 3);
+            for (int i = 0; i < 60; i++)
+            {
+                Constants.SetLevelCompleted(59);
+                Constants.SetLevelStar(i, 3);
 
-        }
-        for (int i = 0; i < 12; i++)
-        {
-            Constants.SetLockPlane(i, 1);
+            }
+            for (int i = 0; i < 12; i++)
+            {
+                Constants.SetLockPlane(i, 1);
+            }
         }
     }
 
@@ -676,14 +676,6 @@ public class MenuEventListener : MonoBehaviour
         // Setting isBackClick stops Escape from reopening menu popups while the scene loads.
         isBackClick = true;
         LoadingScreen.SCENE = "SelectLevel";
-        if (SceneFading.Instance != null)
-        {
-            SceneFading.Instance.LoadLevel("SelectLevel");
-        }
-        else
-        {
-            SceneManager.LoadScene("SelectLevel");
-        }
         if (SceneFading.Instance != null)
         {
             SceneFading.Instance.LoadLevel("SelectLevel");

@@ -426,6 +426,10 @@ public class MenuTests
 	public void J16_CheatButtons()
 	{
 		Boot();
+		World.Click("hackLevel");
+		Assert.Equal(0, Constants.GetLockPlane(11));
+		Assert.Equal(0, Constants.GetStar());
+		Boot();
 		World.Click("hackGold");
 		World.Click("hackGold");
 		Assert.Equal("0", World.Text("txtCoin"));
