@@ -197,7 +197,7 @@ public class SocialController : MonoBehaviour
 
     public void ChoseShare()
     {
-        if (!MenuEventListener.instance.isClick)
+        if (MenuEventListener.instance == null || !MenuEventListener.instance.isClick)
         {
             panelChoseShareFeed.SetActive(true);
         }
@@ -474,11 +474,11 @@ public class SocialController : MonoBehaviour
         {
             for (int i = 0; i < listInviteFriendsRandom.Count; i++)
             {
-                // The index is not adjusted after RemoveAt, so a duplicate right after a removed
-                // match is skipped.
+                // The index steps back after RemoveAt, so a duplicate right after a removed match
+                // is removed too.
                 if (listInviteFriendsRandom[i].Equals(id))
                 {
-                    listInviteFriendsRandom.RemoveAt(i);
+                    listInviteFriendsRandom.RemoveAt(i--);
                 }
             }
         }
@@ -525,17 +525,17 @@ public class SocialController : MonoBehaviour
     private void CallBackLeaderBoardDone(List<UserLeaderBoard> listUser)
     {
         int count = listUser.Count;
-        // GetRank also starts the player's avatar download as a side effect, so each call here
-        // starts a new coroutine.
-        ParaSocial.rankNow = GetRank(listUser);
         // When more than ten entries come back, the second-to-last entry is overwritten by the
-        // last and the list shrinks by one. The player's rank is taken before this trim, so it
-        // indexes the untrimmed list.
+        // last and the list shrinks by one. The player's rank is taken after this trim, so it
+        // indexes the list that is shown.
         if (count > 10)
         {
             listUser[count - 2] = listUser[count - 1];
             listUser.RemoveAt(count - 1);
         }
+        // GetRank also starts the player's avatar download as a side effect, so each call here
+        // starts a new coroutine.
+        ParaSocial.rankNow = GetRank(listUser);
 
         // Both the normal and the special flag can be set, and then both branches run on the same
         // response.
@@ -553,17 +553,19 @@ public class SocialController : MonoBehaviour
 
         if (ParaSocial.checkLeaderBoardSpecial)
         {
-            // An empty result leaves the special flag set and the loading panel open.
+            // An empty result ends the special flow with no panel shown.
             if (listUser.Count < 1)
             {
+                ParaSocial.checkLeaderBoardSpecial = false;
+                ClosePanelLoading();
                 return;
             }
 
             ParaSocial.rankTmp = GetRank(listUser);
             // Reorders only when the player moved up (the new index is lower than the stored one)
-            // and a stored rank exists; 99 is treated as no stored rank. Otherwise the special
-            // flow ends with no panel shown.
-            if (ParaSocial.rankNow < ParaSocial.rankCurrPlayer && ParaSocial.rankCurrPlayer != 99)
+            // and a stored rank exists; 99 is treated as no stored rank. Otherwise (or when the
+            // player is not in the list) the special flow ends with no panel shown.
+            if (ParaSocial.rankNow >= 0 && ParaSocial.rankNow < ParaSocial.rankCurrPlayer && ParaSocial.rankCurrPlayer != 99)
             {
                 // Keeps the entry at the new rank so that it can be placed at the old rank after
                 // the others shift down.
@@ -637,7 +639,7 @@ public class SocialController : MonoBehaviour
             txtShareScore.text = Constants.GetTotalHighScore().ToString();
             panelShareScore.SetActive(true);
         }
-        if (!MenuEventListener.instance.isClick)
+        if (MenuEventListener.instance == null || !MenuEventListener.instance.isClick)
         {
             SDKManager.instance.TakeScreenshot();
         }
@@ -1036,9 +1038,7 @@ public class SocialController : MonoBehaviour
                         else strSecond = second.ToString();
                     }
                     
-                    // MenuEventListener.instance is dereferenced here without the null check used
-                    // just above.
-                    if (MenuEventListener.instance.txtTimeGift != null)
+                    if (MenuEventListener.instance != null && MenuEventListener.instance.txtTimeGift != null)
                         MenuEventListener.instance.txtTimeGift.text = strMinute + ":" + strSecond;
                 }
             }
@@ -1083,7 +1083,8 @@ public class SocialController : MonoBehaviour
                 ParaSocial.timeCountNowSpin = 0;
                 Constants.countSpin++;
                 Constants.SetCountSpin(Constants.countSpin);
-                MenuEventListener.instance.UpdateTextSpin();
+                if (MenuEventListener.instance != null)
+                    MenuEventListener.instance.UpdateTextSpin();
                 if (SpinWheel.instance != null)
                     SpinWheel.instance.UpdateText();
             }
@@ -1110,13 +1111,13 @@ public class SocialController : MonoBehaviour
                     else strSecondSpin = secondSpin.ToString();
                 }
 
-                if (MenuEventListener.instance.txtTimeSpin != null)
+                if (MenuEventListener.instance != null && MenuEventListener.instance.txtTimeSpin != null)
                     MenuEventListener.instance.txtTimeSpin.text = strMinuteSpin + ":" + strSecondSpin;
             }
         }
         else
         {
-            if (MenuEventListener.instance.txtTimeSpin != null)
+            if (MenuEventListener.instance != null && MenuEventListener.instance.txtTimeSpin != null)
                 MenuEventListener.instance.txtTimeSpin.text = string.Empty;
         }
     }
@@ -1242,6 +1243,10 @@ public class SocialController : MonoBehaviour
         string url2 = "/picture?type=large";
         WWW www = new WWW(url1 + id + url2);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         // LoadImageIntoTexture replaces the texture's size with the downloaded image's, so 70x70
         // is only a placeholder.
         Texture2D texture = new Texture2D(70, 70);

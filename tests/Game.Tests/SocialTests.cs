@@ -193,6 +193,29 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void J30_PlayerJustOutsideTheTopTenClimbsIntoIt()
+	{
+		string friends = string.Join(",", Enumerable.Range(1, 10).Select(i => "{\"id\":\"f" + i + "\",\"name\":\"F" + i + "\",\"score\":" + (9500 - 500 * i) + "0101}"));
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"friends\":[" + friends + "]}}"));
+		S.GetIDSocial();
+		Until(() => FB.IsLoggedIn);
+		Engine.Run(1.5f);
+		World.Click("btnLeaderBoard");
+		Until(() => S.panelLeaderBoard.activeSelf);
+		Assert.Equal("Ann", Board(10)[9]);
+		World.Click("ClosePanelLeadboard");
+		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
+		Engine.Step(3);
+		Constants.currentScore.Value = 6200;
+		Constants.won = true;
+		Engine.Step(3);
+		World.Click("GetleaderBoardSpecial");
+		Engine.Run(2f);
+		Assert.False(S.panelLoading.activeSelf);
+		Assert.Equal(new[] { "F6", "Ann", "F7" }, Board(10).Skip(5).Take(3));
+	}
+
+	[Fact]
 	public void J30_ProfileNameAvatarBestScoreAndOfflineAvatarCache()
 	{
 		Boot(() => FB.TestScore = 12340307);
