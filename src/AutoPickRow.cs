@@ -120,7 +120,10 @@ public class AutoPickRow : MonoBehaviour
 				float num3 = 0f;
 				for (int i = 0; i < itemOnContent.Length; i++)
 				{
-					num3 += itemOnContent[i].rect.height;
+					if (itemOnContent[i].gameObject.activeInHierarchy)
+					{
+						num3 += itemOnContent[i].rect.height;
+					}
 					if (rectContent.anchoredPosition.y < num3)
 					{
 						PickItem(i);
@@ -134,7 +137,10 @@ public class AutoPickRow : MonoBehaviour
 			float num4 = 0f;
 			for (int j = 0; j < itemOnContent.Length; j++)
 			{
-				num4 += itemOnContent[j].rect.height;
+				if (itemOnContent[j].gameObject.activeInHierarchy)
+				{
+					num4 += itemOnContent[j].rect.height;
+				}
 				if (rectContent.anchoredPosition.y < num4)
 				{
 					// Scrolling down picks the row after the one that holds the current offset.
@@ -146,7 +152,7 @@ public class AutoPickRow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The target y is the sum of the heights of rows before index, so index 0 gives 0.
+	/// The target y is the sum of the heights of active rows before index, so index 0 gives 0.
 	/// </summary>
 	public void PickItem(int index)
 	{
@@ -155,7 +161,10 @@ public class AutoPickRow : MonoBehaviour
 		{
 			if (i < index)
 			{
-				num += itemOnContent[i].rect.height;
+				if (itemOnContent[i].gameObject.activeInHierarchy)
+				{
+					num += itemOnContent[i].rect.height;
+				}
 				continue;
 			}
 			break;

@@ -8,8 +8,7 @@ public class ShowCanvas : MonoBehaviour {
         if (UIListItem.instance != null) {
             UIListItem.instance.reduce10Percent.SetActive(value: false);
         }
-        // Runs before the null check below, so the listener instance must already exist here.
-        if (Constants.isShowSpinWheel) {
+        if (Constants.isShowSpinWheel && MenuEventListener.instance != null) {
             MenuEventListener.instance.spinWheel.gameObject.SetActive(value: true);
         }
 
