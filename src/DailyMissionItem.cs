@@ -16,6 +16,7 @@ public class DailyMissionItem : MonoBehaviour {
 			progress.gameObject.SetActive (false);
 		} else {
 			progress.text = newInfo.doneCount + "/" + newInfo.missionTemplate.number;
+			progress.gameObject.SetActive (true);
 			Complete.gameObject.SetActive (false);
 		}
 		this.gameObject.SetActive (true);

@@ -24,14 +24,14 @@ public class DateTimeUtil
             webrequest.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore); // No caching
 
             // Get the response.
-            HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
+            using HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
             if (webresponse.StatusCode == HttpStatusCode.OK)
             {
                 // get the stream that holds response data.
-                Stream respostream = webresponse.GetResponseStream();
+                using Stream respostream = webresponse.GetResponseStream();
 
                 // Open the stream using a StreamReader for easy access.
-                StreamReader reader = new StreamReader(respostream);
+                using StreamReader reader = new StreamReader(respostream);
 
                 // Read the content.
                 string response = reader.ReadToEnd();

@@ -18,7 +18,7 @@ public class SceneFading : MonoBehaviour
 	public static SceneFading Instance { set; get; }
 
 	/// <summary>
-	/// Only the first instance becomes Instance; later ones remove this component.
+	/// Only the first instance becomes Instance; later ones remove their object.
 	/// </summary>
 	void Awake ()
 	{
@@ -26,7 +26,7 @@ public class SceneFading : MonoBehaviour
 		if (Instance == null) {
 			Instance = this;
 		} else {
-			Destroy (this);
+			Destroy (gameObject);
 		}
 	}
 

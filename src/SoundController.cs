@@ -9,8 +9,8 @@ public class SoundController : MonoBehaviour {
         if (instance == null) {
             instance = this;
         } else {
-            // A duplicate destroys itself, yet DontDestroyOnLoad still runs on it below.
             Object.Destroy(base.gameObject);
+            return;
         }
         Object.DontDestroyOnLoad(base.gameObject);
         // Missing preference defaults to 1, so sound starts on.
