@@ -25,7 +25,7 @@ public class HeathBarControll : MonoBehaviour
 
     void TakeDamage()
     {
-        health -= damageAmount;
+        health = Mathf.Max(health - damageAmount, 0);
         UpdateHealthBar();
     }
 

@@ -390,6 +390,12 @@ public class GameplayTests
 		Engine.PressKey(KeyCode.Space);
 		Engine.Step();
 		Assert.Equal(0.39f, hp.healthBar.transform.localScale.x, 2);
+		for (int i = 0; i < 40; i++)
+		{
+			Engine.PressKey(KeyCode.Space);
+			Engine.Step();
+		}
+		Assert.Equal(0f, hp.healthBar.transform.localScale.x);
 		Engine.Run(1.5f);
 		Assert.True(fx == null);
 		Assert.Equal(Player.transform.position, coin.transform.position);
