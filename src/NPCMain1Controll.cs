@@ -58,7 +58,7 @@ public class NPCMain1Controll : MonoBehaviour
         waitToFire = new WaitForSeconds(5f);
         posMoveFirst.Set(0f, 0.1f, 0f);
         posMoveSecond.Set(0f, 0.03f, 0f);
-        colorTakeDmg = new Color(255f, 128f, 0f, 0.9f);
+        colorTakeDmg = new Color(1f, 128f / 255f, 0f, 0.9f);
         colorCurrent = new Color(255f, 255f, 255f, 1f);
     }
 
