@@ -100,6 +100,7 @@ public class NPCMain1Controll : MonoBehaviour
     {
         isExplose = false;
         onStayDmg = false;
+        isRestart = false;
         spriteRenderer.color = colorCurrent;
         // OnEnable runs inside the SetActive(true) call at the end of SetInfo, so this target is
         // 12 units above the spawn position passed in there.
