@@ -433,8 +433,8 @@ public class NPCMain1Controll : MonoBehaviour
         {
             Itemcontroller item = GameManager.Instance.itemPool.New();
 
-            // Each item index covers a band of 5 of the 40 rolls.
-            int j = Random.Range(0, 40);
+            // Each item index covers a band of 5 of the 35 rolls.
+            int j = Random.Range(0, 35);
             if (j < 5)
             {
                 item.SetInfo(0, transform.position);
@@ -447,19 +447,19 @@ public class NPCMain1Controll : MonoBehaviour
             {
                 item.SetInfo(2, transform.position);
             }
-            if (j >= 20 && j < 25)
+            if (j >= 15 && j < 20)
             {
                 item.SetInfo(3, transform.position);
             }
-            if (j >= 25 && j < 30)
+            if (j >= 20 && j < 25)
             {
                 item.SetInfo(4, transform.position);
             }
-            if (j >= 30 && j < 35)
+            if (j >= 25 && j < 30)
             {
                 item.SetInfo(5, transform.position);
             }
-            if (j >= 35 && j < 40)
+            if (j >= 30 && j < 35)
             {
                 item.SetInfo(6, transform.position);
             }
