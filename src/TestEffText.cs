@@ -36,6 +36,7 @@ public class TestEffText : MonoBehaviour
     System.Collections.IEnumerator SeftDestroy()
     {
         yield return waitToDie;
+        LeanTween.cancel(this.gameObject);
         this.gameObject.SetActive(false);
     }
 
