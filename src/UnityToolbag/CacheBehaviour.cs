@@ -6,7 +6,6 @@ namespace UnityToolbag
 	/// Every property below is fetched lazily with GetComponent and stored, so repeated access
 	/// skips the lookup; Unity's null check on a destroyed component makes the getter fetch again.
 	/// </summary>
-	[RequireComponent(typeof(Animator))]
 	public class CacheBehaviour : MonoBehaviour
 	{
 		[System.NonSerialized, HideInInspector]
