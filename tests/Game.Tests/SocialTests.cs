@@ -165,6 +165,23 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void J29_RandomInviteOfMoreFriendsThanItShowsListsTenOnce()
+	{
+		string friends = string.Join(",", Enumerable.Range(1, 11).Select(i => "{\"id\":\"f" + i + "\",\"name\":\"P" + i + "\"}"));
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"invitable\":[" + friends + "]}}"));
+		S.GetIDSocial();
+		Until(() => FB.IsLoggedIn);
+		Engine.Run(1.5f);
+		World.Click("energyBtn");
+		World.Click("btnInvite");
+		Until(() => S.panelInviteFriendsRandom.activeSelf);
+		Thread.Sleep(500);
+		Engine.Step(3);
+		Assert.Equal(10, S._listObjItemInvite.Count(g => g.activeSelf));
+		Assert.DoesNotContain(Engine.Logs, l => l.Contains("Exception"));
+	}
+
+	[Fact]
 	public void J30_FriendsLeaderboardRanksThePlayerAndShowsTheClimb()
 	{
 		string account = null;
@@ -190,6 +207,18 @@ public class SocialTests : IDisposable
 		World.Click("btnLeaderBoard");
 		Until(() => S.panelLeaderBoard.activeSelf);
 		Assert.Equal(new[] { "Bo", "Ann Lee", "Cy" }, Board(3));
+	}
+
+	[Fact]
+	public void J30_BoardOfMoreFriendsThanItShowsIsBuiltOnce()
+	{
+		string friends = string.Join(",", Enumerable.Range(1, 11).Select(i => "{\"id\":\"f" + i + "\",\"name\":\"P" + i + "\",\"score\":" + (20 - i) + "0000101}"));
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"friends\":[" + friends + "]}}"));
+		World.Click("btnLeaderBoard");
+		Until(() => S.panelLeaderBoard.activeSelf);
+		Engine.Step(3);
+		// The player has no score yet: none is posted for them.
+		Assert.Equal(-1, FB.TestScore);
 	}
 
 	[Fact]

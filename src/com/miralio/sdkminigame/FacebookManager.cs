@@ -481,7 +481,7 @@ namespace com.miralio.sdkminigame
             // The list is rebuilt from scratch. Entries arrive one per picture callback, in
             // response order rather than score order.
             listUserInLeaderBoard.Clear();
-            scoresList = (List<object>)result.ResultDictionary["data"];
+            scoresList = ((List<object>)result.ResultDictionary["data"]).Take(SDKManager.instance.limitLeaderBoard).ToList();
             bool isHaveThisUserId = false;
             foreach (object score in scoresList)
             {
@@ -526,8 +526,8 @@ namespace com.miralio.sdkminigame
                     }
 
                     // Completion test. The list is treated as whole when it holds as many entries
-                    // as the response or as limitLeaderBoard allows. Only the callback that
-                    // reaches that count sorts, saves and notifies.
+                    // as the response, cut to limitLeaderBoard above, allows. Only the callback
+                    // that reaches that count sorts, saves and notifies.
                     if (listUserInLeaderBoard.Count == scoresList.Count || listUserInLeaderBoard.Count == SDKManager.instance.limitLeaderBoard)
                     {
                         // Sorted by score, highest first. The rank and friend-comparison methods
@@ -907,9 +907,9 @@ namespace com.miralio.sdkminigame
                 randStart = UnityEngine.Random.Range(0, listAllFriends.Count - SDKManager.instance.limitFriendInviteRandom);
             }
 
-            // Every entry from the offset to the end gets an avatar coroutine, which can be more
-            // than limitFriendInviteRandom. Entries without a name are skipped.
-            for (int i = randStart; i < listAllFriends.Count; i++)
+            // At most limitFriendInviteRandom entries from the offset get an avatar coroutine.
+            // Entries without a name are skipped.
+            for (int i = randStart; i < listAllFriends.Count && i < randStart + SDKManager.instance.limitFriendInviteRandom; i++)
             {
                 var entry = (Dictionary<string, object>)listAllFriends[i];
 
