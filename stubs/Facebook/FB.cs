@@ -144,7 +144,8 @@ namespace Facebook.Unity
 				Dictionary<string, object> user = User(me.id, me.name);
 				string[] fields = args.ContainsKey("fields") ? args["fields"].Split(',').Select(f => f.Split('.')[0]).ToArray() : new string[0];
 				if (fields.Contains("first_name")) user["first_name"] = me.name.Split(' ')[0];
-				if (fields.Contains("age_range")) user["age_range"] = new Dictionary<string, object>();
+				// Graph leaves out a field the user has no value for or has not granted (age_range needs user_age_range).
+				if (fields.Contains("age_range") && me.age_range != null) user["age_range"] = me.age_range.ToDictionary(r => r.Key, r => (object)r.Value);
 				if (fields.Contains("friends")) user["friends"] = new Dictionary<string, object> { { "data", new List<object>() }, { "summary", new Dictionary<string, object> { { "total_count", me.friends.Count + me.invitable.Count } } } };
 				return new FBResult(user);
 			}

@@ -10,7 +10,7 @@ using System.Text.Json;
 class Account
 {
 	public class Person { public string id { get; set; } public string name { get; set; } public long score { get; set; } = -1; }
-	public class Facebook : Person { public List<Person> friends { get; set; } = new List<Person>(); public List<Person> invitable { get; set; } = new List<Person>(); public List<string> likes { get; set; } = new List<string>(); }
+	public class Facebook : Person { public List<Person> friends { get; set; } = new List<Person>(); public List<Person> invitable { get; set; } = new List<Person>(); public List<string> likes { get; set; } = new List<string>(); public Dictionary<string, int> age_range { get; set; } }
 	public class Twitter : Person { public List<string> follows { get; set; } = new List<string>(); }
 	public class Games : Person { public List<string> subscriptions { get; set; } = new List<string>(); }
 	public Facebook facebook { get; set; }

@@ -1191,7 +1191,7 @@ namespace com.miralio.sdkminigame
 
                 memberInfor.Provide = "facebook";
 
-                if (parsedSearchResults["age_range"] != null)
+                if (parsedSearchResults.ContainsKey("age_range") && parsedSearchResults["age_range"] != null)
                 {
                     var dic = parsedSearchResults["age_range"] as Dictionary<string, object>;
                     string min = string.Empty;
