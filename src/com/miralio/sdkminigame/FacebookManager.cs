@@ -888,7 +888,7 @@ namespace com.miralio.sdkminigame
             {
                 if (invite_random_error != null)
                 {
-                    invite_random_error("result.Error");
+                    invite_random_error(result.Error);
                 }
                 return;
             }
