@@ -212,7 +212,7 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
             SavedGameMetadataUpdate updatedMetadata;
             SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
             updatedMetadata = builder
-                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.TotalMinutes + 1))
                 .WithUpdatedDescription("Saved at: " + System.DateTime.Now)
                 .Build();
 
@@ -345,7 +345,8 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
     }
 
     /// <summary>
-    /// Reads the slot and applies it to Constants. LoadFinishcallback gets the binary read status.
+    /// Reads the slot and applies it to Constants. LoadFinishcallback gets the binary read status,
+    /// or InternalError when the data read cannot be applied.
     /// It is never called when the user is not signed in or the slot fails to open.
     /// </summary>
     public void LoadGame(Action<SavedGameRequestStatus> LoadFinishcallback)
@@ -361,7 +362,7 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
                         try
                         {
                             // If parsing or indexing throws, fields applied before the failure
-                            // keep their new values, and the callback still receives Success.
+                            // keep their new values, and the callback receives InternalError.
                             SaveData saveData = SaveData.FromBytes(data);
 
                             Constants.SetRocket(saveData.rocket);
@@ -400,6 +401,7 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
                         catch (Exception e)
                         {
                             Debug.LogError("Failed to read binary data: " + e);
+                            stt = SavedGameRequestStatus.InternalError;
                         }
                     }
 

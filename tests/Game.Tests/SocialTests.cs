@@ -353,6 +353,25 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void J33_CloudLoadOfAnEmptySlotFailsAndSavedPlaytimeCountsPastAnHour()
+	{
+		Boot(() => Accounts());
+		World.Click("btnSetting");
+		World.Click("LoadGame");
+		Engine.Step(3);
+		Assert.True(World.Logged("LoadGame: InternalError"));
+		for (int i = 0; i < 61; i++)
+		{
+			World.Click("SaveGame");
+			Engine.Step(2);
+		}
+		TimeSpan played = TimeSpan.Zero;
+		Singleton<PlayGameServiceManager>.Instance.GetAllSavedGames((status, all) => played = all.Single().TotalTimePlayed);
+		Engine.Step(2);
+		Assert.Equal(TimeSpan.FromMinutes(61), played);
+	}
+
+	[Fact]
 	public void J34_GameCenterSignInAndAchievementOnIos()
 	{
 		Boot(() => Environment.SetEnvironmentVariable("GAME_PLATFORM", "IPhonePlayer"));
