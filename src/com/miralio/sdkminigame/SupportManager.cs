@@ -34,10 +34,14 @@ namespace com.miralio.sdkminigame
             // Encode texture into PNG
             SDKManager.instance.binaryImageNearest = tex.EncodeToPNG();
             // A listener is optional because the PNG bytes are stored either way. The texture is
-            // handed over and not destroyed here.
+            // handed over, or destroyed here when no listener takes it.
             if (shareScreenshot_Texture != null)
             {
                 shareScreenshot_Texture(tex);
+            }
+            else
+            {
+                Destroy(tex);
             }
         }
 
@@ -71,6 +75,10 @@ namespace com.miralio.sdkminigame
             if (shareScreenshot_Texture != null)
             {
                 shareScreenshot_Texture(screenShot);
+            }
+            else
+            {
+                Destroy(screenShot);
             }
         }
     }
