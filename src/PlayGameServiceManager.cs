@@ -479,6 +479,12 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
 
     private void CheckYoutubeSubscriptionCallback(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
     {
+        // No response when the request failed to connect or timed out.
+        if (response == null)
+        {
+            Debug.Log("CheckYoutubeSubscriptionCallback : " + request.Exception);
+            return;
+        }
         Debug.Log("CheckYoutubeSubscriptionCallback : " + response.IsSuccess + " : Message : " +
                   response.Message + "StatusCode: " + response.StatusCode + "Data: " + response.DataAsText);
     }

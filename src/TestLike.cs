@@ -51,6 +51,7 @@ public class TestLike : MonoBehaviour
     }
 
     IEnumerator OpenFacebook() {
+        this.mIsAppLeft = false;
         Application.OpenURL("fb://page/000000000000000");
         yield return new WaitForSeconds(1f);
         // A pause within a second means the native app opened, so the browser fallback is skipped.
@@ -89,6 +90,7 @@ public class TestLike : MonoBehaviour
 
     IEnumerator OpenTwitter()
     {
+        this.mIsAppLeft = false;
         Application.OpenURL("twitter:///user?screen_name=Example_Dev");
         yield return new WaitForSeconds(1);
         if (this.mIsAppLeft){

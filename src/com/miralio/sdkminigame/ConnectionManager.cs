@@ -93,7 +93,12 @@ namespace com.miralio.sdkminigame
 
         void CallBackRequest(HTTPRequest req, HTTPResponse resp)
         {
-            if (resp.IsSuccess)
+            // No response when the request failed to connect, timed out or was aborted.
+            if (resp == null)
+            {
+                Debug.Log("Fail " + req.Exception);
+            }
+            else if (resp.IsSuccess)
             {
                 Debug.Log("IsSuccess " + resp.DataAsText);
             }

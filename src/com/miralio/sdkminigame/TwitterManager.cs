@@ -352,6 +352,10 @@ namespace com.miralio.sdkminigame {
         /// </summary>
         private bool WebViewShouldClose(UniWebView view)
         {
+            if (login_cancel != null)
+            {
+                login_cancel();
+            }
             _webView.gameObject.SetActive(false);
             _webView.HideToolBar(false);
             _webView.Hide();
@@ -375,6 +379,10 @@ namespace com.miralio.sdkminigame {
             {
                 _webView.HideToolBar(false);
                 _webView.gameObject.SetActive(false);
+                if (login_error != null)
+                {
+                    login_error("Login Failed!");
+                }
             }
         }
         #endregion
