@@ -165,6 +165,23 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void J29_RandomInviteOfMoreFriendsThanItShowsListsTenOnce()
+	{
+		string friends = string.Join(",", Enumerable.Range(1, 11).Select(i => "{\"id\":\"f" + i + "\",\"name\":\"P" + i + "\"}"));
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"invitable\":[" + friends + "]}}"));
+		S.GetIDSocial();
+		Until(() => FB.IsLoggedIn);
+		Engine.Run(1.5f);
+		World.Click("energyBtn");
+		World.Click("btnInvite");
+		Until(() => S.panelInviteFriendsRandom.activeSelf);
+		Thread.Sleep(500);
+		Engine.Step(3);
+		Assert.Equal(10, S._listObjItemInvite.Count(g => g.activeSelf));
+		Assert.DoesNotContain(Engine.Logs, l => l.Contains("Exception"));
+	}
+
+	[Fact]
 	public void J30_FriendsLeaderboardRanksThePlayerAndShowsTheClimb()
 	{
 		string account = null;
@@ -213,6 +230,18 @@ public class SocialTests : IDisposable
 		Engine.Run(2f);
 		Assert.False(S.panelLoading.activeSelf);
 		Assert.Equal(new[] { "F6", "Ann", "F7" }, Board(10).Skip(5).Take(3));
+	}
+
+	[Fact]
+	public void J30_BoardOfMoreFriendsThanItShowsIsBuiltOnce()
+	{
+		string friends = string.Join(",", Enumerable.Range(1, 11).Select(i => "{\"id\":\"f" + i + "\",\"name\":\"P" + i + "\",\"score\":" + (20 - i) + "0000101}"));
+		Boot(() => Accounts("{\"facebook\":{\"id\":\"10\",\"name\":\"Ann\",\"friends\":[" + friends + "]}}"));
+		World.Click("btnLeaderBoard");
+		Until(() => S.panelLeaderBoard.activeSelf);
+		Engine.Step(3);
+		// The player has no score yet: none is posted for them.
+		Assert.Equal(-1, FB.TestScore);
 	}
 
 	[Fact]
@@ -344,6 +373,25 @@ public class SocialTests : IDisposable
 		Until(() => World.Logged("sub-UC-studio"));
 		Assert.True(World.Logged("LoadGame: Success") && World.Logged("Saved games: MySaveGame"));
 		Assert.Equal(700, Constants.GetGold());
+	}
+
+	[Fact]
+	public void J33_CloudLoadOfAnEmptySlotFailsAndSavedPlaytimeCountsPastAnHour()
+	{
+		Boot(() => Accounts());
+		World.Click("btnSetting");
+		World.Click("LoadGame");
+		Engine.Step(3);
+		Assert.True(World.Logged("LoadGame: InternalError"));
+		for (int i = 0; i < 61; i++)
+		{
+			World.Click("SaveGame");
+			Engine.Step(2);
+		}
+		TimeSpan played = TimeSpan.Zero;
+		Singleton<PlayGameServiceManager>.Instance.GetAllSavedGames((status, all) => played = all.Single().TotalTimePlayed);
+		Engine.Step(2);
+		Assert.Equal(TimeSpan.FromMinutes(61), played);
 	}
 
 	[Fact]
