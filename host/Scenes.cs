@@ -77,6 +77,7 @@ public static partial class Scenes
 		Set(Set(sdk.GetComponent<ConfigLoader>(), "password", "SpaceShooterSDK"), "saltKey", "miralio.sdkminigame");
 		Set(Set(sdk.GetComponent<TwitterManager>(), "CONSUMER_KEY", "twitter-consumer-key"), "CONSUMER_SECRET", "twitter-consumer-secret");
 		sdk.GetComponent<SDKManager>().nameGame = "Space Shooter";
+		sdk.GetComponent<FacebookManager>().avatarDefault = Sprite.Create(new Texture2D(70, 70), new Rect(0, 0, 70, 70), Vector2.zero);
 		GameObject ads = Root("AdManager", typeof(AdManager), typeof(AdMobController), typeof(UnityAdsController), typeof(ImageLoader));
 		FullPopupController full = Add<FullPopupController>("fullAd", ads);
 		full.panelAd = Go("panelAd", full.gameObject, false);

@@ -245,6 +245,15 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void J30_BoardBeforeTheAvatarArrivesShowsThePlayerWithTheDefaultAvatar()
+	{
+		Boot();
+		World.Click("btnLeaderBoard");
+		Until(() => S.panelLeaderBoard.activeSelf);
+		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
+	}
+
+	[Fact]
 	public void J30_ProfileNameAvatarBestScoreAndOfflineAvatarCache()
 	{
 		Boot(() => FB.TestScore = 12340307);

@@ -544,14 +544,14 @@ namespace com.miralio.sdkminigame
                             if (SDKManager.instance.newScore >= listUserInLeaderBoard[listUserInLeaderBoard.Count - 1].score)
                             {
                                 listUserInLeaderBoard.RemoveAt(listUserInLeaderBoard.Count - 1);
-                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero)));
+                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatarUser != null ? Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero) : avatarDefault));
 
                                 listUserInLeaderBoard.Sort((x, y) => y.score.CompareTo(x.score));
                                 SetScore();
                             }
                             else
                             {
-                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero)));
+                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatarUser != null ? Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero) : avatarDefault));
                                 UpdateScore();
                             }
                         }
