@@ -50,6 +50,16 @@ public class SocialTests : IDisposable
 		Assert.True(done());
 	}
 
+	// A level of the gameplay scene won with this score.
+	static void WinLevel(int score)
+	{
+		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
+		Engine.Step(3);
+		Constants.currentScore.Value = score;
+		Constants.won = true;
+		Engine.Step(3);
+	}
+
 	static string[] Board(int n) => HandlePanelLeaderBoard.instance.txtName.Take(n).Select(t => t.text).ToArray();
 
 	[Fact]
@@ -191,11 +201,7 @@ public class SocialTests : IDisposable
 		Assert.Equal(new[] { "Bo", "Cy", "Ann Lee" }, Board(3));
 		Assert.Equal("1000", HandlePanelLeaderBoard.instance.txtScore[2].text);
 		World.Click("ClosePanelLeadboard");
-		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
-		Engine.Step(3);
-		Constants.currentScore.Value = 4000;
-		Constants.won = true;
-		Engine.Step(3);
+		WinLevel(4000);
 		Assert.Equal(40000101, FB.TestScore);
 		World.Click("GetleaderBoardSpecial");
 		Engine.Step(2);
@@ -221,11 +227,7 @@ public class SocialTests : IDisposable
 		Until(() => S.panelLeaderBoard.activeSelf);
 		Assert.Equal("Ann", Board(10)[9]);
 		World.Click("ClosePanelLeadboard");
-		Engine.LoadScene(SelectLevelControl.GAME_SCENE);
-		Engine.Step(3);
-		Constants.currentScore.Value = 6200;
-		Constants.won = true;
-		Engine.Step(3);
+		WinLevel(6200);
 		World.Click("GetleaderBoardSpecial");
 		Engine.Run(2f);
 		Assert.False(S.panelLoading.activeSelf);
