@@ -525,12 +525,12 @@ public class InAppPurchaseController : MonoBehaviour, IStoreListener
     }
 
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
         // this reason with the user to guide their troubleshooting actions.
         Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
-            i.definition.storeSpecificId, p));
+            product.definition.storeSpecificId, failureReason));
     }
 
 
