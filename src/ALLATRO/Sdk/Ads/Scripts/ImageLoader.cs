@@ -57,8 +57,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
 
         private bool IsDownLoaded(string fullName, string url, AdEnums.ImageType imageType)
         {
-            string urlCache = string.Empty;
-                urlCache = PlayerPrefs.GetString(fullName, string.Empty);
+            string urlCache = PlayerPrefs.GetString(fullName, string.Empty);
             if (!string.IsNullOrEmpty(urlCache) && urlCache.CompareTo(url) == 0)
             {
                 var filePath = GetDeviceFilePath(fullName);
@@ -134,12 +133,12 @@ namespace ALLATRO.Sdk.Ads.Scripts
                 try
                 {
                     var texture = response.DataAsTexture2D;
-                    var splashScreenImage = Sprite.Create(texture,
+                    var sprite = Sprite.Create(texture,
                         new Rect(0, 0, texture.width, texture.height),
                         Vector2.zero);
                     if (onImageLoaded != null)
                     {
-                        onImageLoaded(gameName, splashScreenImage);
+                        onImageLoaded(gameName, sprite);
                     }
                     CacheImageToDevice(gameNameAndType, url, texture);
                 }
@@ -170,10 +169,9 @@ namespace ALLATRO.Sdk.Ads.Scripts
                 // Create a sprite from the loaded texture
                 try
                 {
-                    Sprite loadedSprite = Sprite.Create(loadedTexture,
+                    return Sprite.Create(loadedTexture,
                         new Rect(0, 0, loadedTexture.width, loadedTexture.height),
                         Vector2.zero);
-                    return loadedSprite;
                 }
                 catch (Exception e)
                 {
