@@ -167,11 +167,10 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 	/// </summary>
 	AdsInfo GetAdsInfo(RewardedAdsType adsType)
 	{		
-		AdsInfo adsInfo = adsInfoList.Find(delegate (AdsInfo x)
+		return adsInfoList.Find(delegate (AdsInfo x)
         {
             return x.type == adsType;
         });
-		return adsInfo;
 	}
 	/// <summary>
 	/// Shows the video if one is ready. Otherwise it shows a wait message that depends on the
@@ -300,8 +299,8 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 		
 	}
 	/// <summary>
-	/// Any closed video sets the 10 percent reduction flag, whether or not a reward was granted. In
-	/// the menu, the shown cost is refreshed after the flag is set.
+	/// A closed video that this script showed sets the 10 percent reduction flag, whether or not a
+	/// reward was granted. In the menu, the shown cost is refreshed after the flag is set.
 	/// </summary>
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
@@ -322,7 +321,7 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
 	}
 	/// <summary>
 	/// The reward follows the currently selected tab (Constants.TypeTabTop), not the type or amount
-	/// reported by the ad network; those values are read but not used.
+	/// reported by the ad network.
 	/// </summary>
 	public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
@@ -330,8 +329,6 @@ public class GoogleMobileAdsDemoScript : Singleton<GoogleMobileAdsDemoScript>
         // The popup waits one second, so the reward below is granted and saved before the
         // confirmation appears.
         StartCoroutine(ShowRewardedPopUp());
-        string type = args.Type;
-        int amount = (int)args.Amount;
         if (MenuEventListener.instance != null && MenuEventListener.instance.isWatchVideo && Constants.TypeTabTop == RewardedAdsType.SPACE)
         {
             // The plane unlock applies only when the video was started from the watch-video flow
