@@ -147,13 +147,11 @@ namespace ALLATRO.Sdk.ServiceAuthentication
 		/// </summary>
 		public string GetDeviceId()
 		{
-			string deviceInfo = string.Empty;
 			var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
 			var secureSettings = new AndroidJavaClass("android.provider.Settings$Secure");
-			deviceInfo = secureSettings.CallStatic<string>("getString", contentResolver, "android_id");
-			return deviceInfo;
+			return secureSettings.CallStatic<string>("getString", contentResolver, "android_id");
 		}
 	}
 }

@@ -420,14 +420,13 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
         private IEnumerator GetAd(int offset, int limit)
         {
             float timeout = 15;
-            string serviceToken = string.Empty;
             while (timeout > 0 && (string.IsNullOrEmpty(ServiceAuthenController.Instance.GetCurrentAccessToken())))
             {
                 timeout -= 0.5f;
                 yield return new WaitForSeconds(0.5f);
             }
 
-            serviceToken = ServiceAuthenController.Instance.GetCurrentAccessToken();
+            string serviceToken = ServiceAuthenController.Instance.GetCurrentAccessToken();
             if (string.IsNullOrEmpty(serviceToken))
             {
                 isAdLoading = false;
