@@ -135,7 +135,7 @@ namespace ALLATRO.Sdk.Ads.Scripts
             {
                 if (resp == null || !resp.IsSuccess || string.IsNullOrEmpty(resp.DataAsText))
                 {
-                    if (resp != null && resp.StatusCode == 401) ServiceAuthenController.Instance.GetAccessToken(true);
+                    if (resp != null && resp.StatusCode == ServiceAuthentication.Constants.HTTP_UNAUTHORIZED) ServiceAuthenController.Instance.GetAccessToken(true);
                     onAdInterstitialFailedToLoad?.Invoke(resp == null ? "Reponse NULL or Cannot connect to server" : resp.StatusCode + " " + resp.Message);
                     return;
                 }

@@ -517,7 +517,7 @@ namespace ALLATRO.Sdk.Ads.Scripts.MoreGame
             else
             {
                 this.ResetAd();
-                if (resp.StatusCode == 401)
+                if (resp.StatusCode == ServiceAuthentication.Constants.HTTP_UNAUTHORIZED)
                 {
                     ServiceAuthenController.Instance.GetAccessToken(true);
                 }
