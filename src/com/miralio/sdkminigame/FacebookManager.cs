@@ -893,9 +893,6 @@ namespace com.miralio.sdkminigame
                 return;
             }
 
-            JsonReader reader = new JsonReader(result.RawResult);
-
-            var parsedSearchResults = result.ResultDictionary;
             listUserInviteRandom.Clear();
             List<object> listAllFriends = (List<object>)result.ResultDictionary["data"];
             // Random starting offset into the response. For example, with 20 friends and a limit
@@ -987,11 +984,9 @@ namespace com.miralio.sdkminigame
 
             // The selected ids become the request's explicit recipients, so the dialog targets
             // only those friends.
-            IEnumerable<string> list = listId;
-
             FB.AppRequest(
                message: SDKManager.instance.messageInvite,
-               to: list,
+               to: listId,
                title: SDKManager.instance.nameGame,
                callback: callBackInviteRandom);
         }
@@ -1144,7 +1139,6 @@ namespace com.miralio.sdkminigame
             {
                 return;
             }
-            JsonReader reader = new JsonReader(result.RawResult);
             var parsedSearchResults = result.ResultDictionary;
 
             MemberInfor memberInfor = new MemberInfor();
