@@ -327,15 +327,15 @@ namespace com.miralio.sdkminigame
         {
             if (AccessToken.CurrentAccessToken == null)
             {
-                FacebookLoginAllPermission(GetBestScore2);
+                FacebookLoginAllPermission(GetBestScoreCallBack);
             }
             else
             {
-                GetBestScore2();
+                GetBestScoreCallBack();
             }
         }
 
-        void GetBestScore2()
+        void GetBestScoreCallBack()
         {
             FB.API("/me/scores", HttpMethod.GET, GetBestScore_);
         }
@@ -744,10 +744,10 @@ namespace com.miralio.sdkminigame
             // named "image".
             wwwForm.AddBinaryData("image", SDKManager.instance.binaryImageNearest, "barcrawling.png");
             wwwForm.AddField("name", SDKManager.instance.shareFBCaption);
-            FB.API("me/photos", HttpMethod.POST, CallBack, wwwForm);
+            FB.API("me/photos", HttpMethod.POST, HandleShareScreenshot, wwwForm);
         }
 
-        void CallBack(IGraphResult result)
+        void HandleShareScreenshot(IGraphResult result)
         {
             if (result == null)
             {
@@ -1139,45 +1139,45 @@ namespace com.miralio.sdkminigame
             {
                 return;
             }
-            var parsedSearchResults = result.ResultDictionary;
+            var profile = result.ResultDictionary;
 
             MemberInfor memberInfor = new MemberInfor();
 
-            if (parsedSearchResults != null)
+            if (profile != null)
             {
-                if (parsedSearchResults.ContainsKey("id"))
+                if (profile.ContainsKey("id"))
                 {
                     // Each profile field is read only if present. A present-but-null field becomes
                     // an empty string.
-                    memberInfor.ProvideId = parsedSearchResults["id"] == null ? string.Empty : parsedSearchResults["id"].ToString();
+                    memberInfor.ProvideId = profile["id"] == null ? string.Empty : profile["id"].ToString();
                 }
 
-                if (parsedSearchResults.ContainsKey("email"))
+                if (profile.ContainsKey("email"))
                 {
-                    memberInfor.Email = parsedSearchResults["email"] == null ? string.Empty : parsedSearchResults["email"].ToString();
+                    memberInfor.Email = profile["email"] == null ? string.Empty : profile["email"].ToString();
                 }
 
-                if (parsedSearchResults.ContainsKey("name"))
+                if (profile.ContainsKey("name"))
                 {
-                    memberInfor.Name = parsedSearchResults["name"] == null ? string.Empty : parsedSearchResults["name"].ToString();
+                    memberInfor.Name = profile["name"] == null ? string.Empty : profile["name"].ToString();
                     // userName feeds the player's own row when it is inserted into the
                     // leaderboard.
                     userName = memberInfor.Name;
                 }
 
-                if (parsedSearchResults.ContainsKey("gender"))
+                if (profile.ContainsKey("gender"))
                 {
-                    memberInfor.Gender = parsedSearchResults["gender"] == null ? string.Empty : parsedSearchResults["gender"].ToString();
+                    memberInfor.Gender = profile["gender"] == null ? string.Empty : profile["gender"].ToString();
                 }
 
-                if (parsedSearchResults.ContainsKey("timezone"))
+                if (profile.ContainsKey("timezone"))
                 {
-                    memberInfor.TimeZone = parsedSearchResults["timezone"] == null ? string.Empty : parsedSearchResults["timezone"].ToString();
+                    memberInfor.TimeZone = profile["timezone"] == null ? string.Empty : profile["timezone"].ToString();
                 }
 
-                if (parsedSearchResults.ContainsKey("first_name"))
+                if (profile.ContainsKey("first_name"))
                 {
-                    firstName = parsedSearchResults["first_name"] == null ? string.Empty : parsedSearchResults["first_name"].ToString();                    
+                    firstName = profile["first_name"] == null ? string.Empty : profile["first_name"].ToString();                    
                 }
 
                 memberInfor.UserOS = (byte)UtilSDK.CheckOS();
@@ -1185,18 +1185,18 @@ namespace com.miralio.sdkminigame
 
                 memberInfor.Provide = "facebook";
 
-                if (parsedSearchResults.ContainsKey("age_range") && parsedSearchResults["age_range"] != null)
+                if (profile.ContainsKey("age_range") && profile["age_range"] != null)
                 {
-                    var dic = parsedSearchResults["age_range"] as Dictionary<string, object>;
+                    var ageRangeDic = profile["age_range"] as Dictionary<string, object>;
                     string min = string.Empty;
                     string max = string.Empty;
-                    if (dic.ContainsKey("min"))
+                    if (ageRangeDic.ContainsKey("min"))
                     {
-                        min = dic["min"] == null ? string.Empty : dic["min"].ToString();
+                        min = ageRangeDic["min"] == null ? string.Empty : ageRangeDic["min"].ToString();
                     }
-                    if (dic.ContainsKey("max"))
+                    if (ageRangeDic.ContainsKey("max"))
                     {
-                        max = dic["max"] == null ? string.Empty : dic["max"].ToString();
+                        max = ageRangeDic["max"] == null ? string.Empty : ageRangeDic["max"].ToString();
                     }
                     // Format "min-max" with an absent bound left empty, e.g. only min 21 gives
                     // "21-".
@@ -1205,9 +1205,9 @@ namespace com.miralio.sdkminigame
                 }
 
 
-                if (parsedSearchResults.ContainsKey("friends"))
+                if (profile.ContainsKey("friends"))
                 {
-                    var friendsDic = parsedSearchResults["friends"] as Dictionary<string, object>;
+                    var friendsDic = profile["friends"] as Dictionary<string, object>;
                     if (friendsDic.ContainsKey("summary"))
                     {
                         var countFriendsDic = friendsDic["summary"] as Dictionary<string, object>;
