@@ -72,7 +72,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 		}
         // Progress is passed as a percentage, so the default of 100 reports the achievement as
         // complete.
-        Social.ReportProgress(achievementId, (double)progressPercent, (result) => {
+        Social.ReportProgress(achievementId, progressPercent, (result) => {
             if(null != callback) {
                 callback(result);
             }
@@ -91,7 +91,6 @@ public class GameCenterManager : Singleton<GameCenterManager> {
     public void SaveHighScore (int newHighscore)
     {
 
-        long s = newHighscore;
 		string LeaderboardID = "highscore01";
 
 
@@ -102,7 +101,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 			};
 			
 		}
-		Social.ReportScore(s, LeaderboardID,staticCallback);
+		Social.ReportScore(newHighscore, LeaderboardID,staticCallback);
     }
 
 }
