@@ -97,59 +97,59 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
     public void UpdateAchievement(int id, float progressPercent = 100.0f, Action<bool> callback = null)
     {
         Debug.Log("call UpdateAchievement : ");
-        var idA = string.Empty;
+        var achievementId = string.Empty;
         // Only numbers 1 through 15 are mapped, and the switch has no default branch.
         switch (id)
         {
             case 1:
-                idA = "YOUR_ACHIEVEMENT_ID_1";
+                achievementId = "YOUR_ACHIEVEMENT_ID_1";
                 break;
             case 2:
-                idA = "YOUR_ACHIEVEMENT_ID_2";
+                achievementId = "YOUR_ACHIEVEMENT_ID_2";
                 break;
             case 3:
-                idA = "YOUR_ACHIEVEMENT_ID_3";
+                achievementId = "YOUR_ACHIEVEMENT_ID_3";
                 break;
             case 4:
-                idA = "YOUR_ACHIEVEMENT_ID_4";
+                achievementId = "YOUR_ACHIEVEMENT_ID_4";
                 break;
             case 5:
-                idA = "YOUR_ACHIEVEMENT_ID_5";
+                achievementId = "YOUR_ACHIEVEMENT_ID_5";
                 break;
             case 6:
-                idA = "YOUR_ACHIEVEMENT_ID_6";
+                achievementId = "YOUR_ACHIEVEMENT_ID_6";
                 break;
             case 7:
-                idA = "YOUR_ACHIEVEMENT_ID_7";
+                achievementId = "YOUR_ACHIEVEMENT_ID_7";
                 break;
             case 8:
-                idA = "YOUR_ACHIEVEMENT_ID_8";
+                achievementId = "YOUR_ACHIEVEMENT_ID_8";
                 break;
             case 9:
-                idA = "YOUR_ACHIEVEMENT_ID_9";
+                achievementId = "YOUR_ACHIEVEMENT_ID_9";
                 break;
             case 10:
-                idA = "YOUR_ACHIEVEMENT_ID_10";
+                achievementId = "YOUR_ACHIEVEMENT_ID_10";
                 break;
             case 11:
-                idA = "YOUR_ACHIEVEMENT_ID_11";
+                achievementId = "YOUR_ACHIEVEMENT_ID_11";
                 break;
             case 12:
-                idA = "YOUR_ACHIEVEMENT_ID_12";
+                achievementId = "YOUR_ACHIEVEMENT_ID_12";
                 break;
             case 13:
-                idA = "YOUR_ACHIEVEMENT_ID_13";
+                achievementId = "YOUR_ACHIEVEMENT_ID_13";
                 break;
             case 14:
-                idA = "YOUR_ACHIEVEMENT_ID_14";
+                achievementId = "YOUR_ACHIEVEMENT_ID_14";
                 break;
             case 15:
-                idA = "YOUR_ACHIEVEMENT_ID_15";
+                achievementId = "YOUR_ACHIEVEMENT_ID_15";
                 break;
         }
 
         // Wrapped so a null callback is never invoked.
-        Social.ReportProgress(idA, progressPercent, b => { if (callback != null) callback.Invoke(b); });
+        Social.ReportProgress(achievementId, progressPercent, b => { if (callback != null) callback.Invoke(b); });
     }
 
     /// <summary>
@@ -229,9 +229,9 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
     {
         if (Social.localUser.authenticated)
         {
-            Action<SavedGameRequestStatus, ISavedGameMetadata> writeCallback = (status1, game1) =>
+            Action<SavedGameRequestStatus, ISavedGameMetadata> writeCallback = (status, game) =>
             {
-                switch (status1)
+                switch (status)
                 {
                     case SavedGameRequestStatus.Success:
                         Debug.Log("writeCallback success");
