@@ -43,7 +43,7 @@ namespace com.miralio.sdkminigame {
             _webView.autoShowWhenLoadComplete = true;
             _webView.OnEvalJavaScriptFinished += this.evalJavaScriptFinished;
             _webView.OnWebViewShouldClose += WebViewShouldClose;
-            _webView.OnLoadComplete += LoadCompeleted;
+            _webView.OnLoadComplete += LoadCompleted;
         }
 
         private void inject()
@@ -88,9 +88,9 @@ namespace com.miralio.sdkminigame {
         /// Needs m_RequestTokenResponse from OnRequestTokenCallback. The PIN is exchanged together
         /// with that request token.
         /// </summary>
-        public void EnterPIN(string m_PIN)
+        public void EnterPIN(string pin)
         {
-            StartCoroutine(TwitterAPI.GetAccessToken(CONSUMER_KEY, CONSUMER_SECRET, m_RequestTokenResponse.Token, m_PIN, new TwitterAccessTokenCallback(this.OnAccessTokenCallback)));
+            StartCoroutine(TwitterAPI.GetAccessToken(CONSUMER_KEY, CONSUMER_SECRET, m_RequestTokenResponse.Token, pin, new TwitterAccessTokenCallback(this.OnAccessTokenCallback)));
         }
 
         /// <summary>
@@ -306,10 +306,10 @@ namespace com.miralio.sdkminigame {
             if (success)
             {
                 // Expects JSON shaped as { relationship: { source: { following: bool } } }.
-                var form = Newtonsoft.Json.Linq.JObject.Parse(msg);
-                if (form != null)
+                var reply = Newtonsoft.Json.Linq.JObject.Parse(msg);
+                if (reply != null)
                 {
-                    var relationship = form ["relationship"] as Newtonsoft.Json.Linq.JObject;
+                    var relationship = reply ["relationship"] as Newtonsoft.Json.Linq.JObject;
                     if (relationship != null)
                     {
                         var source = relationship ["source"] as Newtonsoft.Json.Linq.JObject;
@@ -366,7 +366,7 @@ namespace com.miralio.sdkminigame {
         /// Every loaded page is checked for a PIN. The script is injected again after each load,
         /// before it is evaluated.
         /// </summary>
-        private void LoadCompeleted(UniWebView webView, bool success, string errorMessage)
+        private void LoadCompleted(UniWebView webView, bool success, string errorMessage)
         {
             if (success == true)
             {
