@@ -20,19 +20,19 @@ namespace com.miralio.sdkminigame
             postRequest.AddHeader("Content-Type", "application/json");
             postRequest.AddHeader("X-API-KEY", SDKManager.instance.configLoader.apiKey);
             postRequest.AddHeader("APP-ID", Application.identifier);
-            IAPTransactionRequest t = new IAPTransactionRequest();
-            t.StoreTransactionId = StoreTransactionId;
-            t.StoreName = StoreName;
-            t.ProductId = ProductId;        
-            t.ProductName = ProductName;        
-            t.ProductPrice = ProductPrice;
-            t.PurchaseTime = PurchaseTime;    
-            t.ProductValue = ProductValue;    
-            t.ApplicationID = ApplicationID;  
-            t.Quantity = Quantity;      
-            JsonWriter jsonData = new JsonWriter();
-            JsonMapper.ToJson(t, jsonData);
-            postRequest.RawData = Encoding.ASCII.GetBytes(jsonData.ToString());
+            IAPTransactionRequest transaction = new IAPTransactionRequest();
+            transaction.StoreTransactionId = StoreTransactionId;
+            transaction.StoreName = StoreName;
+            transaction.ProductId = ProductId;        
+            transaction.ProductName = ProductName;        
+            transaction.ProductPrice = ProductPrice;
+            transaction.PurchaseTime = PurchaseTime;    
+            transaction.ProductValue = ProductValue;    
+            transaction.ApplicationID = ApplicationID;  
+            transaction.Quantity = Quantity;      
+            JsonWriter writer = new JsonWriter();
+            JsonMapper.ToJson(transaction, writer);
+            postRequest.RawData = Encoding.ASCII.GetBytes(writer.ToString());
             // Send does not block. The outcome reaches only CallBackRequest, which logs it and
             // does not retry.
             postRequest.Send();
