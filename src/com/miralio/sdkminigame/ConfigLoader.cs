@@ -31,11 +31,11 @@ namespace com.miralio.sdkminigame
         {
             // The decryptor is built from the inspector values, so both must be set before this
             // component wakes.
-            AesEncryption de = new AesEncryption(password, saltKey);
+            AesEncryption decryptor = new AesEncryption(password, saltKey);
             // Loads the Resources asset named Config. A missing asset makes Load return null, and
             // reading text then throws.
             string text = Resources.Load<TextAsset>("Config").text;
-            JsonReader reader = new JsonReader(de.Decrypt(text));
+            JsonReader reader = new JsonReader(decryptor.Decrypt(text));
             Dictionary<string,string>config = JsonMapper.ToObject<Dictionary<string, string>>(reader);
             if(config != null)
             {
