@@ -251,9 +251,9 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
                 }
             };
 
-            Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (stt, data) =>
+            Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (status, data) =>
             {
-                switch (stt)
+                switch (status)
                 {
                     case SavedGameRequestStatus.Success:
                         Debug.Log("readBinaryCallback success");
@@ -355,9 +355,9 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
         {
             if (Social.localUser.authenticated)
             {
-                Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (stt, data) =>
+                Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (status, data) =>
                 {
-                    if (stt == SavedGameRequestStatus.Success)
+                    if (status == SavedGameRequestStatus.Success)
                     {
                         try
                         {
@@ -401,12 +401,12 @@ public class PlayGameServiceManager : Singleton<PlayGameServiceManager>
                         catch (Exception e)
                         {
                             Debug.LogError("Failed to read binary data: " + e);
-                            stt = SavedGameRequestStatus.InternalError;
+                            status = SavedGameRequestStatus.InternalError;
                         }
                     }
 
                     // Runs for every read status, not only Success.
-                    LoadFinishcallback(stt);
+                    LoadFinishcallback(status);
                 };
 
                 Action<SavedGameRequestStatus, ISavedGameMetadata> readCallback =
