@@ -97,18 +97,18 @@ namespace Facebook.Unity
 
 		public static void AppRequest(string message, IEnumerable<string> to = null, string title = "", FacebookDelegate<IAppRequestResult> callback = null)
 		{
-			if (!IsLoggedIn) { Answer(callback, (IAppRequestResult)new FBResult(null) { Cancelled = true }); return; }
+			if (!IsLoggedIn) { Answer(callback, new FBResult(null) { Cancelled = true }); return; }
 			List<string> ids = to == null ? new List<string>() : to.ToList();
 			TestPosts.Add("request:" + string.Join(",", ids));
-			Answer(callback, (IAppRequestResult)new FBResult(new Dictionary<string, object> { { "request", TestPosts.Count.ToString() }, { "to", ids } }));
+			Answer(callback, new FBResult(new Dictionary<string, object> { { "request", TestPosts.Count.ToString() }, { "to", ids } }));
 		}
 
 		public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
 		{
-			if (!IsLoggedIn) { Answer(callback, (IShareResult)new FBResult(null) { Cancelled = true }); return; }
+			if (!IsLoggedIn) { Answer(callback, new FBResult(null) { Cancelled = true }); return; }
 			TestPosts.Add("feed:" + link);
 			string id = Me.id + "_" + TestPosts.Count;
-			Answer(callback, (IShareResult)new FBResult(new Dictionary<string, object> { { "id", id } }));
+			Answer(callback, new FBResult(new Dictionary<string, object> { { "id", id } }));
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, object formData = null)
