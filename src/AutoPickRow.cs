@@ -17,7 +17,7 @@ public class AutoPickRow : MonoBehaviour
 
 	public RectTransform viewPort;
 
-	private Vector3 targetPickting;
+	private Vector3 targetPicking;
 
 	private bool up;
 
@@ -29,12 +29,12 @@ public class AutoPickRow : MonoBehaviour
 
 	private float sizeOfView;
 
-	private float verlocityScb;
+	private float scrollVelocity;
 
 	private void Start()
 	{
 		lastValue = scrollBar.value;
-		targetPickting = Vector3.zero;
+		targetPicking = Vector3.zero;
 		sizeOfView = viewPort.rect.height;
 	}
 
@@ -42,7 +42,7 @@ public class AutoPickRow : MonoBehaviour
 	{
 		// The velocity is measured in scrollbar units per second, so the 0.3 threshold holds at
 		// any frame rate.
-		verlocityScb = (scrollBar.value - lastValue) / Time.deltaTime;
+		scrollVelocity = (scrollBar.value - lastValue) / Time.deltaTime;
 		lastValue = scrollBar.value;
 		if (Input.GetMouseButtonDown(0))
 		{
@@ -50,11 +50,11 @@ public class AutoPickRow : MonoBehaviour
 		}
 		if (Input.GetMouseButton(0))
 		{
-			if (verlocityScb != 0f)
+			if (scrollVelocity != 0f)
 			{
 				// Direction is updated only while moving, so a pause before release keeps the last
 				// real direction.
-				up = verlocityScb > 0f;
+				up = scrollVelocity > 0f;
 			}
 		}
 		else
@@ -63,7 +63,7 @@ public class AutoPickRow : MonoBehaviour
 			{
 				isChange = true;
 			}
-			if (isChange && Mathf.Abs(verlocityScb) < 0.3f)
+			if (isChange && Mathf.Abs(scrollVelocity) < 0.3f)
 			{
 				AutoPickItem();
 			}
@@ -71,7 +71,7 @@ public class AutoPickRow : MonoBehaviour
 			{
 				// The content eases toward the target by a fraction of 3 × deltaTime each frame,
 				// getting close without landing exactly on it.
-				rectContent.anchoredPosition = Vector3.Lerp(rectContent.anchoredPosition, targetPickting, 3f * Time.deltaTime);
+				rectContent.anchoredPosition = Vector3.Lerp(rectContent.anchoredPosition, targetPicking, 3f * Time.deltaTime);
 			}
 		}
 	}
@@ -93,22 +93,20 @@ public class AutoPickRow : MonoBehaviour
 			// At the bottom, this walks active rows upward from the last one until they exceed the
 			// viewport height. The row after that becomes the top row, so the last screen stays
 			// full.
-			float num = sizeOfView;
-			int num2 = itemOnContent.Length - 1;
-			while (num2 >= 0)
+			float spaceLeft = sizeOfView;
+			int row = itemOnContent.Length - 1;
+			while (row >= 0)
 			{
-				if (itemOnContent[num2].gameObject.activeInHierarchy)
+				if (itemOnContent[row].gameObject.activeInHierarchy)
 				{
-					num -= itemOnContent[num2].rect.height;
+					spaceLeft -= itemOnContent[row].rect.height;
 				}
-				if (num >= 0f)
+				if (spaceLeft >= 0f)
 				{
-					num2--;
+					row--;
 					continue;
 				}
-				// An inactive row does not shrink num, but it can still be the row that gets
-				// picked.
-				PickItem(num2 + 1);
+				PickItem(row + 1);
 				return;
 			}
 			PickItem(0);
@@ -117,14 +115,14 @@ public class AutoPickRow : MonoBehaviour
 		{
 			if (scrollBar.value != 1f)
 			{
-				float num3 = 0f;
+				float rowsHeight = 0f;
 				for (int i = 0; i < itemOnContent.Length; i++)
 				{
 					if (itemOnContent[i].gameObject.activeInHierarchy)
 					{
-						num3 += itemOnContent[i].rect.height;
+						rowsHeight += itemOnContent[i].rect.height;
 					}
-					if (rectContent.anchoredPosition.y < num3)
+					if (rectContent.anchoredPosition.y < rowsHeight)
 					{
 						PickItem(i);
 						break;
@@ -134,14 +132,14 @@ public class AutoPickRow : MonoBehaviour
 		}
 		else
 		{
-			float num4 = 0f;
+			float rowsHeight = 0f;
 			for (int j = 0; j < itemOnContent.Length; j++)
 			{
 				if (itemOnContent[j].gameObject.activeInHierarchy)
 				{
-					num4 += itemOnContent[j].rect.height;
+					rowsHeight += itemOnContent[j].rect.height;
 				}
-				if (rectContent.anchoredPosition.y < num4)
+				if (rectContent.anchoredPosition.y < rowsHeight)
 				{
 					// Scrolling down picks the row after the one that holds the current offset.
 					PickItem(j + 1);
@@ -156,20 +154,20 @@ public class AutoPickRow : MonoBehaviour
 	/// </summary>
 	public void PickItem(int index)
 	{
-		float num = 0f;
+		float targetY = 0f;
 		for (int i = 0; i < itemOnContent.Length; i++)
 		{
 			if (i < index)
 			{
 				if (itemOnContent[i].gameObject.activeInHierarchy)
 				{
-					num += itemOnContent[i].rect.height;
+					targetY += itemOnContent[i].rect.height;
 				}
 				continue;
 			}
 			break;
 		}
-		targetPickting = new Vector3(rectContent.anchoredPosition.x, num);
+		targetPicking = new Vector3(rectContent.anchoredPosition.x, targetY);
 		isPicked = true;
 	}
 }
