@@ -42,7 +42,7 @@ public class SocialController : MonoBehaviour
 
     public GameObject panelShareTwitter;
     public InputField textInputShareTwitter;
-    private string strShareTwiter;
+    private string strShareTwitter;
 
     public List<UserLeaderBoard> listUser;
     public List<UserLeaderBoard> listUserSpecial;
@@ -120,7 +120,7 @@ public class SocialController : MonoBehaviour
         // instance.
         SDKManager.instance.facebookManager.login_done += CallBackLoginDone;
         SDKManager.instance.facebookManager.login_error += CallBackLoginError;
-        SDKManager.instance.facebookManager.login_cancel += CallBackLoginCanel;
+        SDKManager.instance.facebookManager.login_cancel += CallBackLoginCancel;
 
         SDKManager.instance.facebookManager.feedshare_done += CallBackFeedShareDone;
         SDKManager.instance.facebookManager.feedshare_cancel += CallBackFeedShareCancel;
@@ -238,7 +238,7 @@ public class SocialController : MonoBehaviour
         DialogSocial.instance.ShowDialog("Connection error!");
     }
 
-    private void CallBackLoginCanel()
+    private void CallBackLoginCancel()
     {
         ClosePanelLoading();
         DialogSocial.instance.ShowDialog("Connection error!");
@@ -762,7 +762,7 @@ public class SocialController : MonoBehaviour
 
     public void SetScore(int score, int idPlane, int level)
     {
-        int score2 = 0;
+        int packedScore = 0;
 
         string _idPlane;
         if (idPlane < 10)
@@ -781,14 +781,14 @@ public class SocialController : MonoBehaviour
         // Packs the score with a two-digit level and a two-digit plane id appended, so ranking
         // still orders by score first. Example: score 1234, level 3, plane 7 gives "1234" + "03" +
         // "07" = 12340307.
-        string strscore2 = score.ToString() + _level + _idPlane;
+        string strPackedScore = score.ToString() + _level + _idPlane;
         // int.Parse throws OverflowException once the packed string exceeds int.MaxValue, which
         // happens for any score of 21475 or more, since four digits are appended.
-        score2 = int.Parse(strscore2);
-        DataSocial.instance.SetScoreSocial(score2);
+        packedScore = int.Parse(strPackedScore);
+        DataSocial.instance.SetScoreSocial(packedScore);
         if (SDKManager.instance.CheckIsLoginFacebook())
         {
-            SDKManager.instance.UpdateScore(score2);
+            SDKManager.instance.UpdateScore(packedScore);
         }
     }
 
@@ -976,14 +976,14 @@ public class SocialController : MonoBehaviour
                 OpenPanelLoading();
                 if (textInputShareImg.text.ToString().Length > 0)
                 {
-                    strShareTwiter = textInputShareImg.text.ToString() + linkShare;
+                    strShareTwitter = textInputShareImg.text.ToString() + linkShare;
                 }
                 else
                 {
-                    strShareTwiter = linkShare;
+                    strShareTwitter = linkShare;
                 }
 
-                SDKManager.instance.PostTweetWithYourImage(strShareTwiter, screenShotTexture);
+                SDKManager.instance.PostTweetWithYourImage(strShareTwitter, screenShotTexture);
                 isTwitterImage = true;
             }
             else
@@ -1239,9 +1239,7 @@ public class SocialController : MonoBehaviour
 
     private IEnumerator LoadingAvatar(string id)
     {
-        string url1 = "https://graph.facebook.com/";
-        string url2 = "/picture?type=large";
-        WWW www = new WWW(url1 + id + url2);
+        WWW www = new WWW(ParaSocial.URL1FB + id + ParaSocial.URL2FB);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -1333,16 +1331,16 @@ public class SocialController : MonoBehaviour
 
     public void LoadTextureInLocalSocial()
     {
-        Texture2D texture2 = new Texture2D(70, 70);
+        Texture2D texture = new Texture2D(70, 70);
         // The cached avatar is used only when offline; online, it is fetched again through
         // GetIDSocial.
         if (!SDKManager.instance.CheckNetwork())
         {
             if (checkTextureInLocalSocial())
             {
-                texture2.LoadImage(FileHandler.readBytes(Application.persistentDataPath + ParaSocial.URL_SAVE_IMG + ".dat"));
-                PanelInfo.instance.imgAvatar.sprite = Sprite.Create(texture2,
-                    new Rect(0, 0, texture2.width, texture2.height), Vector2.zero);
+                texture.LoadImage(FileHandler.readBytes(Application.persistentDataPath + ParaSocial.URL_SAVE_IMG + ".dat"));
+                PanelInfo.instance.imgAvatar.sprite = Sprite.Create(texture,
+                    new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             }
         }
         else
