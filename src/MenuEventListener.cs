@@ -701,7 +701,7 @@ public class MenuEventListener : MonoBehaviour
             {
                 // Stores the shortfall for the "not enough" panel. Example: cost 5000 with 3200
                 // gold gives 1800.
-                SocialController.instance.goldEnough = (int)LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1] - (int)Constants.lastCoin;
+                SocialController.instance.goldEnough = LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1] - (int)Constants.lastCoin;
                 Constants.TypeTabTop = RewardedAdsType.GOLD_ENOUGH;
                 SocialController.instance.SetInfoEnough(Constants.TypeTabTop);
                 SocialController.instance.panelEnoughRecommend.SetActive(true);
@@ -715,7 +715,7 @@ public class MenuEventListener : MonoBehaviour
             }
             else
             {
-                SocialController.instance.crystalEnough = (int)LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1] - (int)Constants.lastCrystal; 
+                SocialController.instance.crystalEnough = LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1] - (int)Constants.lastCrystal; 
                 Constants.TypeTabTop = RewardedAdsType.CRYSTAL_ENOUGH;
                 SocialController.instance.SetInfoEnough(Constants.TypeTabTop);
                 SocialController.instance.panelEnoughRecommend.SetActive(true);
@@ -819,12 +819,12 @@ public class MenuEventListener : MonoBehaviour
         Constants.GetStar();
         if (LoadJsonUpgrade.instance.detail[(int)Constants.currentPlane - 1] == "gold")
         {
-            Constants.AddCoin(-(int)LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1]);
+            Constants.AddCoin(-LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1]);
             Constants.SaveCoin();
         }
         else if (LoadJsonUpgrade.instance.detail[(int)Constants.currentPlane - 1] == "crystal")
         {
-            Constants.AddCrystal(-(int)LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1]);
+            Constants.AddCrystal(-LoadJsonUpgrade.instance.cost[(int)Constants.currentPlane - 1]);
             Constants.SaveCrystal();
         }
         UpdateText();
