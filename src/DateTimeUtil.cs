@@ -28,10 +28,10 @@ public class DateTimeUtil
             if (webresponse.StatusCode == HttpStatusCode.OK)
             {
                 // get the stream that holds response data.
-                using Stream respostream = webresponse.GetResponseStream();
+                using Stream responseStream = webresponse.GetResponseStream();
 
                 // Open the stream using a StreamReader for easy access.
-                using StreamReader reader = new StreamReader(respostream);
+                using StreamReader reader = new StreamReader(responseStream);
 
                 // Read the content.
                 string response = reader.ReadToEnd();
@@ -40,9 +40,9 @@ public class DateTimeUtil
                 string pattern = @"(?<=\btime="")[^""]*";
                 // If no time attribute is found, Value is empty and Convert.ToInt64 throws, so the
                 // catch fallback runs.
-                string right = Regex.Match(response, pattern).Value;
+                string timeText = Regex.Match(response, pattern).Value;
 
-                unixTime = Convert.ToInt64(right);
+                unixTime = Convert.ToInt64(timeText);
             }
         }
         catch (Exception ex)
