@@ -850,9 +850,9 @@ public class SocialController : MonoBehaviour
     {
         isTwitterFeed = true;
         string s = null;
-        if (textInputShareTwitter.text.ToString().Length > 0)
+        if (textInputShareTwitter.text.Length > 0)
         {
-            s = textInputShareTwitter.text.ToString() + linkShare;
+            s = textInputShareTwitter.text + linkShare;
         }
         else
         {
@@ -974,9 +974,9 @@ public class SocialController : MonoBehaviour
             if (SDKManager.instance.CheckLoginTwitter())
             {
                 OpenPanelLoading();
-                if (textInputShareImg.text.ToString().Length > 0)
+                if (textInputShareImg.text.Length > 0)
                 {
-                    strShareTwitter = textInputShareImg.text.ToString() + linkShare;
+                    strShareTwitter = textInputShareImg.text + linkShare;
                 }
                 else
                 {
