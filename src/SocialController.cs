@@ -1148,7 +1148,7 @@ public class SocialController : MonoBehaviour
 
     }
 
-    void CountUpgrade(int index, int startUpgrade)
+    void CountUpgrade(int plane, int startUpgrade)
     {
         ParaSocial.timeCountUpgrade += Time.deltaTime;
 
@@ -1173,12 +1173,12 @@ public class SocialController : MonoBehaviour
         if (PlayerPrefs.GetInt("TimeUpgrade", 0) != 0 &&
             ParaSocial.timeCountUpgrade >= PlayerPrefs.GetInt("TimeUpgrade", 0))
         {
-            UpgradeComplete(index);
+            UpgradeComplete(plane);
         }
         else if (PlayerPrefs.GetInt("TimeUpgrade", 0) == 0 &&
                  ParaSocial.timeCountUpgrade >= ParaSocial.TIME_UPGRADE[Constants.GetLevelPlane(Constants.GetPlaneUpgrading() - 1)])
         {
-            UpgradeComplete(index);
+            UpgradeComplete(plane);
         }
         
         if (MenuEventListener.instance != null && MenuEventListener.instance.groupWaitUpgrade.activeInHierarchy)
@@ -1187,7 +1187,7 @@ public class SocialController : MonoBehaviour
         }
     }
 
-    void UpgradeComplete(int indexU)
+    void UpgradeComplete(int plane)
     {
         ParaSocial.timeCountUpgrade = 0;
         // When the wait panel is open, the level increase is left to
@@ -1201,8 +1201,8 @@ public class SocialController : MonoBehaviour
         
         else
         {
-            int level = Constants.GetLevelPlane(indexU-1) + 1;
-            Constants.SetLevelPlane(indexU-1, level);
+            int level = Constants.GetLevelPlane(plane-1) + 1;
+            Constants.SetLevelPlane(plane-1, level);
             if (MenuEventListener.instance != null)
             {
                 MenuEventListener.instance.groupWaitUpgrade.SetActive(false);
