@@ -42,7 +42,7 @@ public class SocialController : MonoBehaviour
 
     public GameObject panelShareTwitter;
     public InputField textInputShareTwitter;
-    private string strShareTwiter;
+    private string strShareTwitter;
 
     public List<UserLeaderBoard> listUser;
     public List<UserLeaderBoard> listUserSpecial;
@@ -120,7 +120,7 @@ public class SocialController : MonoBehaviour
         // instance.
         SDKManager.instance.facebookManager.login_done += CallBackLoginDone;
         SDKManager.instance.facebookManager.login_error += CallBackLoginError;
-        SDKManager.instance.facebookManager.login_cancel += CallBackLoginCanel;
+        SDKManager.instance.facebookManager.login_cancel += CallBackLoginCancel;
 
         SDKManager.instance.facebookManager.feedshare_done += CallBackFeedShareDone;
         SDKManager.instance.facebookManager.feedshare_cancel += CallBackFeedShareCancel;
@@ -238,7 +238,7 @@ public class SocialController : MonoBehaviour
         DialogSocial.instance.ShowDialog("Connection error!");
     }
 
-    private void CallBackLoginCanel()
+    private void CallBackLoginCancel()
     {
         ClosePanelLoading();
         DialogSocial.instance.ShowDialog("Connection error!");
@@ -762,7 +762,7 @@ public class SocialController : MonoBehaviour
 
     public void SetScore(int score, int idPlane, int level)
     {
-        int score2 = 0;
+        int packedScore = 0;
 
         string _idPlane;
         if (idPlane < 10)
@@ -781,14 +781,14 @@ public class SocialController : MonoBehaviour
         // Packs the score with a two-digit level and a two-digit plane id appended, so ranking
         // still orders by score first. Example: score 1234, level 3, plane 7 gives "1234" + "03" +
         // "07" = 12340307.
-        string strscore2 = score.ToString() + _level + _idPlane;
+        string strPackedScore = score.ToString() + _level + _idPlane;
         // int.Parse throws OverflowException once the packed string exceeds int.MaxValue, which
         // happens for any score of 21475 or more, since four digits are appended.
-        score2 = int.Parse(strscore2);
-        DataSocial.instance.SetScoreSocial(score2);
+        packedScore = int.Parse(strPackedScore);
+        DataSocial.instance.SetScoreSocial(packedScore);
         if (SDKManager.instance.CheckIsLoginFacebook())
         {
-            SDKManager.instance.UpdateScore(score2);
+            SDKManager.instance.UpdateScore(packedScore);
         }
     }
 
@@ -850,9 +850,9 @@ public class SocialController : MonoBehaviour
     {
         isTwitterFeed = true;
         string s = null;
-        if (textInputShareTwitter.text.ToString().Length > 0)
+        if (textInputShareTwitter.text.Length > 0)
         {
-            s = textInputShareTwitter.text.ToString() + linkShare;
+            s = textInputShareTwitter.text + linkShare;
         }
         else
         {
@@ -974,16 +974,16 @@ public class SocialController : MonoBehaviour
             if (SDKManager.instance.CheckLoginTwitter())
             {
                 OpenPanelLoading();
-                if (textInputShareImg.text.ToString().Length > 0)
+                if (textInputShareImg.text.Length > 0)
                 {
-                    strShareTwiter = textInputShareImg.text.ToString() + linkShare;
+                    strShareTwitter = textInputShareImg.text + linkShare;
                 }
                 else
                 {
-                    strShareTwiter = linkShare;
+                    strShareTwitter = linkShare;
                 }
 
-                SDKManager.instance.PostTweetWithYourImage(strShareTwiter, screenShotTexture);
+                SDKManager.instance.PostTweetWithYourImage(strShareTwitter, screenShotTexture);
                 isTwitterImage = true;
             }
             else
@@ -1148,7 +1148,7 @@ public class SocialController : MonoBehaviour
 
     }
 
-    void CountUpgrade(int index, int startUpgrade)
+    void CountUpgrade(int plane, int startUpgrade)
     {
         ParaSocial.timeCountUpgrade += Time.deltaTime;
 
@@ -1173,12 +1173,12 @@ public class SocialController : MonoBehaviour
         if (PlayerPrefs.GetInt("TimeUpgrade", 0) != 0 &&
             ParaSocial.timeCountUpgrade >= PlayerPrefs.GetInt("TimeUpgrade", 0))
         {
-            UpgradeComplete(index);
+            UpgradeComplete(plane);
         }
         else if (PlayerPrefs.GetInt("TimeUpgrade", 0) == 0 &&
                  ParaSocial.timeCountUpgrade >= ParaSocial.TIME_UPGRADE[Constants.GetLevelPlane(Constants.GetPlaneUpgrading() - 1)])
         {
-            UpgradeComplete(index);
+            UpgradeComplete(plane);
         }
         
         if (MenuEventListener.instance != null && MenuEventListener.instance.groupWaitUpgrade.activeInHierarchy)
@@ -1187,7 +1187,7 @@ public class SocialController : MonoBehaviour
         }
     }
 
-    void UpgradeComplete(int indexU)
+    void UpgradeComplete(int plane)
     {
         ParaSocial.timeCountUpgrade = 0;
         // When the wait panel is open, the level increase is left to
@@ -1201,8 +1201,8 @@ public class SocialController : MonoBehaviour
         
         else
         {
-            int level = Constants.GetLevelPlane(indexU-1) + 1;
-            Constants.SetLevelPlane(indexU-1, level);
+            int level = Constants.GetLevelPlane(plane-1) + 1;
+            Constants.SetLevelPlane(plane-1, level);
             if (MenuEventListener.instance != null)
             {
                 MenuEventListener.instance.groupWaitUpgrade.SetActive(false);
@@ -1239,9 +1239,7 @@ public class SocialController : MonoBehaviour
 
     private IEnumerator LoadingAvatar(string id)
     {
-        string url1 = "https://graph.facebook.com/";
-        string url2 = "/picture?type=large";
-        WWW www = new WWW(url1 + id + url2);
+        WWW www = new WWW(ParaSocial.URL1FB + id + ParaSocial.URL2FB);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -1333,16 +1331,16 @@ public class SocialController : MonoBehaviour
 
     public void LoadTextureInLocalSocial()
     {
-        Texture2D texture2 = new Texture2D(70, 70);
+        Texture2D texture = new Texture2D(70, 70);
         // The cached avatar is used only when offline; online, it is fetched again through
         // GetIDSocial.
         if (!SDKManager.instance.CheckNetwork())
         {
             if (checkTextureInLocalSocial())
             {
-                texture2.LoadImage(FileHandler.readBytes(Application.persistentDataPath + ParaSocial.URL_SAVE_IMG + ".dat"));
-                PanelInfo.instance.imgAvatar.sprite = Sprite.Create(texture2,
-                    new Rect(0, 0, texture2.width, texture2.height), Vector2.zero);
+                texture.LoadImage(FileHandler.readBytes(Application.persistentDataPath + ParaSocial.URL_SAVE_IMG + ".dat"));
+                PanelInfo.instance.imgAvatar.sprite = Sprite.Create(texture,
+                    new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             }
         }
         else
