@@ -15,16 +15,16 @@ public class FPSController : MonoBehaviour
 	{
 		int width = Screen.width;
 		int height = Screen.height;
-		GUIStyle gUIStyle = new GUIStyle();
+		GUIStyle style = new GUIStyle();
 		Rect position = new Rect(0f, 0f, width, height * 2 / 100);
-		gUIStyle.alignment = TextAnchor.UpperLeft;
-		gUIStyle.fontSize = height * 4 / 100;
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = height * 4 / 100;
 		// Color channels are clamped to the 0–1 range, so this is drawn as opaque yellow.
-		gUIStyle.normal.textColor = new Color(255f, 239f, 0f, 255f);
-		float num = deltaTime * 1000f;
+		style.normal.textColor = new Color(255f, 239f, 0f, 255f);
+		float msec = deltaTime * 1000f;
 		// Frame time of 16.7 ms shows as 60 fps.
-		float num2 = 1f / deltaTime;
-		string text = $"{num:0.0} ms ({num2:0.} fps)";
-		GUI.Label(position, text, gUIStyle);
+		float fps = 1f / deltaTime;
+		string text = $"{msec:0.0} ms ({fps:0.} fps)";
+		GUI.Label(position, text, style);
 	}
 }
