@@ -40,9 +40,9 @@ public class NPCMain1Controll : MonoBehaviour
     private WaitForSeconds waitStayDmg;
     private WaitForSeconds waitMove;
     private WaitForSeconds waitRestartShot;
-    private bool isExplose;
+    private bool isExploded;
     public Transform posFire;
-    private int randomBullet;
+    private int shotSlot;
     private float indexHard;
 
     private void Awake()
@@ -98,7 +98,7 @@ public class NPCMain1Controll : MonoBehaviour
 
     private void OnEnable()
     {
-        isExplose = false;
+        isExploded = false;
         onStayDmg = false;
         isRestart = false;
         spriteRenderer.color = colorCurrent;
@@ -117,13 +117,13 @@ public class NPCMain1Controll : MonoBehaviour
         {
             case SubBossType.SubBoss1:
                 // Tries shot slots 17 down to 14 and takes the first inactive one. If all four are
-                // active, nothing fires and randomBullet keeps its old value.
+                // active, nothing fires and shotSlot keeps its old value.
                 for (int i = 17; i > 13; i--)
                 {
                     if (!UbhShowcaseCtrl.instance._GoShotCtrlList[i].activeInHierarchy)
                     {
                         UbhShowcaseCtrl.instance.ShotUbh(i);
-                        randomBullet = i;
+                        shotSlot = i;
                         break;
                     }
                 }
@@ -135,7 +135,7 @@ public class NPCMain1Controll : MonoBehaviour
                     if (!UbhShowcaseCtrl.instance._GoShotCtrlList[i].activeInHierarchy)
                     {
                         UbhShowcaseCtrl.instance.ShotUbh(i);
-                        randomBullet = i;
+                        shotSlot = i;
                         break;
                     }
                 }
@@ -158,11 +158,11 @@ public class NPCMain1Controll : MonoBehaviour
         {
             // Zero means no slot has been picked yet. While its pattern runs, it is kept on the
             // fire point.
-            if (randomBullet != 0)
+            if (shotSlot != 0)
             {
-                if (UbhShowcaseCtrl.instance._GoShotCtrlList[randomBullet].activeInHierarchy)
+                if (UbhShowcaseCtrl.instance._GoShotCtrlList[shotSlot].activeInHierarchy)
                 {
-                    UbhShowcaseCtrl.instance._GoShotCtrlList[randomBullet].transform.position = posFire.position;
+                    UbhShowcaseCtrl.instance._GoShotCtrlList[shotSlot].transform.position = posFire.position;
                 }
             }
             // Cleared right away so only one WaitMove runs at a time. WaitMove sets it again when
@@ -210,7 +210,7 @@ public class NPCMain1Controll : MonoBehaviour
         {
             if (isFire)
             {
-                UbhShowcaseCtrl.instance.StopUbhShot(randomBullet);
+                UbhShowcaseCtrl.instance.StopUbhShot(shotSlot);
                 isFire = false;
             }
         }
@@ -219,7 +219,7 @@ public class NPCMain1Controll : MonoBehaviour
         {
             if (isFire)
             {
-                UbhShowcaseCtrl.instance.StopUbhShot(randomBullet);
+                UbhShowcaseCtrl.instance.StopUbhShot(shotSlot);
                 isFire = false;
             }
         }
@@ -228,18 +228,18 @@ public class NPCMain1Controll : MonoBehaviour
         // stays set.
         if (Constants.isRestartFire && !isRestart)
         {
-            UbhShowcaseCtrl.instance.ShotUbh(randomBullet);
+            UbhShowcaseCtrl.instance.ShotUbh(shotSlot);
             StartCoroutine(RestartShot());
             isRestart = true;
         }
 
-        // Integer halving, so a total of 1001 triggers below 500. isExplose is reset in OnEnable,
+        // Integer halving, so a total of 1001 triggers below 500. isExploded is reset in OnEnable,
         // so this explosion plays once per spawn.
-        if (heath < (totalHealth / 2) && !isExplose)
+        if (heath < (totalHealth / 2) && !isExploded)
         {
             ExplosionControl explosion = GameManager.Instance.explosionFix1Pool.New();
             explosion.SetInfo(transform.position);
-            isExplose = true;
+            isExploded = true;
         }
 
         // Deactivating at the end stops this block from running again on later frames.
@@ -250,14 +250,14 @@ public class NPCMain1Controll : MonoBehaviour
             explosion.SetInfo(transform.position);
             for (int i = 0; i < gold; i++)
             {
-                CoinEffControl gold = GameManager.Instance.goldPool.New();
-                gold.SetInfo(transform.position);
+                CoinEffControl coin = GameManager.Instance.goldPool.New();
+                coin.SetInfo(transform.position);
             }
             DropItem();
             Constants.AddScore(score);
             ShowText();
             Constants.countMiniBoss--;
-            UbhShowcaseCtrl.instance.StopUbhShot(randomBullet);
+            UbhShowcaseCtrl.instance.StopUbhShot(shotSlot);
             gameObject.SetActive(false);
         }
     }
