@@ -50,7 +50,7 @@ public class Boss2Control : MonoBehaviour
     float indexHealth;
     bool allowCollis;
     bool onStayDmg;
-    float dmg;
+    float barPerHealth;
     ProgressBarBehaviour hpBarProcess;
     Vector3 posMoveFirst;
     WaitForSeconds waitStayDmg;
@@ -73,9 +73,9 @@ public class Boss2Control : MonoBehaviour
         atk = LoadJson.instance.attackList[12];
         def = LoadJson.instance.defendList[12];
         gold = Random.Range(40, 80);
-        // Scales raw damage to the 0-100 bar. With heath 5000, dmg is 0.02, so a 30-point hit
-        // removes 0.6 from indexHealth.
-        dmg = 100f / heath;
+        // Scales raw damage to the 0-100 bar. With heath 5000, barPerHealth is 0.02, so a 30-point
+        // hit removes 0.6 from indexHealth.
+        barPerHealth = 100f / heath;
 
         warningBanner.SetActive(true);
 
@@ -290,17 +290,17 @@ public class Boss2Control : MonoBehaviour
                 if (def == MyPlaneController.instance.att)
                 {
                     heath -= 30;
-                    indexHealth -= 30 * dmg;
+                    indexHealth -= 30 * barPerHealth;
                 }
                 else if (def > MyPlaneController.instance.att)
                 {
                     heath -= 20;
-                    indexHealth -= 20 * dmg;
+                    indexHealth -= 20 * barPerHealth;
                 }
                 else if (def < MyPlaneController.instance.att)
                 {
                     heath -= (MyPlaneController.instance.att - def);
-                    indexHealth -= (MyPlaneController.instance.att - def) * dmg;
+                    indexHealth -= (MyPlaneController.instance.att - def) * barPerHealth;
                 }
                 other.gameObject.SetActive(false);
                 UpdateHP();
@@ -312,7 +312,7 @@ public class Boss2Control : MonoBehaviour
                 e.SetInfo(other.transform.position);
                 // Integer division truncates, so a dmgSupport of 10 deals 2.
                 heath -= (int)Constants.dmgSupport / 4;
-                indexHealth -= ((int)Constants.dmgSupport / 4) * dmg;
+                indexHealth -= ((int)Constants.dmgSupport / 4) * barPerHealth;
                 other.gameObject.SetActive(false);
                 UpdateHP();
             }
@@ -320,7 +320,7 @@ public class Boss2Control : MonoBehaviour
             if (other.CompareTag("rocket") || other.CompareTag("dan5"))
             {
                 heath -= (int)Constants.dmgRocket;
-                indexHealth -= (int)Constants.dmgRocket * dmg;
+                indexHealth -= (int)Constants.dmgRocket * barPerHealth;
                 ExplosionControl e = GameManager.Instance.explosionFix2Pool.New();
                 e.SetInfo(transform.position);
                 other.gameObject.SetActive(false);
@@ -345,19 +345,19 @@ public class Boss2Control : MonoBehaviour
             if (def == MyPlaneController.instance.att)
             {
                 heath -= 100;
-                indexHealth -= 100 * dmg;
+                indexHealth -= 100 * barPerHealth;
             }
             else if (def > MyPlaneController.instance.att)
             {
                 heath -= 70;
-                indexHealth -= 70 * dmg;
+                indexHealth -= 70 * barPerHealth;
             }
             else if (def < MyPlaneController.instance.att)
             {
                 // Deals double the normal att minus def gap, or a flat 100 when stats are equal
                 // and 70 when defence is higher.
                 heath -= (MyPlaneController.instance.att - def) * 2;
-                indexHealth -= ((MyPlaneController.instance.att - def) * 2) * dmg;
+                indexHealth -= ((MyPlaneController.instance.att - def) * 2) * barPerHealth;
             }
             StartCoroutine(StayDamage(0));
             onStayDmg = true;
@@ -366,7 +366,7 @@ public class Boss2Control : MonoBehaviour
         if (other.gameObject.CompareTag("danta26") && !onStayDmg)
         {
             heath -= 30;
-            indexHealth -= 30 * dmg;
+            indexHealth -= 30 * barPerHealth;
             StartCoroutine(StayDamage(0));
             onStayDmg = true;
         }
@@ -377,12 +377,12 @@ public class Boss2Control : MonoBehaviour
     /// The bullet9 and danta26 branches apply their damage before starting this with 0. Only dan3
     /// deals its damage here.
     /// </summary>
-    IEnumerator StayDamage(int dmge)
+    IEnumerator StayDamage(int damage)
     {
-        heath -= dmge;
+        heath -= damage;
         ExplosionControl e = GameManager.Instance.explosionE01Pool.New();
         e.SetInfo(transform.position);
-        indexHealth -= dmge * dmg;
+        indexHealth -= damage * barPerHealth;
         UpdateHP();
         yield return waitStayDmg;
         onStayDmg = false;

@@ -147,9 +147,9 @@ public class Boss4Wing : MonoBehaviour
     /// <summary>
     /// Health can go below zero; the next Update handles death.
     /// </summary>
-    IEnumerator StayDamage(int dmge)
+    IEnumerator StayDamage(int damage)
     {
-        heath -= dmge;
+        heath -= damage;
         ExplosionControl explosion = GameManager.Instance.explosionE01Pool.New();
         explosion.SetInfo(transform.position);
 
