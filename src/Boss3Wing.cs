@@ -27,14 +27,14 @@ public class Boss3Wing : MonoBehaviour
             // rising 0.2 over 1 s.
             if (transform.position.x < 0)
             {
-                Vector3 sss = new Vector3(-1.9f, transform.position.y + 0.2f, transform.position.z);
-                LeanTween.move(gameObject, sss, 1f);
+                Vector3 target = new Vector3(-1.9f, transform.position.y + 0.2f, transform.position.z);
+                LeanTween.move(gameObject, target, 1f);
 
             }
             else
             {
-                Vector3 sss = new Vector3(1.9f, transform.position.y + 0.2f, transform.position.z);
-                LeanTween.move(gameObject, sss, 1f);
+                Vector3 target = new Vector3(1.9f, transform.position.y + 0.2f, transform.position.z);
+                LeanTween.move(gameObject, target, 1f);
             }
         }
         hpBarProcess = heathbar.GetComponent<ProgressBarBehaviour>();
