@@ -13,9 +13,9 @@ public class RockController : MonoBehaviour {
         for (int i = 0; i < pooledAmount; i++)
         {
             // Pool prefabs chosen from indices 0 to 2, so rock must hold at least 3 entries.
-            GameObject rock2 = Instantiate(rock[Random.Range(0,3)]);
-            rock2.SetActive(false);
-            rocks.Add(rock2);
+            GameObject clone = Instantiate(rock[Random.Range(0,3)]);
+            clone.SetActive(false);
+            rocks.Add(clone);
         }
         // Every 5 seconds, starting after 5, one inactive rock is reused.
         InvokeRepeating("RockMove", moveTime, moveTime);
