@@ -24,7 +24,7 @@ public class ShowScoreText : MonoBehaviour
         scoreText.text = _score.ToString();
         transform.position = newPos;
         LeanTween.moveY(gameObject, transform.position.y + 0.5f, 1f);
-        StartCoroutine(SeftDestroy());
+        StartCoroutine(SelfDestroy());
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ public class ShowScoreText : MonoBehaviour
         }
     }
 
-    IEnumerator SeftDestroy()
+    IEnumerator SelfDestroy()
     {
         // Hides after 0.8 s, before the 1 s rise ends, so the tween is cancelled first.
         yield return waitToDie;

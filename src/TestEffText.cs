@@ -21,7 +21,7 @@ public class TestEffText : MonoBehaviour
         LeanTween.scale(this.gameObject, Vector3.one, 0.5f);
         LeanTween.alpha(this.gameObject, 0, 2f).setEase(LeanTweenType.easeInOutElastic);
         // Disables itself after 0.8 seconds, which returns it to the pool.
-        StartCoroutine(SeftDestroy());
+        StartCoroutine(SelfDestroy());
     }
 
     private void OnDisable()
@@ -33,7 +33,7 @@ public class TestEffText : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator SeftDestroy()
+    System.Collections.IEnumerator SelfDestroy()
     {
         yield return waitToDie;
         LeanTween.cancel(this.gameObject);
