@@ -41,19 +41,19 @@ public class ReceiveEvent : MonoBehaviour
         }
     }
 
-    void ActiveReceiveGift(int _giftNumberOfTime)
+    void ActiveReceiveGift(int giftIndex)
     {
         if (gift != null)
         {
             animGift.SetBool("isGift", true);
         }
-        if (btGift[_giftNumberOfTime] != null)
+        if (btGift[giftIndex] != null)
         {
-            btGift[_giftNumberOfTime].SetActive(true);
+            btGift[giftIndex].SetActive(true);
         }
-        if (itemGift[_giftNumberOfTime] != null)
+        if (itemGift[giftIndex] != null)
         {
-            itemGift[_giftNumberOfTime].GetComponent<Image>().sprite = bgReceive;
+            itemGift[giftIndex].GetComponent<Image>().sprite = bgReceive;
         }
     }
 
@@ -84,19 +84,19 @@ public class ReceiveEvent : MonoBehaviour
                 ReceivePackage1();
                 break;
             case 1:
-                ReceivePackege2();
+                ReceivePackage2();
                 break;
             case 2:
-                ReceivePackege3();
+                ReceivePackage3();
                 break;
             case 3:
-                ReceivePackege4();
+                ReceivePackage4();
                 break;
             case 4:
-                ReceivePackege5();
+                ReceivePackage5();
                 break;
             case 5:
-                ReceivePackege6();
+                ReceivePackage6();
                 break;
         }
         SDKManager.instance.LogScreenGoogleAnalytics("Claim online gift " + idGift.ToString());
@@ -129,7 +129,7 @@ public class ReceiveEvent : MonoBehaviour
         }
     }
 
-    void ReceivePackege2()
+    void ReceivePackage2()
     {
         Constants.AddCoin(600);
         Constants.SaveCoin();
@@ -143,7 +143,7 @@ public class ReceiveEvent : MonoBehaviour
         }
     }
 
-    void ReceivePackege3()
+    void ReceivePackage3()
     {
         Constants.AddCoin(750);
         Constants.SaveCoin();
@@ -157,7 +157,7 @@ public class ReceiveEvent : MonoBehaviour
         }
     }
 
-    void ReceivePackege4()
+    void ReceivePackage4()
     {
         Constants.AddCoin(900);
         Constants.AddCrystal(3);
@@ -173,7 +173,7 @@ public class ReceiveEvent : MonoBehaviour
         }
     }
 
-    void ReceivePackege5()
+    void ReceivePackage5()
     {
         Constants.AddEnergy(90);
         Constants.SaveEnergy();
@@ -183,7 +183,7 @@ public class ReceiveEvent : MonoBehaviour
         bgReceived[4].SetActive(true);
     }
 
-    void ReceivePackege6()
+    void ReceivePackage6()
     {
         // The int overload excludes the maximum, so gold is 300 to 900 inclusive.
         int gold = Random.Range(300, 901);
