@@ -31,7 +31,7 @@ public class Boss2Control : MonoBehaviour
     public string shot2Anim = default;
     private SkeletonAnimation skeletonAnimation;
     public GameObject warningBanner;
-    int heath;
+    int health;
     int atk;
     int def;
     int eng;
@@ -68,14 +68,14 @@ public class Boss2Control : MonoBehaviour
     {
         instance = this;
         indexHealth = 100;
-        heath = LoadJson.instance.healthList[12];
+        health = LoadJson.instance.healthList[12];
         score = LoadJson.instance.scoreList[12];
         atk = LoadJson.instance.attackList[12];
         def = LoadJson.instance.defendList[12];
         gold = Random.Range(40, 80);
-        // Scales raw damage to the 0-100 bar. With heath 5000, barPerHealth is 0.02, so a 30-point
+        // Scales raw damage to the 0-100 bar. With health 5000, barPerHealth is 0.02, so a 30-point
         // hit removes 0.6 from indexHealth.
-        barPerHealth = 100f / heath;
+        barPerHealth = 100f / health;
 
         warningBanner.SetActive(true);
 
@@ -274,7 +274,7 @@ public class Boss2Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Hits count only after the entry descent. Every hit lowers both heath and the bar value by
+    /// Hits count only after the entry descent. Every hit lowers both health and the bar value by
     /// the same raw amount.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D other)
@@ -289,17 +289,17 @@ public class Boss2Control : MonoBehaviour
                 // minus def, for example att 50 and def 20 give 30.
                 if (def == MyPlaneController.instance.att)
                 {
-                    heath -= 30;
+                    health -= 30;
                     indexHealth -= 30 * barPerHealth;
                 }
                 else if (def > MyPlaneController.instance.att)
                 {
-                    heath -= 20;
+                    health -= 20;
                     indexHealth -= 20 * barPerHealth;
                 }
                 else if (def < MyPlaneController.instance.att)
                 {
-                    heath -= (MyPlaneController.instance.att - def);
+                    health -= (MyPlaneController.instance.att - def);
                     indexHealth -= (MyPlaneController.instance.att - def) * barPerHealth;
                 }
                 other.gameObject.SetActive(false);
@@ -311,7 +311,7 @@ public class Boss2Control : MonoBehaviour
                 ExplosionControl e = GameManager.Instance.explosionE01Pool.New();
                 e.SetInfo(other.transform.position);
                 // Integer division truncates, so a dmgSupport of 10 deals 2.
-                heath -= (int)Constants.dmgSupport / 4;
+                health -= (int)Constants.dmgSupport / 4;
                 indexHealth -= ((int)Constants.dmgSupport / 4) * barPerHealth;
                 other.gameObject.SetActive(false);
                 UpdateHP();
@@ -319,7 +319,7 @@ public class Boss2Control : MonoBehaviour
 
             if (other.CompareTag("rocket") || other.CompareTag("dan5"))
             {
-                heath -= (int)Constants.dmgRocket;
+                health -= (int)Constants.dmgRocket;
                 indexHealth -= (int)Constants.dmgRocket * barPerHealth;
                 ExplosionControl e = GameManager.Instance.explosionFix2Pool.New();
                 e.SetInfo(transform.position);
@@ -344,19 +344,19 @@ public class Boss2Control : MonoBehaviour
         {
             if (def == MyPlaneController.instance.att)
             {
-                heath -= 100;
+                health -= 100;
                 indexHealth -= 100 * barPerHealth;
             }
             else if (def > MyPlaneController.instance.att)
             {
-                heath -= 70;
+                health -= 70;
                 indexHealth -= 70 * barPerHealth;
             }
             else if (def < MyPlaneController.instance.att)
             {
                 // Deals double the normal att minus def gap, or a flat 100 when stats are equal
                 // and 70 when defence is higher.
-                heath -= (MyPlaneController.instance.att - def) * 2;
+                health -= (MyPlaneController.instance.att - def) * 2;
                 indexHealth -= ((MyPlaneController.instance.att - def) * 2) * barPerHealth;
             }
             StartCoroutine(StayDamage(0));
@@ -365,7 +365,7 @@ public class Boss2Control : MonoBehaviour
 
         if (other.gameObject.CompareTag("danta26") && !onStayDmg)
         {
-            heath -= 30;
+            health -= 30;
             indexHealth -= 30 * barPerHealth;
             StartCoroutine(StayDamage(0));
             onStayDmg = true;
@@ -379,7 +379,7 @@ public class Boss2Control : MonoBehaviour
     /// </summary>
     IEnumerator StayDamage(int damage)
     {
-        heath -= damage;
+        health -= damage;
         ExplosionControl e = GameManager.Instance.explosionE01Pool.New();
         e.SetInfo(transform.position);
         indexHealth -= damage * barPerHealth;

@@ -9,7 +9,7 @@ public class Boss3Wing : MonoBehaviour
     public GameObject heathbar;
     private float fireRate = 2.0f,
         fireRate2 = 1.50f,
-        heath = 100;
+        health = 100;
     public GameObject fire1;
     public int id;
     bool onStayDmg;
@@ -50,7 +50,7 @@ public class Boss3Wing : MonoBehaviour
         // The defeat branch runs in the same frame health reaches zero or below; deactivating the
         // object stops Update, so the coins, explosion and boss3State increment happen once per
         // activation.
-        if (heath <= 0)
+        if (health <= 0)
         {
             for (int i = 0; i < 30; i++)
             {
@@ -71,7 +71,7 @@ public class Boss3Wing : MonoBehaviour
     private void UpdateHP()
     {
         // The bar shows raw health, starting at 100.
-        hpBarProcess.Value = heath;
+        hpBarProcess.Value = health;
     }
 
     void OnTriggerEnter2D(Collider2D other)
@@ -85,7 +85,7 @@ public class Boss3Wing : MonoBehaviour
             {
                 ExplosionControl e01_ex = GameManager.Instance.explosionE01Pool.New();
                 e01_ex.SetInfo(other.transform.position);
-                heath = heath - 0.5f;
+                health = health - 0.5f;
                 other.gameObject.SetActive(false);
                 UpdateHP();
             }
@@ -93,14 +93,14 @@ public class Boss3Wing : MonoBehaviour
             {
                 ExplosionControl e01_ex = GameManager.Instance.explosionE01Pool.New();
                 e01_ex.SetInfo(other.transform.position);
-                heath = heath - 0.3f;
+                health = health - 0.3f;
                 other.gameObject.SetActive(false);
                 UpdateHP();
 
             }
             if (other.CompareTag("dan5")) //dan xanh
             {
-                heath = heath - 3;
+                health = health - 3;
                 ExplosionControl e01_ex = GameManager.Instance.explosionFix2Pool.New();
                 e01_ex.SetInfo(transform.position);
                 other.gameObject.SetActive(false);
@@ -128,14 +128,14 @@ public class Boss3Wing : MonoBehaviour
         {
             // This tag takes its 1 point here and passes 0 to StayDamage, so it still gets the hit
             // effect, the bar update and the same 0.2 s lockout.
-            heath--;
+            health--;
             StartCoroutine(StayDamage(0));
             onStayDmg = true;
         }
     }
     IEnumerator StayDamage(int dmg)
     {
-        heath -= dmg;
+        health -= dmg;
         ExplosionControl e01_ex = GameManager.Instance.explosionE01Pool.New();
         e01_ex.SetInfo(transform.position);
         UpdateHP();

@@ -13,7 +13,7 @@ public class Boss4Wing : MonoBehaviour
 
     private float fireRate = 3;
     private float fireRate2 = 1.5f;
-    private float heath = 7000;
+    private float health = 7000;
 
     private bool onStayDmg;
 
@@ -25,7 +25,7 @@ public class Boss4Wing : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        totalHealth = heath;
+        totalHealth = health;
         waitStayDmg = new WaitForSeconds(.2f);
     }
 
@@ -36,7 +36,7 @@ public class Boss4Wing : MonoBehaviour
         {
             // Death is only checked while firing and unpaused, so a wing at zero health stays
             // active until then.
-            if (heath <= 0)
+            if (health <= 0)
             {
                 for (int i = 0; i < 30; i++)
                 {
@@ -56,7 +56,7 @@ public class Boss4Wing : MonoBehaviour
     {
         // Bar width is the remaining fraction, e.g. 3500 of 7000 gives 0.5; negative health gives
         // a negative scale.
-        posHpBar.Set(heath / totalHealth, 1, 1);
+        posHpBar.Set(health / totalHealth, 1, 1);
         hpBar.localScale = posHpBar;
     }
 
@@ -72,19 +72,19 @@ public class Boss4Wing : MonoBehaviour
             // defence 35 gives 15.
             if (Boss4Control.instance.def == MyPlaneController.instance.att)
             {
-                heath -= 30;
+                health -= 30;
             }
             else
             {
                 if (Boss4Control.instance.def > MyPlaneController.instance.att)
                 {
-                    heath -= 20;
+                    health -= 20;
                 }
                 else
                 {
                     if (Boss4Control.instance.def < MyPlaneController.instance.att)
                     {
-                        heath -= MyPlaneController.instance.att - Boss4Control.instance.def;
+                        health -= MyPlaneController.instance.att - Boss4Control.instance.def;
                     }
                 }
             }
@@ -100,7 +100,7 @@ public class Boss4Wing : MonoBehaviour
 
         if (other.CompareTag("dan5"))
         {
-            heath -= 50;
+            health -= 50;
             ExplosionControl explosion = GameManager.Instance.explosionFix2Pool.New();
             explosion.SetInfo(transform.position);
             other.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ public class Boss4Wing : MonoBehaviour
             {
 				// Damage is applied directly here and StayDamage(0) only runs the effect and
 				// cooldown.
-				heath -= 30;
+				health -= 30;
 				StartCoroutine(StayDamage(0));
                 onStayDmg = true;
             }
@@ -149,7 +149,7 @@ public class Boss4Wing : MonoBehaviour
     /// </summary>
     IEnumerator StayDamage(int damage)
     {
-        heath -= damage;
+        health -= damage;
         ExplosionControl explosion = GameManager.Instance.explosionE01Pool.New();
         explosion.SetInfo(transform.position);
 

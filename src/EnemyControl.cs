@@ -3,12 +3,12 @@ using UnityEngine;
 // A wave enemy: stats from the enemy table, flies its path once, then is removed.
 public class EnemyControl : MonoBehaviour
 {
-	private int heath, score, def;
+	private int health, score, def;
 	private MoveObj move;
 
 	public void SetInfo(int type, WaveData wave, float timeDelay)
 	{
-		heath = (int)(LoadJson.instance.healthList[type] * GamePlayEventListener.instance.indexHard);
+		health = (int)(LoadJson.instance.healthList[type] * GamePlayEventListener.instance.indexHard);
 		score = LoadJson.instance.scoreList[type];
 		def = LoadJson.instance.defendList[type];
 		move = new MoveObj(this);
@@ -23,7 +23,7 @@ public class EnemyControl : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if (heath <= 0)
+		if (health <= 0)
 		{
 			return;
 		}
@@ -31,22 +31,22 @@ public class EnemyControl : MonoBehaviour
 		// Same bullet rule as the sub-boss.
 		if (other.CompareTag(ListTag.TAG_DANTA))
 		{
-			heath -= def == att ? 30 : def > att ? 20 : att - def > 10 ? att - def : 30;
+			health -= def == att ? 30 : def > att ? 20 : att - def > 10 ? att - def : 30;
 		}
 		else if (other.CompareTag(ListTag.TAG_DANTA2))
 		{
-			heath -= (int)Constants.dmgSupport / 4;
+			health -= (int)Constants.dmgSupport / 4;
 		}
 		else if (other.CompareTag(ListTag.TAG_DAN5))
 		{
-			heath -= (int)Constants.dmgRocket;
+			health -= (int)Constants.dmgRocket;
 		}
 		else
 		{
 			return;
 		}
 		other.gameObject.SetActive(false);
-		if (heath <= 0)
+		if (health <= 0)
 		{
 			Constants.totalHit.Value++;
 			Constants.enemyDestroyedToday++;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class NPCMain1Controll : MonoBehaviour
 {
     private int totalHealth;
-    private int heath;
+    private int health;
     private int atk;
     private int def;
     private int eng;
@@ -70,7 +70,7 @@ public class NPCMain1Controll : MonoBehaviour
         {
             case SubBossType.SubBoss1:
                 // Health is scaled by difficulty and truncated, so 1000 × 1.5 gives 1500.
-                heath = (int)(LoadJson.instance.healthList[9] * GamePlayEventListener.instance.indexHard);
+                health = (int)(LoadJson.instance.healthList[9] * GamePlayEventListener.instance.indexHard);
                 score = LoadJson.instance.scoreList[9];
                 atk = LoadJson.instance.attackList[9];
                 def = LoadJson.instance.defendList[9];
@@ -78,7 +78,7 @@ public class NPCMain1Controll : MonoBehaviour
                 gold = Random.Range(10, 20);
                 break;
             case SubBossType.SubBoss2:
-                heath = (int)(LoadJson.instance.healthList[10] * GamePlayEventListener.instance.indexHard);
+                health = (int)(LoadJson.instance.healthList[10] * GamePlayEventListener.instance.indexHard);
                 score = LoadJson.instance.scoreList[10];
                 atk = LoadJson.instance.attackList[10];
                 def = LoadJson.instance.defendList[10];
@@ -87,7 +87,7 @@ public class NPCMain1Controll : MonoBehaviour
                 break;
         }
         gold *= VipController.instance.x2Gold;
-        totalHealth = heath;
+        totalHealth = health;
         isFire = false;
         isActive = false;
         firstMove = true;
@@ -235,7 +235,7 @@ public class NPCMain1Controll : MonoBehaviour
 
         // Integer halving, so a total of 1001 triggers below 500. isExploded is reset in OnEnable,
         // so this explosion plays once per spawn.
-        if (heath < (totalHealth / 2) && !isExploded)
+        if (health < (totalHealth / 2) && !isExploded)
         {
             ExplosionControl explosion = GameManager.Instance.explosionFix1Pool.New();
             explosion.SetInfo(transform.position);
@@ -243,7 +243,7 @@ public class NPCMain1Controll : MonoBehaviour
         }
 
         // Deactivating at the end stops this block from running again on later frames.
-        if (heath <= 0)
+        if (health <= 0)
         {
             Constants.totalHit.Value++;
             ExplosionControl explosion = GameManager.Instance.explosionFix2Pool.New();
@@ -306,7 +306,7 @@ public class NPCMain1Controll : MonoBehaviour
     void SetHpBar()
     {
         // The bar's x scale is the health fraction, so 250 of 1000 gives 0.25.
-        posHpBar.Set((float)heath / (float)totalHealth, 1f, 1f);
+        posHpBar.Set((float)health / (float)totalHealth, 1f, 1f);
         hpBar.localScale = posHpBar;
     }
 
@@ -319,21 +319,21 @@ public class NPCMain1Controll : MonoBehaviour
             // otherwise 30.
             if (def == MyPlaneController.instance.att)
             {
-                heath -= 30;
+                health -= 30;
             }
             else if (def > MyPlaneController.instance.att)
             {
-                heath -= 20;
+                health -= 20;
             }
             else if (def < MyPlaneController.instance.att)
             {
                 if ((MyPlaneController.instance.att - def) > 10)
                 {
-                    heath -= MyPlaneController.instance.att - def;
+                    health -= MyPlaneController.instance.att - def;
                 }
                 else
                 {
-                    heath -= 30;
+                    health -= 30;
                 }
             }
             other.gameObject.SetActive(false);
@@ -343,7 +343,7 @@ public class NPCMain1Controll : MonoBehaviour
         if (other.CompareTag(ListTag.TAG_DANTA2))
         {
             // The cast binds before the division, so 10.9 becomes 10 and then 10 / 4 gives 2.
-            heath -= (int)Constants.dmgSupport / 4;
+            health -= (int)Constants.dmgSupport / 4;
             other.gameObject.SetActive(false);
             spriteRenderer.color = colorTakeDmg;
             StartCoroutine(TurnOffAnim());
@@ -351,7 +351,7 @@ public class NPCMain1Controll : MonoBehaviour
 
         if (other.CompareTag(ListTag.TAG_DAN5))
         {
-            heath -= (int)Constants.dmgRocket;
+            health -= (int)Constants.dmgRocket;
             ExplosionControl explosion = GameManager.Instance.explosionFix2Pool.New();
             explosion.SetInfo(transform.position);
             other.gameObject.SetActive(false);
@@ -377,21 +377,21 @@ public class NPCMain1Controll : MonoBehaviour
             // when attack leads by more than 10 (att 60, def 40 gives 60).
             if (def == MyPlaneController.instance.att)
             {
-                heath -= 100;
+                health -= 100;
             }
             else if (def > MyPlaneController.instance.att)
             {
-                heath -= 70;
+                health -= 70;
             }
             else if (def < MyPlaneController.instance.att)
             {
                 if ((MyPlaneController.instance.att - def) > 10)
                 {
-                    heath -= (MyPlaneController.instance.att - def) * 3;
+                    health -= (MyPlaneController.instance.att - def) * 3;
                 }
                 else
                 {
-                    heath -= 70;
+                    health -= 70;
                 }
             }
             // Damage is already subtracted above, so zero is passed to get only the flash, bar
@@ -402,7 +402,7 @@ public class NPCMain1Controll : MonoBehaviour
 
         if (other.gameObject.CompareTag(ListTag.TAG_DANTA26) && !onStayDmg)
         {
-            heath -= 30;
+            health -= 30;
             StartCoroutine(StayDamage(0));
             onStayDmg = true;
         }
@@ -410,7 +410,7 @@ public class NPCMain1Controll : MonoBehaviour
 
     IEnumerator StayDamage(int dmg)
     {
-        heath -= dmg;
+        health -= dmg;
         spriteRenderer.color = colorTakeDmg;
         StartCoroutine(TurnOffAnim());
         SetHpBar();
