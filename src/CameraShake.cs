@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shakes while Constants.isShake is above zero, treating it as a timer shared with whoever starts
+/// Shakes while Constants.shakeDuration is above zero, treating it as a timer shared with whoever starts
 /// the shake.
 /// </summary>
 public class CameraShake : MonoBehaviour {
@@ -27,14 +27,14 @@ public class CameraShake : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Constants.isShake > 0) {
+		if(Constants.shakeDuration > 0) {
 			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
-			// Larger decreaseFactor ends the shake sooner: isShake 0.5 with factor 1 lasts about
+			// Larger decreaseFactor ends the shake sooner: shakeDuration 0.5 with factor 1 lasts about
 			// half a second.
-			Constants.isShake -= Time.deltaTime * decreaseFactor;
+			Constants.shakeDuration -= Time.deltaTime * decreaseFactor;
 		}
 		else {
-			Constants.isShake = 0;
+			Constants.shakeDuration = 0;
 			camTransform.localPosition = originalPos;
 		}
 	}

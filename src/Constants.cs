@@ -52,7 +52,7 @@ public static class Constants
 	public static bool isTutorialPause;
 	public static bool won;
 	public static bool lose;
-	public static float isShake;
+	public static float shakeDuration;
 	public static int boss3State;
 	public static int boss4State;
 	public static int countBoss;

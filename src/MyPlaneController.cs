@@ -74,7 +74,7 @@ public class MyPlaneController : MonoBehaviour
 		if (other.CompareTag(ListTag.TAG_DANDICH) || other.CompareTag(ListTag.TAG_DANDICH2) || other.CompareTag(ListTag.TAG_DANDICH3) || other.CompareTag(ListTag.TAG_ENEMY))
 		{
 			energy -= hitDamage;
-			Constants.isShake = 0.3f;
+			Constants.shakeDuration = 0.3f;
 			if (!other.CompareTag(ListTag.TAG_ENEMY))
 			{
 				other.gameObject.SetActive(false);

@@ -161,7 +161,7 @@ public class GameplayTests
 		Object.Instantiate(Resources.Load("Boss3"), new Vector3(0, 6), Quaternion.identity);
 		Engine.Drag(1.5f, -3);
 		Assert.True(RunUntil(() => Player.energy < 135, 5));
-		Assert.True(Constants.isShake > 0);
+		Assert.True(Constants.shakeDuration > 0);
 		int energy = Player.energy;
 		foreach (Boss3Wing w in Object.FindObjectsOfType<Boss3Wing>())
 		{
@@ -338,7 +338,7 @@ public class GameplayTests
 		Assert.Equal(new Vector3(-3.5f, 6), PathGroup.instance.posPathList[0]);
 
 		Transform cam = Camera.main.transform;
-		Constants.isShake = 0.3f;
+		Constants.shakeDuration = 0.3f;
 		Engine.Step();
 		Assert.NotEqual(new Vector3(0, 0, -10), cam.localPosition);
 		Engine.Run(0.4f);
