@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-#if NETFX_CORE
-#else
-#endif
-
 using BestHTTP.Authentication;
 using BestHTTP.Caching;
 using BestHTTP.Connections;

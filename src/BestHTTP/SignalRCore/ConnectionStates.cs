@@ -1,6 +1,4 @@
 using System.Collections.Concurrent;
-#if NETFX_CORE
-#endif
 
 using BestHTTP.Extensions;
 using BestHTTP.Futures;
