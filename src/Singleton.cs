@@ -14,9 +14,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 				instance = FindObjectOfType<T>();
 				if (instance == null)
 				{
-					GameObject obj = new GameObject(typeof(T).Name);
-					instance = obj.AddComponent<T>();
-					DontDestroyOnLoad(obj);
+					GameObject singletonObject = new GameObject(typeof(T).Name);
+					instance = singletonObject.AddComponent<T>();
+					DontDestroyOnLoad(singletonObject);
 				}
 			}
 			return instance;
