@@ -540,18 +540,19 @@ namespace com.miralio.sdkminigame
                         // player is appended instead: 50,40,30,20.
                         if (!isHaveThisUserId)
                         {
+                            Sprite avatar = avatarUser != null ? Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero) : avatarDefault;
                             // A tie with the lowest entry still displaces it.
                             if (SDKManager.instance.newScore >= listUserInLeaderBoard[listUserInLeaderBoard.Count - 1].score)
                             {
                                 listUserInLeaderBoard.RemoveAt(listUserInLeaderBoard.Count - 1);
-                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatarUser != null ? Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero) : avatarDefault));
+                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatar));
 
                                 listUserInLeaderBoard.Sort((x, y) => y.score.CompareTo(x.score));
                                 SetScore();
                             }
                             else
                             {
-                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatarUser != null ? Sprite.Create(avatarUser, new Rect(0, 0, avatarSize, avatarSize), Vector2.zero) : avatarDefault));
+                                listUserInLeaderBoard.Add(new UserLeaderBoard(idUserAccessToken, userName, SDKManager.instance.newScore, avatar));
                                 UpdateScore();
                             }
                         }
